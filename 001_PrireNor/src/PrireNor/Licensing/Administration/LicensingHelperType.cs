@@ -1,0 +1,10 @@
+using Prirenor.Interfaces.Licensing.Model;
+
+namespace Prirenor.Licensing.Administration
+{
+    internal enum LicensingHelperType
+    {
+        Restricted,
+        Volume
+    }
+}

@@ -1,0 +1,10 @@
+using Prirenor.Interfaces.Licensing.Model;
+using PrireNor.Licensing;
+
+namespace Prirenor.Licensing.Runtime.Cluster
+{
+    internal interface IVolumeClusterLicensingRuntime
+    {
+        CLicense GetClusterLicense(out LicenseError? licenseError);
+    }
+}

@@ -1,0 +1,27 @@
+using Melvitia.CommService.Common;
+using System;
+
+namespace Melvitia.Turtle.Main.CommToService.Processes
+{
+    /// <summary>
+    /// Raised when a process completes; the response data stays null when the parameterless
+    /// constructor is used.
+    /// </summary>
+    public class ProccesCompletedEventArg : EventArgs
+    {
+        #region Properties
+
+        public OpResponseData ResponseData { get; set; }
+
+        #endregion //Properties
+
+        #region Constructor
+
+        public ProccesCompletedEventArg() { }
+        public ProccesCompletedEventArg(OpResponseData responseData)
+        {
+            this.ResponseData = responseData;
+        }
+        #endregion //Constructor
+    }
+}

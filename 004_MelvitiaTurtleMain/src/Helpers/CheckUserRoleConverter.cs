@@ -1,0 +1,30 @@
+using System;
+using System.Globalization;
+using System.Windows.Data;
+
+namespace Melvitia.Turtle.Main.Helpers
+{
+	/// <summary>
+	/// Both value and ConverterParameter must be UserRoleEnum, or the casts throw
+	/// InvalidCastException.
+	/// </summary>
+	public class CheckUserRoleConverter : IValueConverter
+	{
+		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+		{
+			Configuration.Types.UserRoleEnum userRole = (Configuration.Types.UserRoleEnum)value;
+			Configuration.Types.UserRoleEnum minUserRole = (Configuration.Types.UserRoleEnum)parameter;
+
+			// Compares by enum value, so equal roles give true.
+			return userRole <= minUserRole;
+		}
+
+		/// <summary>
+		/// One-way only; the source is never updated.
+		/// </summary>
+		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+		{
+			return Binding.DoNothing;
+		}
+	}
+}

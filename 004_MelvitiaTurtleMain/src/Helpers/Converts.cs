@@ -1,0 +1,60 @@
+using Melvitia.Configuration.Types.Multilogger;
+using Melvitia.Configuration.Types.RSLogger;
+using Melvitia.Configuration.Types.ULogger;
+using Melvitia.Configuration.Types.SgxSensor;
+using Melvitia.Types;
+using System;
+using Configuration = Melvitia.Configuration.Types.Configuration;
+
+namespace Melvitia.Turtle.Main.Helpers
+{
+	public static class Converts
+	{
+		/// <summary>
+		/// Maps a configuration's runtime type to its device type. ConfigurationSgxSensor maps to
+		/// DevType.Commeter. Null or any other type throws ArgumentException.
+		/// </summary>
+		public static DevType GetDevTypeByConfiguration(Configuration configuration)
+		{
+			if (configuration is ConfigurationMultiLogger)
+			{
+				return DevType.Multilogger;
+			}
+			else if (configuration is ConfigurationRSLogger)
+			{
+				return DevType.RSLogger;
+			}
+			else if (configuration is ConfigurationULogger)
+            {
+				return DevType.ULogger;
+            } else if (configuration is ConfigurationSgxSensor)
+			{
+				return DevType.Commeter;
+            } else
+			{
+				throw new ArgumentException("This function dont know this configuration of device type.");
+			}
+		}
+
+		/// <summary>
+		/// The reverse of GetDevTypeByConfiguration. It returns a new default configuration each
+		/// call. Add any new device type to both methods.
+		/// </summary>
+		public static Configuration GetConfigurationByDevType(DevType devType)
+		{
+			switch (devType)
+			{
+				case DevType.Multilogger:
+					return new ConfigurationMultiLogger();
+				case DevType.RSLogger:
+					return new ConfigurationRSLogger();
+				case DevType.ULogger:
+					return new ConfigurationULogger();
+				case DevType.Commeter:
+					return new ConfigurationSgxSensor();
+				default:
+					throw new ArgumentException("This function dont know this devType.");
+			}
+		}
+	}
+}

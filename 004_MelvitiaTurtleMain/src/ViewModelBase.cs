@@ -1,0 +1,9 @@
+namespace Melvitia.Turtle.Main
+{
+    /// <summary>
+    /// Adds nothing to the base view model.
+    /// </summary>
+    public abstract class ViewModelBase : GUICompoment.MVVMCommon.ViewModelBase
+    {
+    }
+}

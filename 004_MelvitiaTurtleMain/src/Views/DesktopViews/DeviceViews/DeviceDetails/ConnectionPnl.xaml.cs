@@ -1,0 +1,19 @@
+using System.Windows.Controls;
+using FocusHelper = Melvitia.VisionCommon.FocusHelper;
+
+namespace Melvitia.Turtle.Main.Views.DesktopViews.DeviceViews.DeviceDetails
+{
+  /// <summary>
+  /// Interaction logic for ConnectionPnl.xaml
+  /// </summary>
+  public partial class ConnectionPnl : UserControl
+  {
+    /// <summary>
+    /// No code-behind logic; the connection choices and bindings come from the XAML loaded here.
+    /// </summary>
+    public ConnectionPnl()
+    {
+      InitializeComponent();
+    }
+  }
+}
