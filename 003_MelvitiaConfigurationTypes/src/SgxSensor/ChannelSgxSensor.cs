@@ -335,6 +335,7 @@ namespace Melvitia.Configuration.Types.SgxSensor
 
 
 		public bool Validate() {
+			ValidationError.ErrorList.Clear();
 			return ConfigurationValidation.IsValid(
 				validatedProperties, 
                 GetValidationError, 

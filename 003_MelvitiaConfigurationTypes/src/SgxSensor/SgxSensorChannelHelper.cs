@@ -265,14 +265,13 @@ namespace Melvitia.Configuration.Types.SgxSensor {
 		
 
 		/// <summary>
-		/// Integer division by 10 gives 10 -&gt; 1, 1 -&gt; 0 and 1000 -&gt; 100, so a result is
-		/// only a true count of decimals for 1 and 10. A negative format makes ToByte throw, and
-		/// the catch falls back to 1.
+		/// The count of decimals of a values format, its power of ten: 10 -&gt; 1, 1 -&gt; 0 and
+		/// 1000 -&gt; 3. A format of 0 or below makes ToByte throw, and the catch falls back to 1.
 		/// </summary>
 		public static byte GetChannelDecimals(int aValuesFormat) {
 			byte result = 1;
 			try {
-				result = System.Convert.ToByte(aValuesFormat / 10);
+				result = System.Convert.ToByte(System.Math.Log10(aValuesFormat));
 			} catch {}
 			return result;
 		}
@@ -289,6 +288,16 @@ namespace Melvitia.Configuration.Types.SgxSensor {
 				(channelType == SgxSensorChannelTypeEnum.pressure) ||
 				(channelType == SgxSensorChannelTypeEnum.temperatureTInt) ||
 				(channelType == SgxSensorChannelTypeEnum.temperatureTExtPt1000);
+		}
+
+
+		/// <summary>
+		/// As the one-argument form, and a thermocouple channel (K) too when the device reports
+		/// thermocouple type 'K'; null means the device did not report one.
+		/// </summary>
+		public static bool IsChannelDeviceAdjustment(SgxSensorChannelTypeEnum channelType, char? tcType) {
+			return IsChannelDeviceAdjustment(channelType) ||
+				(channelType == SgxSensorChannelTypeEnum.K && tcType == 'K');
 		}
 
 

@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Text.RegularExpressions;
 using Melvitia.Configuration.Types.Resources;
-using DataExchange.Common;
 
 namespace Melvitia.Configuration.Types.ULogger
 {
@@ -224,6 +223,7 @@ namespace Melvitia.Configuration.Types.ULogger
             stringMembers.Add("Login", "");
             stringMembers.Add("Password", "");
             Gprs = new Json(parentConfiguration);
+            ValidationError = new ValidationError();
         }
 
         #endregion
