@@ -22,6 +22,8 @@ namespace PrireNor.Licensing {
         Academic,
 
         Volume,
+
+        Unknown,
     }
     
     [System.SerializableAttribute()]

@@ -2,7 +2,6 @@ using Prirenor.Injection.Registration;
 using System.Reflection;
 using Prirenor.Settings;
 using PrireNor.Licensing;
-using PrireNor.Interfaces;
 using Prirenor.Interfaces.Licensing;
 
 namespace Prirenor.Licensing

@@ -44,7 +44,8 @@ namespace PrireNor.Licensing
 
         private string messageField;
 
-        public EResponseType ResultType
+        [System.Xml.Serialization.XmlElementAttribute("ResultType")]
+        public EResponseType ResponseType
         {
             get
             {

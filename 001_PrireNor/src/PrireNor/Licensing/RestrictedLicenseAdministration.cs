@@ -2,9 +2,7 @@ using System;
 using System.Linq;
 
 using Prirenor.Injection.Attributes;
-using PrireNor.Interfaces.Licensing;
 using PrireNor.Licensing;
-using Prirenor.Licensing.Utilities;
 using Prirenor.Settings;
 
 namespace Prirenor.Licensing

@@ -22,7 +22,7 @@ namespace PrireNor.Licensing {
             this.Url = "http://soa.licensing.example/licensingStd/updateservice.asmx";
             if (!String.IsNullOrEmpty(CSettingsFactory.Settings["SoaPrirenorUrl"]))
             {
-                this.Url = "http://dev-test.example/licensingStd/updateservice.asmx";
+                this.Url = CSettingsFactory.Settings["SoaPrirenorUrl"] + "/licensingStd/updateservice.asmx";
             }
             
         }

@@ -3,7 +3,7 @@ namespace Prirenor.Licensing.Runtime
     using Prirenor.Injection;
     using Prirenor.Injection.Attributes;
     using Prirenor.Injection.Factories;
-    using Prirenor.Injection.Factories.Bind;
+    using static Prirenor.Injection.Factories.Bind;
     using Prirenor.Licensing.Runtime.Restricted;
     using Prirenor.Licensing.Runtime.Volume;
     using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using Prirenor.Injection.Attributes;
-using Prirenor.UtilCommon.StringUtil;
 
 namespace Vision.Util.String
 {
