@@ -219,7 +219,7 @@ namespace PrireNor.Licensing
             string[] parameter = productInfo.Split(';');
             CLicense cLicense = new CLicense();
 
-            if (parameter != null && parameter.Length >= 9)
+            if (parameter != null && parameter.Length >= 11)
             {
                 cLicense.Version = System.Convert.ToInt32(parameter[0]);
                 string keyType = parameter[1];

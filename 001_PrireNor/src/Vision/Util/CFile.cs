@@ -32,7 +32,7 @@ namespace Vision.Util
 				if (iPos > 0)
 				{
 					//2. Gets file extension
-					sExtension = strFileName.Substring(iPos);
+					sExtension = strFileName.Substring(iPos - 1);
 				}
 
 				//3. Read Path
