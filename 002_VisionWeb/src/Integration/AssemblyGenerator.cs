@@ -30,7 +30,7 @@ namespace Vision.Web.Integration
         string[] strSource = { sourcecode } ;
         // References are resolved by file name from the framework directory; the generated proxy
         // needs both WCF and ASMX serialization types.
-        string[] assemblyReferences = new string[] { "System.ServiceModel.dll", "System.dll", "System.Data.dll", "System.XML.dll", "System.Web.dll", "System.Web.Services.dll", "System.Runtime.Serialization.dll" };
+        string[] assemblyReferences = new string[] { "System.ServiceModel.dll", "System.dll", "System.Data.dll", "System.Xml.dll", "System.Web.dll", "System.Web.Services.dll", "System.Runtime.Serialization.dll" };
 
 				using(CSharpCodeProvider provider = new CSharpCodeProvider())
 				{
