@@ -172,13 +172,21 @@ namespace SAP.Middleware.Connector
             get { return new RfcRepository(System); }
         }
 
+        /// <summary>
+        /// The system started at the destination's ASHOST; throws when none is.
+        /// </summary>
         internal InMemorySapSystem System
+        {
+            get { return InMemorySapSystem.Find(Host); }
+        }
+
+        private string Host
         {
             get
             {
                 string host;
                 parameters.TryGetValue("ASHOST", out host);
-                return InMemorySapSystem.Find(host);
+                return host;
             }
         }
         #endregion
@@ -189,7 +197,7 @@ namespace SAP.Middleware.Connector
         /// </summary>
         public void Ping()
         {
-            InMemorySapSystem system = System;
+            InMemorySapSystem.Find(Host);
         }
         #endregion
     }
