@@ -143,6 +143,23 @@ namespace MelvitiaTurtle.Tests.VisionWeb
         }
 
         [Fact]
+        public void AFailedGenerationLeavesNoFlagSoTheNextCallGeneratesAgain()
+        {
+            string resourcesXML = null;
+            string configPath;
+            string output = Path.Combine(root, "retry");
+            string noTools = Directory.CreateDirectory(Path.Combine(root, "NoTools")).FullName;
+
+            Assert.Throws<ApplicationException>(() => facade.GenerateDownloadingResources(serviceUrl, null, "server", PROJECT, ref resourcesXML, output, out configPath, toolsPath: noTools));
+            string folder = Directory.GetDirectories(output).Single();
+            Assert.Empty(Directory.GetFiles(folder, "*.flag"));
+
+            resourcesXML = null;
+            Assert.NotNull(ProxyClient(facade.GenerateDownloadingResources(serviceUrl, null, "server", PROJECT, ref resourcesXML, output, out configPath)));
+            Assert.True(File.Exists(Path.Combine(folder, "GenerateProxy.flag")));
+        }
+
+        [Fact]
         public void ResourcesGivenAsXmlAreCopiedAndGeneratedWithoutDownloading()
         {
             string resourcesXML = "<Resources><wsdl0>" + string.Format(WSDL, "xsd1.xsd", serviceUrl).Substring(38) + "</wsdl0><xsd1>" + XSD + "</xsd1></Resources>";
