@@ -1,5 +1,4 @@
 using Melvitia.Types;
-using Melvitia.CommunicationLibrary.DeviceIdentification;
 
 namespace Melvitia.Turtle.Main
 {

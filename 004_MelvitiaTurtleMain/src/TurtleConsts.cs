@@ -1,4 +1,3 @@
-using Melvitia.Turtle.Main.Os;
 using Melvitia.Turtle.Main.Resources;
 
 namespace Melvitia.Turtle.Main

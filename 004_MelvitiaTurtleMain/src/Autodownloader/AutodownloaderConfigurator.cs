@@ -2,7 +2,6 @@ using System.IO;
 using System.Xml.Serialization;
 using Melvitia.AutodownloaderConf;
 using Melvitia.ServiceUtils;
-using Melvitia.Turtle.Main.Messaging;
 using Melvitia.Turtle.Main.Resources;
 using Melvitia.VisionCommon;
 

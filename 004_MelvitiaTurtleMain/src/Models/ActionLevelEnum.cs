@@ -1,9 +1,6 @@
-using Melvitia.CommService.Common;
-using Melvitia.CommService.Common.ErrorAction;
 using Melvitia.Configuration.Types;
 using Melvitia.ServiceUtils;
 using Melvitia.Turtle.Main.Resources;
-using Melvitia.Turtle.Main.Services.Dialog;
 
 namespace Melvitia.Turtle.Main.Models
 {

@@ -5,11 +5,9 @@ using System;
 using Melvitia.Turtle.Main.Resources;
 using Melvitia.Display;
 using Melvitia.Turtle.Main.ViewModels;
-using Melvitia.Turtle.Wpf.ViewModels;
 using System.Xml.Serialization;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
 using Melvitia.Display.Models;
-using Melvitia.Turtle.Wpf.ViewModels.DesktopViewModels.GroupViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.GroupViewModels;
 
 namespace Melvitia.Turtle.Main.Models

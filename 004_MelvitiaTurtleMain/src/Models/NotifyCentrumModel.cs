@@ -1,12 +1,10 @@
 using Melvitia.ServiceUtils;
 using Melvitia.Turtle.Main.Containers;
-using Melvitia.VisionCommon.Type;
 using System;
 
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
-using static Melvitia.VisionCommon.Containers.SimpleProgressBarContainer;
 
 namespace Melvitia.Turtle.Main.Models
 {

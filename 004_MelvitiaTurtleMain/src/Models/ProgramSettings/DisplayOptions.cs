@@ -1,4 +1,3 @@
-using Melvitia.VisionCommon.Models.ProgramSettings;
 using System;
 
 using System.Collections.Generic;

@@ -2,10 +2,7 @@ using System.ServiceModel;
 using Melvitia.ServiceUtils;
 using Melvitia.Turtle.Main.CommToService.DataFromDevices.Snapshots;
 using Melvitia.Turtle.Main.CommToService.Processes;
-using Melvitia.Turtle.Main.EventsArgs;
 using Melvitia.Turtle.Main.Helpers;
-using Melvitia.Turtle.Main.Messaging;
-using Melvitia.Turtle.Main.Os;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels;
 using OpType = Melvitia.CommService.Common.OpType;
 

@@ -1,6 +1,5 @@
 using System.ServiceModel;
 using Melvitia.ServiceUtils;
-using Melvitia.Turtle.Main.EventsArgs;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels;
 using OpType = Melvitia.CommService.Common.OpType;
 using LoraSensorEnterServiceModeRequestData = Melvitia.CommService.Common.OperationThreads.LoraSensor.LoraSensorEnterServiceModeRequestData;

@@ -1,5 +1,4 @@
 using Melvitia.ServiceUtils;
-using Melvitia.Turtle.Main.EventsArgs;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels;
 using OpType = Melvitia.CommService.Common.OpType;
 

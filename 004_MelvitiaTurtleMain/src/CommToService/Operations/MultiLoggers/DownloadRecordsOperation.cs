@@ -2,8 +2,6 @@ using Melvitia.ServiceUtils;
 using Melvitia.CommService.Common;
 using Melvitia.CommService.Common.OperationThreads.Multilogger;
 using Melvitia.Exceptions;
-using Melvitia.Turtle.Main.Messaging;
-using Melvitia.Turtle.Main.Os;
 using Melvitia.Turtle.Main.Resources;
 using Melvitia.Turtle.Main.Services.ErrAction;
 using Melvitia.Turtle.Main.ViewModels;

@@ -1,5 +1,4 @@
 using Melvitia.Turtle.Main.CommToService.Operations;
-using Melvitia.Configuration.Types.Configuration;
 using Melvitia.Configuration.Types.Multilogger;
 using Melvitia.Configuration.Types.ID;
 using Melvitia.Turtle.Main.CommToService.Operations.MultiLoggers;

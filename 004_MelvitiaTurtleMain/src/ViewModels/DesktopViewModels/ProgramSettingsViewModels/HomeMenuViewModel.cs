@@ -4,8 +4,6 @@ using Melvitia.Turtle.Main.Containers;
 using Melvitia.Turtle.Main.Models;
 using Melvitia.Turtle.Main.Resources;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.ManageDeviceViewModels;
-using Melvitia.Turtle.Wpf.ViewModels;
-using Melvitia.Turtle.Wpf.ViewModels.DesktopViewModels.GroupViewModels;
 using Melvitia.Turtle.Main.Views.DesktopViews.ProgramSettingsViews;
 using System;
 using System.Windows;

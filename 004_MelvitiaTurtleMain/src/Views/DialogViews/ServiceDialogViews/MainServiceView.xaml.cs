@@ -1,4 +1,3 @@
-using Melvitia.Turtle.Main.ViewModel;
 using System.Windows.Controls;
 
 namespace Melvitia.Turtle.Main.Views.DialogViews.ServiceDialogViews

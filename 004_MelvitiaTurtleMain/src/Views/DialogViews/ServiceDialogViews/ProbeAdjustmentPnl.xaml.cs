@@ -1,6 +1,4 @@
-using Melvitia.Turtle.Main.ViewModel;
 using System.Windows.Controls;
-using Melvitia.Turtle.Main.ViewModel.ServicePartPage;
 
 namespace Melvitia.Turtle.Main.Views.DialogViews.ServiceDialogViews
 {

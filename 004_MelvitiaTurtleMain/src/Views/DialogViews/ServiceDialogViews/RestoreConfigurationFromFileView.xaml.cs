@@ -1,5 +1,3 @@
-using Melvitia.Turtle.Main.ViewModel.ServicePartPage;
-using Melvitia.Turtle.Main.Views.DialogPart;
 using System.Windows.Controls;
 
 

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using FocusHelper = Melvitia.VisionCommon.FocusHelper;
 
 namespace Melvitia.Turtle.Main.Views.DesktopViews.DeviceViews.DeviceDetails
 {

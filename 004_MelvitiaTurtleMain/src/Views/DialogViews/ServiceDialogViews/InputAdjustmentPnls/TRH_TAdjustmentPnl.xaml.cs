@@ -1,4 +1,3 @@
-using Melvitia.Turtle.Main.ViewModel;
 using System.Windows;
 using System.Windows.Controls;
 

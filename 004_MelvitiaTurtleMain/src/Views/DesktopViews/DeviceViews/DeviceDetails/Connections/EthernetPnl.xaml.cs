@@ -10,7 +10,6 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using ConnectionComponentOptions = Melvitia.VisionCommon.ConnectionComponentOptions;
 
 namespace Melvitia.Turtle.Main.Views.DesktopViews.DeviceViews.DeviceDetails.Connections
 {

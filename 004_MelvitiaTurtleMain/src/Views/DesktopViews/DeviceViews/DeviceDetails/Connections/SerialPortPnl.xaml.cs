@@ -1,7 +1,6 @@
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.DeviceDetails;
 using Melvitia.Types;
 using System.Windows.Controls;
-using ConnectionComponentOptions = Melvitia.VisionCommon.ConnectionComponentOptions;
 
 namespace Melvitia.Turtle.Main.Views.DesktopViews.DeviceViews.DeviceDetails.Connections
 {
