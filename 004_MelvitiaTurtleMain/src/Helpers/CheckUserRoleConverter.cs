@@ -12,8 +12,8 @@ namespace Melvitia.Turtle.Main.Helpers
 	{
 		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
 		{
-			Configuration.Types.UserRoleEnum userRole = (Configuration.Types.UserRoleEnum)value;
-			Configuration.Types.UserRoleEnum minUserRole = (Configuration.Types.UserRoleEnum)parameter;
+			Melvitia.Types.UserRoleEnum userRole = (Melvitia.Types.UserRoleEnum)value;
+			Melvitia.Types.UserRoleEnum minUserRole = (Melvitia.Types.UserRoleEnum)parameter;
 
 			// Compares by enum value, so equal roles give true.
 			return userRole <= minUserRole;

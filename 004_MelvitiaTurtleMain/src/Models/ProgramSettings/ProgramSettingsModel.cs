@@ -207,7 +207,7 @@ namespace Melvitia.Turtle.Main.Models.ProgramSettings
 
         internal void SetDefaultDatafolder()
         {
-            DataFolder = Melvitia.VisionCommon.TurtleConsts.Instance.DefaultDataFolder;
+            DataFolder = TurtleConsts.Instance.DefaultDataFolder;
         }
 
         internal void SetDefaultCollectionData()

@@ -1,4 +1,5 @@
 using Melvitia.Configuration.Types;
+using Melvitia.Turtle.Main.Models.ProgramSettings.ProgramSettingsModels.PropertiesByDeviceModels;
 using System;
 using System.Xml.Serialization;
 

@@ -23,7 +23,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.AutodownloaderConfVi
                 // instead but nothing is written back.
                 if (base.Conf.FileStorerConf.DestFolder == null)
                 {
-                    return ((Melvitia.Types.AppConsts)Melvitia.VisionCommon.TurtleConsts.Instance).CommonDataFolderPath;
+                    return ((Melvitia.Types.AppConsts)TurtleConsts.Instance).CommonDataFolderPath;
                 }
                 return base.Conf.FileStorerConf.DestFolder;
             }
