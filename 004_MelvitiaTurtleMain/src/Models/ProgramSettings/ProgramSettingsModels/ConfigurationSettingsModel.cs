@@ -30,7 +30,7 @@ namespace Melvitia.Turtle.Main.Models.ProgramSettings.ProgramSettingsModels
             set
             {
                 editModeTimeout = value;
-                OnPropertyChanged("EditModeTimeoutValue");
+                OnPropertyChanged("EditModeTimeout");
             }
         }
 
