@@ -28,10 +28,6 @@ namespace Melvitia.Common.MVVM
         #endregion
 
         #region Constructors
-        public DetailCommServiceOperationExcCounterModel()
-        {
-        }
-
         /// <summary>
         /// A new kind starts at zero.
         /// </summary>

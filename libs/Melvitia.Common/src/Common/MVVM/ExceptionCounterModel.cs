@@ -13,10 +13,7 @@ namespace Melvitia.Common.MVVM
         /// <summary>
         /// How many errors of the family have come; the derived models add up their kinds.
         /// </summary>
-        public virtual uint Count
-        {
-            get { return 0; }
-        }
+        public abstract uint Count { get; }
         #endregion
 
         #region Constructors
