@@ -1,0 +1,36 @@
+using System.Runtime.Serialization;
+using Melvitia.CommService.Common.OperationThreads.LoraSensor;
+using Melvitia.CommService.Common.OperationThreads.Multilogger;
+using Melvitia.CommService.Common.OperationThreads.SgxSensor;
+using Melvitia.CommService.Common.OperationThreads.ULogger;
+using Melvitia.CommService.Common.OperationThreads.XPort;
+
+namespace Melvitia.CommService.Common
+{
+    /// <summary>
+    /// Result of a finished operation; each operation that returns data has its own derived
+    /// class.
+    /// </summary>
+    [DataContract]
+    [KnownType(typeof(ULoggerPingResponseData))]
+    [KnownType(typeof(ULoggerReadCurrentDevStatesResponseData))]
+    [KnownType(typeof(ULoggerReadConfResponseData))]
+    [KnownType(typeof(ULoggerKeepEditConfFromPcModeResponseData))]
+    [KnownType(typeof(ULoggerReadDataMemoryResponseData))]
+    [KnownType(typeof(ULoggerServiceReadResponseData))]
+    [KnownType(typeof(ULoggerReadEEPROMDigiSondResponseData))]
+    [KnownType(typeof(ULoggerReadCurrentMeasuredDataResponseData))]
+    [KnownType(typeof(MultiloggerReadConfResponseData))]
+    [KnownType(typeof(MultiloggerReadCurrentMeasuredDataResponseData))]
+    [KnownType(typeof(MultiloggerReadEEPROMDigiSondResponseData))]
+    [KnownType(typeof(LoraSensorPingResponseData))]
+    [KnownType(typeof(LoraSensorReadConfResponseData))]
+    [KnownType(typeof(LoraSensorReadCurrentMeasuredDataResponseData))]
+    [KnownType(typeof(LoraSensorServiceReadResponseData))]
+    [KnownType(typeof(LoraSensorReadEEPROMDigiSondResponseData))]
+    [KnownType(typeof(SgxSensorReadRawDataResponseData))]
+    [KnownType(typeof(XPortReadConfResponseData))]
+    public class OpResponseData
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using System.Runtime.Serialization;
+
+namespace Melvitia.CommService.Common.OperationThreads.FlashMonitor
+{
+    /// <summary>
+    /// Upgrading the firmware of a device in its flash monitor.
+    /// </summary>
+    [DataContract]
+    public class FlashMonitorUpgradeFWRequestData : OpRequestData
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Melvitia.CommunicationLibraryCommon.PhysicalLayer
+{
+    /// <summary>
+    /// Physical layer a connection runs over.
+    /// </summary>
+    public enum PhysicalLayerEnum
+    {
+        TCP
+    }
+}
