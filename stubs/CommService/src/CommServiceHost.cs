@@ -1,0 +1,40 @@
+// Stand-in for the communication service: hosts its contract over net.tcp.
+using System;
+using System.Collections.Generic;
+using System.ServiceModel;
+using Melvitia.CommService.Common;
+
+namespace Melvitia.CommService.Stub
+{
+    /// <summary>
+    /// Hosts the stand-in service at an address over NetTcpBinding without security.
+    /// </summary>
+    public class CommServiceHost : IDisposable
+    {
+        #region Variables
+        private readonly ServiceHost host;
+        #endregion
+
+        #region Constructors
+        /// <summary>
+        /// Opens the service with the given devices at address (net.tcp://localhost:port/...).
+        /// </summary>
+        public CommServiceHost(string address, IEnumerable<SimulatedDevice> devices, int stepMilliseconds)
+        {
+            host = new ServiceHost(new CommService(devices, stepMilliseconds));
+            host.AddServiceEndpoint(typeof(ICommService), new NetTcpBinding(SecurityMode.None), address);
+            host.Open();
+        }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Closes the service.
+        /// </summary>
+        public void Dispose()
+        {
+            host.Close();
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,389 @@
+// Stand-in for a device behind the communication service: it keeps its memories as bytes and
+// answers the service's operations on them. What a device of each family holds comes with that
+// family; until then a device returns what was last written.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Melvitia.CommService.Common;
+using Melvitia.CommService.Common.OperationThreads.LoraSensor;
+using Melvitia.CommService.Common.OperationThreads.Multilogger;
+using Melvitia.CommService.Common.OperationThreads.SgxSensor;
+using Melvitia.CommService.Common.OperationThreads.ULogger;
+using Melvitia.CommService.Common.OperationThreads.XPort;
+using Melvitia.CommunicationLibrary.DeviceIdentification;
+using Melvitia.CommunicationLibraryCommon.Protocols.OndraProtocols;
+using Melvitia.CommunicationLibraryCommon.Protocols.XPortFlashProtocol;
+using Melvitia.Types;
+
+namespace Melvitia.CommService.Stub
+{
+    /// <summary>
+    /// A simulated device: its identity and its memories (configuration, records, service
+    /// memory), and the answers to the operations on them.
+    /// </summary>
+    public class SimulatedDevice
+    {
+        #region Constants
+        /// <summary>
+        /// Size of a service memory page.
+        /// </summary>
+        public const int ServicePageSize = 256;
+        #endregion
+
+        #region Variables
+        private byte[] confMemory = new byte[0];
+        private byte[] deviceInfo = new byte[0];
+        private byte[] records = new byte[0];
+        private byte[] measured = new byte[0];
+        private readonly Dictionary<uint, byte[]> servicePages = new Dictionary<uint, byte[]>();
+        private readonly Dictionary<AreaEnum, byte[]> areas = new Dictionary<AreaEnum, byte[]>();
+        private byte nConf;
+        private TimeSpan clockOffset;
+        private bool isServiceMode;
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// Type of the device.
+        /// </summary>
+        public DevType DevType { get; }
+
+        /// <summary>
+        /// Connection the device answers at.
+        /// </summary>
+        public ConnectionIdent ConnIdent { get; }
+
+        /// <summary>
+        /// Serial number of the device.
+        /// </summary>
+        public int SerialNumber { get; }
+
+        /// <summary>
+        /// False while the device does not answer.
+        /// </summary>
+        public bool IsOnline { get; private set; }
+        #endregion
+
+        #region Constructors
+        /// <summary>
+        /// A device with empty memories.
+        /// </summary>
+        public SimulatedDevice(DevType devType, ConnectionIdent connIdent, int serialNumber, bool isOnline)
+        {
+            DevType = devType;
+            ConnIdent = connIdent;
+            SerialNumber = serialNumber;
+            IsOnline = isOnline;
+        }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Reads a devices file: one device a line, "type tcp:address:port[:MAC] serial
+        /// [offline]"; empty lines and lines starting with # are skipped.
+        /// </summary>
+        public static List<SimulatedDevice> LoadDevicesFile(string path)
+        {
+            var devices = new List<SimulatedDevice>();
+            foreach (string line in File.ReadAllLines(path).Select(l => l.Trim()))
+            {
+                if (line.Length == 0 || line.StartsWith("#"))
+                {
+                    continue;
+                }
+                string[] parts = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] conn = parts.Length < 3 ? new string[0] : parts[1].Split(':');
+                if (conn.Length < 3 || conn[0] != "tcp")
+                {
+                    throw new FormatException("Devices file " + path + ": cannot read the line \"" + line + "\".");
+                }
+                var connIdent = new ConnectionIdentTCPIP
+                {
+                    Address = conn[1],
+                    Port = int.Parse(conn[2]),
+                    MACAddress = conn.Length > 3 ? conn[3] : null
+                };
+                devices.Add(new SimulatedDevice((DevType)Enum.Parse(typeof(DevType), parts[0]), connIdent,
+                    int.Parse(parts[2]), !(parts.Length > 3 && parts[3] == "offline")));
+            }
+            return devices;
+        }
+
+        /// <summary>
+        /// Runs an operation on the device's memories and returns its response data, null for an
+        /// operation that returns none. Throws NotSupportedException for an operation the device
+        /// does not answer.
+        /// </summary>
+        public OpResponseData Execute(OpType opType, OpRequestData requestData)
+        {
+            lock (this)
+            {
+                switch (opType)
+                {
+                    case OpType.Ping:
+                        return Ping();
+                    case OpType.ChangeOfState:
+                        return DevType == DevType.ULogger
+                            ? new ULoggerReadCurrentDevStatesResponseData { PingResponseData = (ULoggerPingResponseData)Ping() }
+                            : null;
+                    case OpType.ReadConfiguration:
+                        return ReadConfiguration(requestData);
+                    case OpType.WriteConfiguration:
+                        WriteConfiguration(requestData);
+                        return null;
+                    case OpType.StartEditingConfiguration:
+                        return StartEditingConfiguration(requestData);
+                    case OpType.DownloadRecords:
+                    case OpType.ReadRecords:
+                        return ReadRecords(opType);
+                    case OpType.EraseDataMemory:
+                        records = new byte[0];
+                        return null;
+                    case OpType.Display:
+                    case OpType.LoraLogger_Display:
+                    case OpType.ReadRaw:
+                        return ReadMeasured(opType);
+                    case OpType.ServiceRead:
+                    case OpType.Flashmonitor_ServiceRead:
+                        return ServiceRead(opType, requestData);
+                    case OpType.ServiceWrite:
+                    case OpType.Flashmonitor_ServiceWrite:
+                        if (!(requestData is ServiceWriteRequestData writeRequest))
+                        {
+                            throw Unsupported(opType);
+                        }
+                        WriteService(writeRequest.Address, writeRequest.Data);
+                        return null;
+                    case OpType.EnterService:
+                        isServiceMode = true;
+                        return null;
+                    case OpType.LoraSensor_EnterToServiceMode:
+                        EnterLoraSensorMode(requestData as LoraSensorEnterServiceModeRequestData);
+                        return null;
+                    case OpType.LoraSensor_HardwareReset:
+                        isServiceMode = false;
+                        return null;
+                    case OpType.ClearCounterAndMinMaxValues:
+                    case OpType.ClearCounterMinMaxAndAlarmIndications:
+                    case OpType.DeactivateAlarms:
+                        return null;
+                    default:
+                        throw Unsupported(opType);
+                }
+            }
+        }
+
+        private OpResponseData Ping()
+        {
+            switch (DevType)
+            {
+                case DevType.ULogger:
+                    return new ULoggerPingResponseData { SerialNumber = SerialNumber };
+                case DevType.LoraSensor:
+                    return new LoraSensorPingResponseData
+                    {
+                        SerialNumber = SerialNumber,
+                        Scom = (byte)(isServiceMode ? 0x20 : 0),
+                        FW = new[] { InfoByte(0), InfoByte(1) },
+                        HwId = InfoByte(2),
+                        SwApi = InfoByte(3),
+                        CustId = 0xFF
+                    };
+                default:
+                    throw Unsupported(OpType.Ping);
+            }
+        }
+
+        private byte InfoByte(int index)
+        {
+            return index < deviceInfo.Length ? deviceInfo[index] : (byte)0;
+        }
+
+        private OpResponseData ReadConfiguration(OpRequestData requestData)
+        {
+            if (requestData is XPortReadConfRequestData xPortRequest)
+            {
+                byte[] area;
+                return new XPortReadConfResponseData { Data = areas.TryGetValue(xPortRequest.Area, out area) ? Copy(area) : new byte[0] };
+            }
+            switch (DevType)
+            {
+                case DevType.ULogger:
+                    return ReadULoggerConfiguration(requestData as ULoggerReadConfRequestData);
+                case DevType.Multilogger:
+                    return new MultiloggerReadConfResponseData { Data = Copy(confMemory) };
+                case DevType.LoraSensor:
+                    return new LoraSensorReadConfResponseData { ConfData = Copy(confMemory), NConf = nConf };
+                default:
+                    throw Unsupported(OpType.ReadConfiguration);
+            }
+        }
+
+        private ULoggerReadConfResponseData ReadULoggerConfiguration(ULoggerReadConfRequestData request)
+        {
+            bool withInfo = request != null
+                && (request.ReadDeviceInfoData || (request.SectionsMask & ULoggerProtocol.MemSectionsEnum.DEVINFO) != 0);
+            DateTime now = DateTime.Now;
+            return new ULoggerReadConfResponseData
+            {
+                ConfData = Copy(confMemory),
+                DeviceInfoData = withInfo ? Copy(deviceInfo) : null,
+                NConf = nConf,
+                RtcBasic = new ULoggerRtcBasicData { DtDevice = now + clockOffset, DtCommService = now }
+            };
+        }
+
+        private void WriteConfiguration(OpRequestData requestData)
+        {
+            switch (requestData)
+            {
+                case XPortWriteConfRequestData xPortRequest:
+                    areas[xPortRequest.Area] = Copy(xPortRequest.Data);
+                    return;
+                case ULoggerWriteConfRequestData uLoggerRequest:
+                    if (uLoggerRequest.WriteToRTCRequested && uLoggerRequest.WriteToRtcData != null)
+                    {
+                        clockOffset = uLoggerRequest.WriteToRtcData.DtDevice - uLoggerRequest.WriteToRtcData.DtCommService;
+                    }
+                    StoreConfiguration(uLoggerRequest.ConfData, uLoggerRequest.DeleteMeasuredDataRequested);
+                    return;
+                case MultiloggerWriteConfRequestData multiloggerRequest:
+                    StoreConfiguration(multiloggerRequest.ConfData, multiloggerRequest.DeleteMeasuredDataRequested);
+                    return;
+                case LoraSensorWriteConfRequestData loraSensorRequest:
+                    StoreConfiguration(loraSensorRequest.ConfData, false);
+                    return;
+                case SgxSensorWriteConfRequestData sgxSensorRequest:
+                    StoreConfiguration(sgxSensorRequest.ConfData, false);
+                    return;
+                default:
+                    throw Unsupported(OpType.WriteConfiguration);
+            }
+        }
+
+        private void StoreConfiguration(byte[] confData, bool deleteRecords)
+        {
+            confMemory = Copy(confData);
+            nConf++;
+            if (deleteRecords)
+            {
+                records = new byte[0];
+            }
+        }
+
+        private OpResponseData StartEditingConfiguration(OpRequestData requestData)
+        {
+            if (!(requestData is ULoggerKeepEditConfFromPcModeRequestData request))
+            {
+                return null;
+            }
+            return new ULoggerKeepEditConfFromPcModeResponseData
+            {
+                NConf = nConf,
+                readConfResponseData = request.ReadConfNoMatterNConfEquals || request.NConf != nConf
+                    ? ReadULoggerConfiguration(request.readConfRequestData)
+                    : null
+            };
+        }
+
+        private OpResponseData ReadRecords(OpType opType)
+        {
+            if (DevType != DevType.ULogger)
+            {
+                throw Unsupported(opType);
+            }
+            return new ULoggerReadDataMemoryResponseData
+            {
+                Data = Copy(records),
+                RamUcData = new byte[0],
+                OperatingLogData = new byte[0],
+                ReadConfDataULogger = ReadULoggerConfiguration(new ULoggerReadConfRequestData { ReadDeviceInfoData = true })
+            };
+        }
+
+        private OpResponseData ReadMeasured(OpType opType)
+        {
+            switch (DevType)
+            {
+                case DevType.ULogger when opType == OpType.Display:
+                    return new ULoggerReadCurrentMeasuredDataResponseData { Data = Copy(measured) };
+                case DevType.Multilogger when opType == OpType.Display:
+                    return new MultiloggerReadCurrentMeasuredDataResponseData();
+                case DevType.LoraSensor when opType == OpType.LoraLogger_Display:
+                    return new LoraSensorReadCurrentMeasuredDataResponseData();
+                case DevType.Sigfox when opType == OpType.ReadRaw:
+                    return new SgxSensorReadRawDataResponseData { Data = Copy(measured) };
+                default:
+                    throw Unsupported(opType);
+            }
+        }
+
+        private OpResponseData ServiceRead(OpType opType, OpRequestData requestData)
+        {
+            switch (requestData)
+            {
+                case ULoggerServiceReadRequestData uLoggerRequest:
+                    return new ULoggerServiceReadResponseData { Data = ReadService(uLoggerRequest.Address, uLoggerRequest.NumPages) };
+                case LoraSensorServiceReadRequestData loraSensorRequest:
+                    return new LoraSensorServiceReadResponseData { Data = ReadService(loraSensorRequest.Address, 1) };
+                default:
+                    throw Unsupported(opType);
+            }
+        }
+
+        /// <summary>
+        /// Reads pages of service memory from address on; bytes never written read 0xFF, as
+        /// erased flash does.
+        /// </summary>
+        private byte[] ReadService(uint address, int pages)
+        {
+            byte[] data = new byte[pages * ServicePageSize];
+            for (int i = 0; i < data.Length; i++)
+            {
+                uint at = address + (uint)i;
+                byte[] page;
+                data[i] = servicePages.TryGetValue(at / ServicePageSize, out page) ? page[at % ServicePageSize] : (byte)0xFF;
+            }
+            return data;
+        }
+
+        private void WriteService(uint address, byte[] data)
+        {
+            for (int i = 0; i < (data ?? new byte[0]).Length; i++)
+            {
+                uint at = address + (uint)i;
+                byte[] page;
+                if (!servicePages.TryGetValue(at / ServicePageSize, out page))
+                {
+                    page = Enumerable.Repeat((byte)0xFF, ServicePageSize).ToArray();
+                    servicePages[at / ServicePageSize] = page;
+                }
+                page[at % ServicePageSize] = data[i];
+            }
+        }
+
+        private void EnterLoraSensorMode(LoraSensorEnterServiceModeRequestData request)
+        {
+            if (request != null && request.Mode == LoraSensorEnterServiceModeEnum.LoraSensorSwitchOff)
+            {
+                IsOnline = false;
+            }
+            else
+            {
+                isServiceMode = true;
+            }
+        }
+
+        private NotSupportedException Unsupported(OpType opType)
+        {
+            return new NotSupportedException("The " + DevType + " " + SerialNumber + " does not answer the operation " + opType + ".");
+        }
+
+        private static byte[] Copy(byte[] data)
+        {
+            return data == null ? new byte[0] : (byte[])data.Clone();
+        }
+        #endregion
+    }
+}
