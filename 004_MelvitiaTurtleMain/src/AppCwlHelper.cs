@@ -9,6 +9,7 @@ namespace Melvitia.Turtle.Main {
 	using System;
 	using System.Collections.Generic;
 	using System.Collections.Specialized;
+	using System.Configuration;
 	using System.IO;
 	using System.Net;
 	using System.Security.Cryptography.X509Certificates;
@@ -22,6 +23,9 @@ namespace Melvitia.Turtle.Main {
 		private const string CWL_FILENAME = "cwl.xml";
 		public const string LIC_SERVER = "http://registration.example";
 		public const int LIC_SERVER_PORT = 80;
+
+		/// <summary>The registration server's address: the LicServer setting (appSettings), by default LIC_SERVER on LIC_SERVER_PORT.</summary>
+		public static string LicServer { get; set; } = ConfigurationManager.AppSettings["LicServer"] ?? new UriBuilder(LIC_SERVER) { Port = LIC_SERVER_PORT }.Uri.GetLeftPart(UriPartial.Authority);
 		public const string ACTIVATE_PAGE = "/Activate2D010334-2DCD-4F62-8282-7B4DCBDA22A3.aspx";
 		public const string DECTIVATE_PAGE = "/Deactivate7C5C15CF-9E14-4EAD-B2AF-1EA5AA312216.aspx";
 		private const int PING_TIMEOUT = 20000;
@@ -262,7 +266,7 @@ namespace Melvitia.Turtle.Main {
 			email = MelvitiaLicence.CleanInvalidXmlChars(email.Truncate(255));
 
 			//vytvoření URL aktivační stránky
-			UriBuilder uri = new UriBuilder(LIC_SERVER + ACTIVATE_PAGE) { Port = LIC_SERVER_PORT };
+			UriBuilder uri = new UriBuilder(LicServer + ACTIVATE_PAGE);
 			NameValueCollection queryPars = HttpUtility.ParseQueryString(uri.Query);
 			queryPars["reg_code"] = regCode;
 			queryPars["company"] = company;
@@ -412,7 +416,7 @@ namespace Melvitia.Turtle.Main {
 			email = MelvitiaLicence.CleanInvalidXmlChars(email.Truncate(255));
 
 			//vytvoření URL deaktivační stránky
-			UriBuilder uri = new UriBuilder(LIC_SERVER + DECTIVATE_PAGE) { Port = LIC_SERVER_PORT };
+			UriBuilder uri = new UriBuilder(LicServer + DECTIVATE_PAGE);
 			NameValueCollection queryPars = HttpUtility.ParseQueryString(uri.Query);
 			queryPars["deact_code"] = deactKey;
 			queryPars["company"] = company;
@@ -525,7 +529,7 @@ namespace Melvitia.Turtle.Main {
 		/// Ověří dostupnost licenčního serveru
 		/// </summary>
 		public static void PingLicServer() {
-			UriBuilder uri = new UriBuilder(LIC_SERVER) { Port = LIC_SERVER_PORT };
+			UriBuilder uri = new UriBuilder(LicServer);
 			string rUrl = uri.Uri.ToString();
 
 			//dotaz serveru - synchronní HTTP-GET

@@ -4,6 +4,7 @@ using System.Text;
 using System.ComponentModel;
 using System.Windows.Input;
 using System.Windows;
+using Melvitia.Turtle.Main.Containers;
 
 namespace Melvitia.Turtle.Main
 {

@@ -4,14 +4,13 @@ using Melvitia.VisionCommon;
 using System.IO;
 using Melvitia.Turtle.Main.Containers;
 using Melvitia.Turtle.Main.Models.ProgramSettings;
-using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels;
 
 namespace Melvitia.Turtle.Main
 {
     /// <summary>
     /// Logger for main
     /// </summary>
-    public  class FileLog : Log
+    public partial class FileLog : Log
     {
         #region Variables
         private static volatile FileLog instance;
@@ -92,14 +91,6 @@ namespace Melvitia.Turtle.Main
             }
         }
         
-        public static string DeviceViewModelToLogString(DeviceViewModel deviceVM)
-        {
-            if (deviceVM == null)
-                return Resources.StrLocal.FixMainLoggingDeviceViewModelNull2;
-
-            return string.Format(Resources.StrLocal.FmtMainLoggingDeviceType, deviceVM.Type, deviceVM.Desc);
-        }
-
         internal void SetLogType(LogTypeUserEnum logTypeUserEnum)
         {
             // Any value other than basic or all turns logging off.

@@ -1,5 +1,6 @@
 using System.Windows;
-using Melvitia.Turtle.Main.ViewModels.DesktopViewModels;
+using Melvitia.Turtle.Main.Containers;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.LicenceViewModels;
 
 namespace Melvitia.Turtle.Main
 {

@@ -1,9 +1,8 @@
 using System;
-using Melvitia.Turtle.Main.Views.Desktop;
-using Melvitia.Turtle.Main.ViewModels.Desktop;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels;
 using System.Windows;
 using Melvitia.VisionCommon;
+using Melvitia.Turtle.Main.Containers;
 
 namespace Melvitia.Turtle.Main
 {

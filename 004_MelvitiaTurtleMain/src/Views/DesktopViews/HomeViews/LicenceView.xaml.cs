@@ -1,8 +1,6 @@
 using System.Windows;
 using Melvitia.VisionCommon;
 using Melvitia.Types;
-using Melvitia.Common.NetStandard;
-using Melvitia.Turtle.Main.Managers;
 
 namespace Melvitia.Turtle.Main.Views.DesktopViews.HomeViews
 {
