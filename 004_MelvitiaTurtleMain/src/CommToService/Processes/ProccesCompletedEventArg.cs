@@ -7,7 +7,7 @@ namespace Melvitia.Turtle.Main.CommToService.Processes
     /// Raised when a process completes; the response data stays null when the parameterless
     /// constructor is used.
     /// </summary>
-    public class ProccesCompletedEventArg : EventArgs
+    public class ProcessCompletedEventArgs : EventArgs
     {
         #region Properties
 
@@ -17,8 +17,8 @@ namespace Melvitia.Turtle.Main.CommToService.Processes
 
         #region Constructor
 
-        public ProccesCompletedEventArg() { }
-        public ProccesCompletedEventArg(OpResponseData responseData)
+        public ProcessCompletedEventArgs() { }
+        public ProcessCompletedEventArgs(OpResponseData responseData)
         {
             this.ResponseData = responseData;
         }

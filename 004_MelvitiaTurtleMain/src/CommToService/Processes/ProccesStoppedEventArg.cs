@@ -6,7 +6,7 @@ namespace Melvitia.Turtle.Main.CommToService.Processes
     /// Raised when a process stops. The error is set only through the two-argument constructor, so
     /// it can be null even when the stop was caused by an error.
     /// </summary>
-    public class ProccesStoppedEventArg : EventArgs
+    public class ProcessStoppedEventArgs : EventArgs
     {
         #region Properties
 
@@ -18,12 +18,12 @@ namespace Melvitia.Turtle.Main.CommToService.Processes
 
         #region Constructor
 
-        public ProccesStoppedEventArg(bool stoppedByError)
+        public ProcessStoppedEventArgs(bool stoppedByError)
         {
             StoppedByError = stoppedByError;
         }
 
-        public ProccesStoppedEventArg(bool stoppedByError, Exception error)
+        public ProcessStoppedEventArgs(bool stoppedByError, Exception error)
         {
             StoppedByError = stoppedByError;
             Error = error;

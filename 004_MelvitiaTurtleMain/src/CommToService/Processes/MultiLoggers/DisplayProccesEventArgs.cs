@@ -7,13 +7,17 @@ namespace Melvitia.Turtle.Main.CommToService.Processes.MultiLoggers
     /// Carries the multilogger configuration together with the current measured data, so a handler
     /// can format the readings against their channel settings.
     /// </summary>
-    public class DisplayProccesEventArgs : System.EventArgs
+    public class MultiloggerDisplayProcessEventArgs : DisplayProcessEventArgs
     {
         #region Propertis
 
         public ConfigurationMultiLogger Configuration { get; set; }
 
-        public MultiloggerReadCurrentMeasuredDataResponseData CurrentMeasuredData { get; set; }
+        public new MultiloggerReadCurrentMeasuredDataResponseData CurrentMeasuredData
+        {
+            get { return base.CurrentMeasuredData as MultiloggerReadCurrentMeasuredDataResponseData; }
+            set { base.CurrentMeasuredData = value; }
+        }
 
         #endregion Properties
     }

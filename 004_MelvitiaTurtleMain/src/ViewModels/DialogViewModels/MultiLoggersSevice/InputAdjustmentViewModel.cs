@@ -314,7 +314,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
             readEEPROMProcess.Start();
         }
 
-        private void readEEPROMProcess_StoppedEvent(object source, ProccesStoppedEventArg e)
+        private void readEEPROMProcess_StoppedEvent(object source, ProcessStoppedEventArgs e)
         {
             // A stop without an error leaves the waiting panel in place; only an error replaces it
             // with a message and keeps writing disabled.
@@ -326,7 +326,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
             }
         }
 
-        private void readEEPROMProcess_CompletedEvent(object source, ProccesCompletedEventArg e)
+        private void readEEPROMProcess_CompletedEvent(object source, ProcessCompletedEventArgs e)
         {
             // The response is cast with "as", so a response of another type gives null and Decode
             // is then handed no data.
@@ -368,7 +368,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
             writeEEPROMProcess.Start();
         }
 
-        private void writeEEPROMProcess_StoppedEvent(object source, ProccesStoppedEventArg e)
+        private void writeEEPROMProcess_StoppedEvent(object source, ProcessStoppedEventArgs e)
         {
             if (e.StoppedByError)
             {
@@ -390,7 +390,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
             }
         }
 
-        private void writeEEPROMProcess_CompletedEvent(object source, ProccesCompletedEventArg e)
+        private void writeEEPROMProcess_CompletedEvent(object source, ProcessCompletedEventArgs e)
         {
             // After a write, SondData already holds the new K and Q, so another write without a
             // read works from the new line.

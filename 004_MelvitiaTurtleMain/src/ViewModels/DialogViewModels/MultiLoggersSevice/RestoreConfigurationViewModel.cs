@@ -190,7 +190,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
         /// <summary>
         /// Read config process - process was stopped
         /// </summary>
-        void readConfProcess_StoppedEvent(object source, ProccesStoppedEventArg e)
+        void readConfProcess_StoppedEvent(object source, ProcessStoppedEventArgs e)
         {
             // When reading the factory configuration fails there is nothing to write, so the
             // eeprom type ends at once. With the file type the data to write is already loaded, so
@@ -222,7 +222,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
         /// <summary>
         /// Read config process - process completed
         /// </summary>
-        void readConfProcess_CompletedEvent(object source, ProccesCompletedEventArg e)
+        void readConfProcess_CompletedEvent(object source, ProcessCompletedEventArgs e)
         {
             actualAction.State = ActionStateEnum.ok;
             readData = e.ResponseData as MultiloggerReadConfResponseData;
@@ -310,7 +310,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
         /// <summary>
         /// Download records - process finished with fail state
         /// </summary>
-        void downloadRecordsProcces_StoppedEvent(object source, ProccesStoppedEventArg e)
+        void downloadRecordsProcces_StoppedEvent(object source, ProcessStoppedEventArgs e)
         {
             // Only a No answer ends the restore here. Yes goes on to write the configuration even
             // though the records were not downloaded.
@@ -337,7 +337,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
         /// <summary>
         /// Download records -process finished with succefull end
         /// </summary>
-        void downloadRecordsProcces_CompletedEvent(object source, ProccesCompletedEventArg e)
+        void downloadRecordsProcces_CompletedEvent(object source, ProcessCompletedEventArgs e)
         {
             actualAction.State = ActionStateEnum.ok;
             // Downloaded records are handed to the logger view model before writing, because the
@@ -377,7 +377,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
         /// <summary>
         /// Write configuration process - process was stopped with fail state
         /// </summary>
-        void writeConfProcess_StoppedEvent(object source, ProccesStoppedEventArg e)
+        void writeConfProcess_StoppedEvent(object source, ProcessStoppedEventArgs e)
         {
             actualAction.State = ActionStateEnum.fail;
             EndRestoreConfiguration(false);
@@ -385,7 +385,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
         /// <summary>
         /// Write configuration process - process was end
         /// </summary>
-        void writeConfProcess_CompletedEvent(object source, ProccesCompletedEventArg e)
+        void writeConfProcess_CompletedEvent(object source, ProcessCompletedEventArgs e)
         {
             actualAction.State = ActionStateEnum.ok;
             // The final action has no process of its own and is added already marked ok, only so

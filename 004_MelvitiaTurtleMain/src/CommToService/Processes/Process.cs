@@ -1,0 +1,147 @@
+using System;
+using System.Threading;
+using Melvitia.ServiceUtils;
+using Melvitia.Turtle.Main.CommToService.Operations;
+using Melvitia.Turtle.Main.Resources;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels;
+
+namespace Melvitia.Turtle.Main.CommToService.Processes
+{
+    /// <summary>
+    /// A device job made of operations on the communication service. Start runs Work on its own
+    /// thread; at its end CompletedEvent or, after Stop or an error, StoppedEvent fires.
+    /// </summary>
+    public abstract class Process
+    {
+        #region Variables
+        protected DeviceViewModel deviceVM;
+        protected Exception processError;
+        private Thread thread;
+        private volatile bool isStopping;
+        private volatile bool stopByError;
+        #endregion
+
+        #region Properties
+        public DeviceViewModel DeviceVM { get { return deviceVM; } }
+
+        /// <summary>The operation that runs now, or ran last.</summary>
+        public Operation ActualOperation { get; protected set; }
+
+        /// <summary>Set by Work when an operation failed; the process then ends with StoppedEvent.</summary>
+        protected bool StopByError
+        {
+            get { return stopByError; }
+            set { stopByError = value; }
+        }
+
+        /// <summary>Set by Stop; Work ends at its next check.</summary>
+        protected bool IsStopping
+        {
+            get { return isStopping; }
+            set { isStopping = value; }
+        }
+
+        /// <summary>Work runs on the process's thread now.</summary>
+        public bool IsRunning { get { return thread != null && thread.IsAlive; } }
+        #endregion
+
+        #region Constructors
+        protected Process(DeviceViewModel deviceVM)
+        {
+            this.deviceVM = deviceVM;
+        }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Runs Work on a new thread, registered with CommWithSerManager while it runs.
+        /// </summary>
+        public virtual void Start()
+        {
+            IsStopping = false;
+            StopByError = false;
+            processError = null;
+            LoggingProcessState(StrLocal.FixMainLoggingProcessStarting, LogTypeEnum.General);
+
+            thread = new Thread(Run) { IsBackground = true, Name = GetType().FullName };
+            CommWithSerManager.Instance.AddProcess(this);
+            thread.Start();
+        }
+
+        /// <summary>
+        /// Stops the process: the running operation is cancelled and Work ends.
+        /// </summary>
+        public virtual void Stop()
+        {
+            LoggingProcessState(StrLocal.FixMainLoggingProcessStopping, LogTypeEnum.General);
+            IsStopping = true;
+            Operation operation = ActualOperation;
+            if (operation != null)
+                operation.Stop();
+        }
+
+        /// <summary>The job of the process; it runs on the process's thread.</summary>
+        protected abstract void Work();
+
+        /// <summary>The data CompletedEvent hands on: by default the last operation's result.</summary>
+        public virtual ProcessCompletedEventArgs GetCompletedEventArgs()
+        {
+            return new ProcessCompletedEventArgs(ActualOperation == null ? null : ActualOperation.ResultData);
+        }
+
+        /// <summary>Logs a state of the process with its device.</summary>
+        protected void LoggingProcessState(string state, LogTypeEnum logType)
+        {
+            FileLog.Instance.Append(logType, string.Format("{0} {1}: {2}", FileLog.DeviceViewModelToLogString(deviceVM), GetType().Name, state));
+        }
+
+        private void Run()
+        {
+            try
+            {
+                Work();
+            }
+            catch (Exception ex)
+            {
+                processError = ex;
+                StopByError = true;
+            }
+            finally
+            {
+                CommWithSerManager.Instance.RemoveProcess(this);
+            }
+
+            Operation operation = ActualOperation;
+            if (!StopByError && operation != null && (operation.IsError || operation.IsCancel))
+                StopByError = operation.IsError;
+
+            if (StopByError || IsStopping || (operation != null && operation.IsCancel))
+            {
+                Exception stopError = processError ?? (operation == null ? null : operation.Error);
+                if (StopByError)
+                    LoggingProcessState(string.Format(StrLocal.FmtMainLoggingProcessUnsuccesfully, GetType().Name) + (stopError == null ? "" : " " + stopError.Message), LogTypeEnum.Error);
+                else
+                    LoggingProcessState(StrLocal.FixMainLoggingProcessSuccesfullyCancel, LogTypeEnum.General);
+                StoppedEvent?.Invoke(this, new ProcessStoppedEventArgs(StopByError, stopError));
+            }
+            else
+            {
+                LoggingProcessState(StrLocal.FixMainLoggingProcessSuccesfullyDone, LogTypeEnum.General);
+                CompletedEvent?.Invoke(this, GetCompletedEventArgs());
+            }
+        }
+        #endregion
+
+        #region Events
+        public delegate void ProccesCompletedEventHandler(object source, ProcessCompletedEventArgs e);
+
+        public delegate void ProccesStoppedEventHandler(object source, ProcessStoppedEventArgs e);
+
+        /// <summary>Fires on the process's thread when Work has ended well.</summary>
+        public event ProccesCompletedEventHandler CompletedEvent;
+
+        /// <summary>Fires on the process's thread when the process was stopped or failed.</summary>
+        public event ProccesStoppedEventHandler StoppedEvent;
+        #endregion
+    }
+}
