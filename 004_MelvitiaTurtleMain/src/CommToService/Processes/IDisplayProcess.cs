@@ -1,8 +1,6 @@
 using Melvitia.Configuration.Types;
 using System;
 using Melvitia.Display.Models;
-using Melvitia.CommService.Common.Response;
-using Melvitia.Turtle.Main.CommToService.DataFromDevices.Snapshots;
 
 namespace Melvitia.Turtle.Main.CommToService.Processes
 {

@@ -3,7 +3,6 @@ using Melvitia.Turtle.Main.Resources;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Common;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels;
-using Melvitia.Turtle.Main.Views.DesktopViews.FileViewWindows;
 
 
 namespace Melvitia.Turtle.Main.CommToService.Operations.Commeter

@@ -1,6 +1,5 @@
 using System.ServiceModel;
 using Melvitia.ServiceUtils;
-using Melvitia.Turtle.Main.CommToService.DataFromDevices.Snapshots;
 using Melvitia.Turtle.Main.CommToService.Processes;
 using Melvitia.Turtle.Main.Helpers;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels;

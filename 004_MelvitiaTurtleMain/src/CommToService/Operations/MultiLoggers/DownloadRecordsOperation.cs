@@ -3,12 +3,10 @@ using Melvitia.CommService.Common;
 using Melvitia.CommService.Common.OperationThreads.Multilogger;
 using Melvitia.Exceptions;
 using Melvitia.Turtle.Main.Resources;
-using Melvitia.Turtle.Main.Services.ErrAction;
 using Melvitia.Turtle.Main.ViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Common;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels;
-using Melvitia.Turtle.Main.Views.DesktopViews.FileViewWindows;
 
 namespace Melvitia.Turtle.Main.CommToService.Operations.MultiLoggers
 {

@@ -1,7 +1,6 @@
 using System;
 using System.ServiceModel;
 using Melvitia.ServiceUtils;
-using Melvitia.Turtle.Main.CommToService.Status;
 using Melvitia.Turtle.Main.Resources;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels;
 using OpType = Melvitia.CommService.Common.OpType;

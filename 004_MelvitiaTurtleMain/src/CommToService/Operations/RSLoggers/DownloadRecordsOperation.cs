@@ -1,5 +1,4 @@
 using Melvitia.CommService.Common;
-using Melvitia.CommService.Common.OperationThreads.MultiLogger;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels;
 
 namespace Melvitia.Turtle.Main.CommToService.Operations.RSLoggers

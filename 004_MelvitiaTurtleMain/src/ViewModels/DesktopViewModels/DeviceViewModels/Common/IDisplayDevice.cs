@@ -1,4 +1,3 @@
-using Melvitia.Turtle.Main.CommToService.DataFromDevices.Snapshots;
 using Melvitia.Turtle.Main.CommToService.Processes;
 using System.Collections.ObjectModel;
 using System.Collections;

@@ -1,0 +1,499 @@
+using System;
+using System.IO;
+using System.Windows;
+using System.Windows.Input;
+using Melvitia.CommService.Common;
+using Melvitia.CommunicationLibrary.DeviceIdentification;
+using Melvitia.Configuration.Builder;
+using Melvitia.Configuration.ConfigurationGUI;
+using Melvitia.Exceptions;
+using Melvitia.MSXUtils;
+using Melvitia.ServiceUtils;
+using Melvitia.ServiceUtils.EventHandlers;
+using Melvitia.Turtle.Main.CommToService.Processes;
+using Melvitia.Turtle.Main.Containers;
+using Melvitia.Turtle.Main.Models;
+using Melvitia.Turtle.Main.Resources;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
+using Melvitia.Types;
+using Melvitia.VisionCommon;
+using UriahCommon.Enums;
+
+namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
+{
+    using Configuration = Melvitia.Configuration.Types.Configuration;
+
+    /// <summary>
+    /// A device in the desktop tree: its identity and connection state, the ping that keeps the
+    /// state fresh, logging, and the configuration flow (download, decode and show a configuration,
+    /// load it from a file, encode and write it, save it to a file) whose device-specific steps the
+    /// subclasses give by number.
+    /// </summary>
+    public abstract class DeviceViewModel : ItemViewModel, IDisposable
+    {
+        #region Variables
+        private int? serialNumber;
+        private string desc;
+        private bool isConnect;
+        private bool isGettingDeviceState;
+        private bool isForcedDisconnected;
+        private bool writingConf;
+        private DateTime lastConnectionTime;
+        private Configuration deviceInfoData;
+        private ConfigurationGUIController configurationGUIController;
+        private Process pingProcess;
+        private Process downloadConfigurationProcess;
+        protected Process writeConfigurationProcess;
+        private ConfigruationSourceTypeEnum writeConfSource;
+        private byte[] originalConfData;
+        #endregion
+
+        #region Properties
+        /// <summary>How the device is reached; the service runs operations for this ident.</summary>
+        public DeviceIdent CommunicationIdent { get; private set; }
+
+        public int? SerialNumber
+        {
+            get { return serialNumber; }
+            set
+            {
+                if (serialNumber != value)
+                {
+                    serialNumber = value;
+                    OnPropertyChanged("SerialNumber");
+                    OnPropertyChanged("DeviceId");
+                }
+            }
+        }
+
+        /// <summary>The name the user gave the device.</summary>
+        public string Desc
+        {
+            get { return desc; }
+            set
+            {
+                if (desc != value)
+                {
+                    desc = value;
+                    OnPropertyChanged("Desc");
+                    NewDeviceNameEvent?.Invoke(this, EventArgs.Empty);
+                }
+            }
+        }
+
+        /// <summary>The device's identification: model and serial number.</summary>
+        public string DeviceId
+        {
+            get { return SerialNumber == null ? Model : string.Format("{0} {1}", Model, SerialNumber); }
+        }
+
+        /// <summary>The configuration last read from the device.</summary>
+        public Configuration DeviceInfoData
+        {
+            get { return deviceInfoData; }
+            set
+            {
+                deviceInfoData = value;
+                OnPropertyChanged("DeviceInfoData");
+                WasRefreshedDeviceInfoData();
+            }
+        }
+
+        public bool IsConnect
+        {
+            get { return isConnect; }
+            set
+            {
+                if (isConnect == value)
+                    return;
+                isConnect = value;
+                OnPropertyChanged("IsConnect");
+                if (value)
+                {
+                    RefreshConnectionTime();
+                    ReconnectEvent?.Invoke(this, EventArgs.Empty);
+                }
+            }
+        }
+
+        /// <summary>The ping process runs now.</summary>
+        public bool IsGettingDeviceState
+        {
+            get { return isGettingDeviceState; }
+            private set { isGettingDeviceState = value; OnPropertyChanged("IsGettingDeviceState"); }
+        }
+
+        /// <summary>The user disconnected the device; the ping leaves it alone.</summary>
+        public bool IsForcedDisconnected
+        {
+            get { return isForcedDisconnected; }
+            set { isForcedDisconnected = value; OnPropertyChanged("IsForcedDisconnected"); }
+        }
+
+        /// <summary>The program keeps the connection (pings the device); false for a device that connects on its own.</summary>
+        public virtual bool IsControlledConnection { get { return true; } }
+
+        /// <summary>When the device last answered.</summary>
+        public DateTime LastConnectionTime
+        {
+            get { return lastConnectionTime; }
+            private set { lastConnectionTime = value; OnPropertyChanged("LastConnectionTime"); }
+        }
+
+        /// <summary>The autodownloader serves the device.</summary>
+        public bool IsAutodownload { get; private set; }
+
+        /// <summary>The device's communication API is older than the program's.</summary>
+        public OldCommApiCodeEnum? OldCommApiCode { get; set; }
+
+        /// <summary>The device belongs to another customer's ident.</summary>
+        public bool IsOtherCustID { get; set; }
+
+        /// <summary>The role of the user of the program.</summary>
+        public UserRoleEnum UserRole { get; set; }
+
+        /// <summary>A configuration is being written.</summary>
+        public bool WritingConf
+        {
+            get { return writingConf; }
+            set { writingConf = value; OnPropertyChanged("WritingConf"); }
+        }
+
+        /// <summary>The configuration shown in the configuration tab.</summary>
+        public ConfigurationGUIController ConfigurationGUIController
+        {
+            get { return configurationGUIController; }
+            set { configurationGUIController = value; OnPropertyChanged("ConfigurationGUIController"); }
+        }
+
+        public ICommand DownloadConfigurationCommand { get; private set; }
+        public ICommand WriteConfigurationCommand { get; private set; }
+        public ICommand SaveConfigurationCommand { get; private set; }
+        public ICommand CloseConfigurationCommand { get; private set; }
+
+        public abstract DevType Type { get; }
+        public abstract string Model { get; }
+        public abstract string PicturePath { get; }
+        public abstract string RecordIntervalInfo { get; }
+        public abstract bool IsFullLicence { get; }
+        public abstract DeviceSerieEnum? SerieId { get; }
+        public abstract string KeyIdent { get; }
+        public virtual bool IsMelvitiaCloud { get { return false; } }
+
+        /// <summary>The configuration read from the device is kept in a file before it is edited.</summary>
+        protected abstract bool WantToOrigConfToFile { get; }
+        #endregion
+
+        #region Constructors
+        protected DeviceViewModel(DeviceIdent deviceIdent)
+        {
+            CommunicationIdent = deviceIdent;
+            UserRole = UserRoleEnum.User;
+            DownloadConfigurationCommand = new RelayCommand(o => DownloadConfiguration());
+            WriteConfigurationCommand = new RelayCommand(o => WriteConfiguration(ConfigruationSourceTypeEnum.device));
+            SaveConfigurationCommand = new RelayCommand(o => SaveConfigurationToFile(o as string));
+            CloseConfigurationCommand = new RelayCommand(o => CloseConfiguration());
+        }
+        #endregion
+
+        #region Device state
+        /// <summary>
+        /// Pings the device and reads its state unless a ping runs already or the user disconnected
+        /// it.
+        /// </summary>
+        public void GetDeviceState()
+        {
+            if (IsGettingDeviceState || IsForcedDisconnected || IsDisposing)
+                return;
+
+            IsGettingDeviceState = true;
+            pingProcess = GetSpecificPingProcess();
+            pingProcess.CompletedEvent += pingProcess_CompletedEvent;
+            pingProcess.CompletedEvent += (s, e) => { IsConnect = true; IsGettingDeviceState = false; };
+            pingProcess.StoppedEvent += pingProcess_StoppedEvent;
+            pingProcess.Start();
+        }
+
+        /// <summary>The device's own ping process (an IPingProcess).</summary>
+        protected abstract Process GetSpecificPingProcess();
+
+        /// <summary>The device answered the ping: the subclass takes the state data.</summary>
+        protected abstract void pingProcess_CompletedEvent(object source, ProcessCompletedEventArgs e);
+
+        private void pingProcess_StoppedEvent(object source, ProcessStoppedEventArgs e)
+        {
+            if (e.StoppedByError)
+            {
+                IsConnect = false;
+                if (e.Error != null)
+                    Logging(LogTypeEnum.Error, StrLocal.FixMainLoggingErrorInPingProcessStoppedEvent + new ExcExplorer(e.Error).FullDebug);
+            }
+            IsGettingDeviceState = false;
+        }
+
+        /// <summary>Notes that the device answered now.</summary>
+        public void RefreshConnectionTime()
+        {
+            LastConnectionTime = DateTime.Now;
+        }
+
+        /// <summary>Takes whether the autodownloader serves the device.</summary>
+        public void RefreshAutodownloadState(bool isAutodownload)
+        {
+            IsAutodownload = isAutodownload;
+            OnPropertyChanged("IsAutodownload");
+        }
+
+        /// <summary>Called when DeviceInfoData changed.</summary>
+        internal virtual void WasRefreshedDeviceInfoData()
+        {
+            OnPropertyChanged("Model");
+            OnPropertyChanged("DeviceId");
+        }
+
+        /// <summary>Switches the device to its service mode.</summary>
+        public abstract void GoToServiceMode();
+        #endregion
+
+        #region Logging
+        /// <summary>Logs a message about the device.</summary>
+        public void Logging(LogTypeEnum type, string message)
+        {
+            FileLog.Instance.Append(type, FileLog.DeviceViewModelToLogString(this) + ": " + message);
+        }
+
+        /// <summary>Logs what the configuration builders and GUI report.</summary>
+        public void LogErrorEventHandler(object sender, LogMessageEventArgs e)
+        {
+            Logging(e.LogType, e.Message);
+        }
+        #endregion
+
+        #region Configuration: download
+        /// <summary>Reads the configuration from the device and shows it.</summary>
+        public void DownloadConfiguration()
+        {
+            Process process = Configuration_Download2_InitProcess();
+            if (process == null)
+                return;
+
+            downloadConfigurationProcess = process;
+            SetWaitingPnl(DesktopItemTypeEnum.Configuration, StrLocal.FixMainConfigGettingData);
+            process.CompletedEvent += downloadConfigurationProcess_Completed;
+            process.StoppedEvent += downloadConfigurationProcess_Stopped;
+            process.Start();
+        }
+
+        /// <summary>The process that reads the configuration (an IReadConfProcess), or null.</summary>
+        protected abstract Process Configuration_Download2_InitProcess();
+
+        /// <summary>Decodes the configuration that the device sent.</summary>
+        protected abstract bool Configuration_Download3_Decode(IReadConfResponseData confResponseData, out Configuration configuration, out ConfigurationBuilderError errorSummary);
+
+        /// <summary>Makes ConfigurationGUIController for the configuration read from the device.</summary>
+        protected abstract void Configuration_Download7_InitGUI(Configuration configuration);
+
+        /// <summary>
+        /// The configuration came: it is decoded, kept as DeviceInfoData (and in a file where the
+        /// device wants it) and shown in the configuration tab.
+        /// </summary>
+        internal void downloadConfigurationProcess_Completed(object sender, ProcessCompletedEventArgs e)
+        {
+            IReadConfResponseData responseData = e.ResponseData as IReadConfResponseData;
+            Configuration configuration;
+            ConfigurationBuilderError errorSummary;
+            if (responseData == null || !Configuration_Download3_Decode(responseData, out configuration, out errorSummary))
+            {
+                RemoveWaitingPnl();
+                Notify(ActionLevelEnum.warning, StrLocal.FixMainNotifyDownloadConfigUnsuccessful, StrLocal.FixMainDecodeErrors);
+                return;
+            }
+
+            originalConfData = responseData.ConfData;
+            DeviceInfoData = configuration;
+            if (WantToOrigConfToFile)
+                Configuration_SaveToFile(configuration, Path.Combine(TurtleConsts.Instance.DefaultDataFolder, string.Format("{0}_{1:yyyyMMdd_HHmmss}", DeviceId, DateTime.Now)));
+
+            InvokeOnWindow(() =>
+            {
+                Configuration_Download7_InitGUI(configuration);
+                ShowConfiguration(DesktopItemTypeEnum.Configuration, StrLocal.FixMainConfTabHeaderTitle);
+            });
+            RemoveWaitingPnl();
+            Notify(ActionLevelEnum.information, StrLocal.FixMainNotifyDownloadConfigCompleted, StrLocal.FixMainNotifyDownloadConfigCompletedDescription);
+        }
+
+        private void downloadConfigurationProcess_Stopped(object sender, ProcessStoppedEventArgs e)
+        {
+            RemoveWaitingPnl();
+            if (e.StoppedByError)
+            {
+                IsConnect = false;
+                Notify(ActionLevelEnum.warning, StrLocal.FixMainNotifyDownloadConfigUnsuccessful,
+                    e.Error == null ? StrLocal.FixMainNotifyDownloadConfigUnuccessfulDescription : new ExcExplorer(e.Error).UserMessage);
+            }
+        }
+        #endregion
+
+        #region Configuration: file
+        /// <summary>Loads a configuration file of the device and shows it.</summary>
+        public bool LoadConfigurationFromFile(string filePath)
+        {
+            MSXEntries msx;
+            Configuration configuration;
+            ConfigurationBuilderError errorSummary;
+            try
+            {
+                MSXStorage.LoadFromFile(filePath, out msx);
+            }
+            catch (Exception ex)
+            {
+                Notify(ActionLevelEnum.warning, StrLocal.FixMainNotifyCannotOpenFile, new ExcExplorer(ex).UserMessage);
+                return false;
+            }
+
+            if (!Configuration_LoadFromFile2_Decode(msx, out configuration, out errorSummary))
+            {
+                Notify(ActionLevelEnum.warning, StrLocal.FixMainNotifyCannotDecodeFile, StrLocal.FixMainNotifyCannotDecodeFileDescription1);
+                return false;
+            }
+
+            InvokeOnWindow(() =>
+            {
+                Configuration_LoadFromFile3_InitGUI(configuration);
+                ShowConfiguration(DesktopItemTypeEnum.Configuration, StrLocal.FixMainConfTabFromFileHeaderTitle);
+            });
+            return true;
+        }
+
+        /// <summary>Decodes a configuration file of the device.</summary>
+        protected abstract bool Configuration_LoadFromFile2_Decode(MSXEntries msx, out Configuration configuration, out ConfigurationBuilderError errorSummary);
+
+        /// <summary>Makes ConfigurationGUIController for the configuration loaded from a file.</summary>
+        protected abstract void Configuration_LoadFromFile3_InitGUI(Configuration configuration);
+
+        /// <summary>Saves the configuration to the file.</summary>
+        protected abstract bool Configuration_SaveToFile(Configuration configuration, string filePath);
+
+        /// <summary>Saves the shown configuration to the file.</summary>
+        public void SaveConfigurationToFile(string filePath)
+        {
+            if (ConfigurationGUIController == null || string.IsNullOrEmpty(filePath))
+                return;
+            if (Configuration_SaveToFile(ConfigurationGUIController.Configuration, filePath))
+                Notify(ActionLevelEnum.information, StrLocal.FixMainNotifyConfigWrittenToFile, filePath);
+        }
+        #endregion
+
+        #region Configuration: write
+        /// <summary>Encodes the shown configuration and writes it to the device.</summary>
+        public void WriteConfiguration(ConfigruationSourceTypeEnum confSource)
+        {
+            if (ConfigurationGUIController == null || WritingConf)
+                return;
+
+            Configuration configuration = ConfigurationGUIController.Configuration;
+            byte[] dataToWrite;
+            ConfigurationBuilderError errorSummary;
+            if (!Configurtaion_Encode(originalConfData, configuration, out dataToWrite, out errorSummary))
+            {
+                Notify(ActionLevelEnum.warning, StrLocal.FixMainNotifyCannotApplyConfigNow, StrLocal.FixMainDecodeErrors);
+                return;
+            }
+
+            writeConfSource = confSource;
+            writeConfigurationProcess = Configuration_Write_InitProcess(confSource);
+            if (writeConfigurationProcess is IWriteConfigurationProcess)
+                ((IWriteConfigurationProcess)writeConfigurationProcess).SetWriteConfData(
+                    Configuration_Write_SetRequestData(dataToWrite, configuration, false, false, confSource));
+
+            WritingConf = true;
+            SetWaitingPnl(DesktopItemTypeEnum.Configuration, StrLocal.FixMainConfigWritingData);
+            writeConfigurationProcess.CompletedEvent += (s, e) => WriteConfigurationCompleted(e);
+            writeConfigurationProcess.StoppedEvent += writeConfigurationProcess_Stopped;
+            writeConfigurationProcess.Start();
+        }
+
+        /// <summary>Encodes the configuration into the device's memory image.</summary>
+        protected abstract bool Configurtaion_Encode(byte[] originalData, Configuration configuration, out byte[] dataToWrite, out ConfigurationBuilderError errorSummary);
+
+        /// <summary>The process that writes the configuration.</summary>
+        protected abstract Process Configuration_Write_InitProcess(ConfigruationSourceTypeEnum confSource);
+
+        /// <summary>The request data of the write.</summary>
+        protected abstract OpRequestData Configuration_Write_SetRequestData(byte[] dataToWrite, Configuration configuration, bool readMeasuredDataRequested, bool deleteMeasuredDataRequested, ConfigruationSourceTypeEnum confSource);
+
+        /// <summary>The configuration was written: the device's configuration is read again.</summary>
+        protected virtual void WriteConfigurationCompleted(ProcessCompletedEventArgs processData)
+        {
+            WritingConf = false;
+            RemoveWaitingPnl();
+            Notify(ActionLevelEnum.information, StrLocal.FixMainNotifyConfigWrittenSuccessful, null);
+            if (writeConfSource == ConfigruationSourceTypeEnum.device)
+                DownloadConfiguration();
+        }
+
+        private void writeConfigurationProcess_Stopped(object sender, ProcessStoppedEventArgs e)
+        {
+            WritingConf = false;
+            RemoveWaitingPnl();
+            if (e.StoppedByError)
+                Notify(ActionLevelEnum.warning, StrLocal.FixMainNotifyCannotApplyConfigNow,
+                    e.Error == null ? StrLocal.FixMainDlgDeviceDisconnectRepeatOperation : new ExcExplorer(e.Error).UserMessage);
+        }
+
+        /// <summary>Closes the configuration tab.</summary>
+        public void CloseConfiguration()
+        {
+            RemoveTabItem(DesktopItemTypeEnum.Configuration);
+            ConfigurationGUIController = null;
+        }
+        #endregion
+
+        #region Helpers
+        private void ShowConfiguration(DesktopItemTypeEnum type, string headerTitle)
+        {
+            TabItemViewModel old = GetDesktopByType(type);
+            if (old != null)
+                RemoveTabItem(old);
+            AddTabItem(new SimpleTabItemViewModel(type, ConfigurationGUIController.MainView) { HeaderTitle = headerTitle, IsSelected = true });
+        }
+
+        private void Notify(ActionLevelEnum level, string title, string description)
+        {
+            NotifyCentrumContainer.NotifyCentrum.AddAction(new NotifyCentrumItemModel(level, title, description) { DeviceDesc = Desc });
+        }
+
+        private static void InvokeOnWindow(Action action)
+        {
+            if (Application.Current != null)
+                Application.Current.Dispatcher.Invoke(action);
+            else
+                action();
+        }
+
+        public override string ToString()
+        {
+            return FileLog.DeviceViewModelToLogString(this);
+        }
+
+        public override void Dispose()
+        {
+            if (pingProcess != null)
+                pingProcess.Stop();
+            if (downloadConfigurationProcess != null)
+                downloadConfigurationProcess.Stop();
+            ConfigurationGUIController = null;
+            base.Dispose();
+        }
+        #endregion
+
+        #region Events
+        /// <summary>The device connected again after it was lost.</summary>
+        public event EventHandler ReconnectEvent;
+
+        /// <summary>The user renamed the device.</summary>
+        public event EventHandler NewDeviceNameEvent;
+        #endregion
+    }
+}
