@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Melvitia.CommService.Common;
@@ -12,11 +13,15 @@ using Melvitia.ServiceUtils;
 using Melvitia.ServiceUtils.EventHandlers;
 using Melvitia.Turtle.Main.CommToService.Processes;
 using Melvitia.Turtle.Main.Containers;
+using Melvitia.Turtle.Main.Autodownloader;
 using Melvitia.Turtle.Main.Models;
+using Melvitia.Turtle.Main.Models.ProgramSettings.ProgramSettingsModels;
+using Melvitia.Turtle.Main.Models.ProgramSettings.ProgramSettingsModels.PropertiesByDeviceModels;
 using Melvitia.Turtle.Main.Resources;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
 using Melvitia.Types;
 using Melvitia.VisionCommon;
+using Melvitia.Turtle.Main.CommToService;
 using UriahCommon.Enums;
 
 namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
@@ -38,7 +43,9 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         private bool isGettingDeviceState;
         private bool isForcedDisconnected;
         private bool writingConf;
-        private DateTime lastConnectionTime;
+        private DateTime connectedSince;
+        private bool isAutodownload;
+        private bool isOldCommApi;
         private Configuration deviceInfoData;
         private ConfigurationGUIController configurationGUIController;
         private Process pingProcess;
@@ -46,6 +53,10 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         protected Process writeConfigurationProcess;
         private ConfigruationSourceTypeEnum writeConfSource;
         private byte[] originalConfData;
+        /// <summary>The configuration tab, while one is open.</summary>
+        internal SimpleTabItemViewModel configurationTab;
+        /// <summary>The device's firmware, from its ping or its device information.</summary>
+        protected FirmwareMelvitiaType fw;
         #endregion
 
         #region Properties
@@ -61,7 +72,6 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
                 {
                     serialNumber = value;
                     OnPropertyChanged("SerialNumber");
-                    OnPropertyChanged("DeviceId");
                 }
             }
         }
@@ -76,16 +86,13 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
                 {
                     desc = value;
                     OnPropertyChanged("Desc");
-                    NewDeviceNameEvent?.Invoke(this, EventArgs.Empty);
+                    NewDeviceNameEvent?.Invoke(this, new NewDeviceNameEventArgs(value));
                 }
             }
         }
 
-        /// <summary>The device's identification: model and serial number.</summary>
-        public string DeviceId
-        {
-            get { return SerialNumber == null ? Model : string.Format("{0} {1}", Model, SerialNumber); }
-        }
+        /// <summary>The device's id in the cloud, once the cloud knows it.</summary>
+        public int? DeviceId { get; set; }
 
         /// <summary>The configuration last read from the device.</summary>
         public Configuration DeviceInfoData
@@ -110,7 +117,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
                 OnPropertyChanged("IsConnect");
                 if (value)
                 {
-                    RefreshConnectionTime();
+                    connectedSince = DateTime.Now;
                     ReconnectEvent?.Invoke(this, EventArgs.Empty);
                 }
             }
@@ -120,7 +127,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         public bool IsGettingDeviceState
         {
             get { return isGettingDeviceState; }
-            private set { isGettingDeviceState = value; OnPropertyChanged("IsGettingDeviceState"); }
+            protected set { isGettingDeviceState = value; OnPropertyChanged("IsGettingDeviceState"); }
         }
 
         /// <summary>The user disconnected the device; the ping leaves it alone.</summary>
@@ -130,21 +137,48 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
             set { isForcedDisconnected = value; OnPropertyChanged("IsForcedDisconnected"); }
         }
 
-        /// <summary>The program keeps the connection (pings the device); false for a device that connects on its own.</summary>
-        public virtual bool IsControlledConnection { get { return true; } }
-
-        /// <summary>When the device last answered.</summary>
-        public DateTime LastConnectionTime
+        /// <summary>
+        /// The program holds the connection only for the time the device type's connection settings
+        /// give; then the device is disconnected until the user connects it again.
+        /// </summary>
+        public bool IsControlledConnection
         {
-            get { return lastConnectionTime; }
-            private set { lastConnectionTime = value; OnPropertyChanged("LastConnectionTime"); }
+            get
+            {
+                DeviceConnectionSettingsModel settings = ConnectionSettings;
+                return settings != null && settings.IsControlledConnection;
+            }
         }
 
-        /// <summary>The autodownloader serves the device.</summary>
-        public bool IsAutodownload { get; private set; }
+        /// <summary>How long the device has been connected.</summary>
+        public TimeSpan ConnectionTime
+        {
+            get { return IsConnect ? DateTime.Now - connectedSince : TimeSpan.Zero; }
+        }
 
-        /// <summary>The device's communication API is older than the program's.</summary>
-        public OldCommApiCodeEnum? OldCommApiCode { get; set; }
+        /// <summary>The autodownloader's configuration holds the device.</summary>
+        public bool IsAutodownload
+        {
+            get { return isAutodownload; }
+            private set
+            {
+                if (isAutodownload != value)
+                {
+                    isAutodownload = value;
+                    OnPropertyChanged("IsAutodownload");
+                }
+            }
+        }
+
+        /// <summary>The device speaks another communication API than the program knows.</summary>
+        public bool IsOldCommApi
+        {
+            get { return isOldCommApi; }
+            set { isOldCommApi = value; OnPropertyChanged("IsOldCommApi"); }
+        }
+
+        /// <summary>Why the API is not known (an OldCommApiCodeEnum name).</summary>
+        public string OldCommApiCode { get; set; }
 
         /// <summary>The device belongs to another customer's ident.</summary>
         public bool IsOtherCustID { get; set; }
@@ -180,6 +214,29 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         public abstract string KeyIdent { get; }
         public virtual bool IsMelvitiaCloud { get { return false; } }
 
+        /// <summary>The connection settings of the device's type, from the program settings.</summary>
+        private DeviceConnectionSettingsModel ConnectionSettings
+        {
+            get
+            {
+                PropertiesByDeviceModel properties = ProgramSettingsContainer.ProgramSettings == null ? null : ProgramSettingsContainer.ProgramSettings.PropertiesByDeviceModel;
+                if (properties == null)
+                    return null;
+                DevicePropertiesModel device;
+                switch (Type)
+                {
+                    case DevType.ULogger: device = properties.UloggerProperties; break;
+                    case DevType.Multilogger: device = properties.MultiloggerProperties; break;
+                    case DevType.RSLogger: device = properties.RSloggerProperties; break;
+                    case DevType.Commeter: device = properties.CommeterProperties; break;
+                    case DevType.LoraSensor: device = properties.LoraSensorProperties; break;
+                    case DevType.Sigfox: device = properties.SgxSensorProperties; break;
+                    default: device = null; break;
+                }
+                return device == null ? null : device.ConnectionSettingsModel;
+            }
+        }
+
         /// <summary>The configuration read from the device is kept in a file before it is edited.</summary>
         protected abstract bool WantToOrigConfToFile { get; }
         #endregion
@@ -209,7 +266,6 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
             IsGettingDeviceState = true;
             pingProcess = GetSpecificPingProcess();
             pingProcess.CompletedEvent += pingProcess_CompletedEvent;
-            pingProcess.CompletedEvent += (s, e) => { IsConnect = true; IsGettingDeviceState = false; };
             pingProcess.StoppedEvent += pingProcess_StoppedEvent;
             pingProcess.Start();
         }
@@ -217,7 +273,10 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         /// <summary>The device's own ping process (an IPingProcess).</summary>
         protected abstract Process GetSpecificPingProcess();
 
-        /// <summary>The device answered the ping: the subclass takes the state data.</summary>
+        /// <summary>
+        /// The device answered the ping: the subclass takes the state data, then sets IsConnect and
+        /// clears IsGettingDeviceState.
+        /// </summary>
         protected abstract void pingProcess_CompletedEvent(object source, ProcessCompletedEventArgs e);
 
         private void pingProcess_StoppedEvent(object source, ProcessStoppedEventArgs e)
@@ -231,28 +290,45 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
             IsGettingDeviceState = false;
         }
 
-        /// <summary>Notes that the device answered now.</summary>
+        /// <summary>
+        /// Shows the connection time; a controlled connection held for its time is disconnected.
+        /// </summary>
         public void RefreshConnectionTime()
         {
-            LastConnectionTime = DateTime.Now;
+            if (!IsConnect)
+                return;
+            OnPropertyChanged("ConnectionTime");
+
+            DeviceConnectionSettingsModel settings = ConnectionSettings;
+            if (settings != null && settings.IsControlledConnection && settings.HowLongHoldConnectionTime > TimeSpan.Zero
+                && ConnectionTime >= settings.HowLongHoldConnectionTime)
+            {
+                IsForcedDisconnected = true;
+                IsConnect = false;
+            }
         }
 
-        /// <summary>Takes whether the autodownloader serves the device.</summary>
-        public void RefreshAutodownloadState(bool isAutodownload)
+        /// <summary>Reads whether the autodownloader's configuration holds the device.</summary>
+        public void RefreshAutodownloadState()
         {
-            IsAutodownload = isAutodownload;
-            OnPropertyChanged("IsAutodownload");
+            AutodownloaderConfigurator configurator = AutodownloaderConfigurator.Instance;
+            lock (configurator.loadingLocker)
+            {
+                IsAutodownload = configurator.IsLoaded && configurator.Conf != null
+                    && configurator.Conf.DeviceConfs.Any(w => w.DevIdent.ConnIdent.EqualsConn(CommunicationIdent.ConnIdent));
+            }
         }
 
         /// <summary>Called when DeviceInfoData changed.</summary>
         internal virtual void WasRefreshedDeviceInfoData()
         {
             OnPropertyChanged("Model");
-            OnPropertyChanged("DeviceId");
         }
 
-        /// <summary>Switches the device to its service mode.</summary>
-        public abstract void GoToServiceMode();
+        /// <summary>Switches the device to its service mode; a device without one does nothing.</summary>
+        public virtual void GoToServiceMode()
+        {
+        }
         #endregion
 
         #region Logging
@@ -366,14 +442,24 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
             return true;
         }
 
-        /// <summary>Decodes a configuration file of the device.</summary>
-        protected abstract bool Configuration_LoadFromFile2_Decode(MSXEntries msx, out Configuration configuration, out ConfigurationBuilderError errorSummary);
+        /// <summary>Decodes a configuration file of the device; a device without files decodes none.</summary>
+        protected virtual bool Configuration_LoadFromFile2_Decode(MSXEntries msx, out Configuration configuration, out ConfigurationBuilderError errorSummary)
+        {
+            configuration = null;
+            errorSummary = null;
+            return false;
+        }
 
         /// <summary>Makes ConfigurationGUIController for the configuration loaded from a file.</summary>
-        protected abstract void Configuration_LoadFromFile3_InitGUI(Configuration configuration);
+        protected virtual void Configuration_LoadFromFile3_InitGUI(Configuration configuration)
+        {
+        }
 
-        /// <summary>Saves the configuration to the file.</summary>
-        protected abstract bool Configuration_SaveToFile(Configuration configuration, string filePath);
+        /// <summary>Saves the configuration to the file; a device without files saves none.</summary>
+        protected virtual bool Configuration_SaveToFile(Configuration configuration, string filePath)
+        {
+            return false;
+        }
 
         /// <summary>Saves the shown configuration to the file.</summary>
         public void SaveConfigurationToFile(string filePath)
@@ -414,8 +500,13 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
             writeConfigurationProcess.Start();
         }
 
-        /// <summary>Encodes the configuration into the device's memory image.</summary>
-        protected abstract bool Configurtaion_Encode(byte[] originalData, Configuration configuration, out byte[] dataToWrite, out ConfigurationBuilderError errorSummary);
+        /// <summary>Encodes the configuration into the device's memory image; by default it is not encoded.</summary>
+        protected virtual bool Configurtaion_Encode(byte[] originalData, Configuration configuration, out byte[] dataToWrite, out ConfigurationBuilderError errorSummary)
+        {
+            dataToWrite = null;
+            errorSummary = null;
+            return false;
+        }
 
         /// <summary>The process that writes the configuration.</summary>
         protected abstract Process Configuration_Write_InitProcess(ConfigruationSourceTypeEnum confSource);
@@ -445,18 +536,40 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         /// <summary>Closes the configuration tab.</summary>
         public void CloseConfiguration()
         {
-            RemoveTabItem(DesktopItemTypeEnum.Configuration);
-            ConfigurationGUIController = null;
+            CloseConfiguration(configurationTab, ConfigurationGUIController, true);
+        }
+
+        /// <summary>
+        /// Leaves the configuration: an edit mode on the device ends, the controller goes; the tab
+        /// is removed, or kept for the configuration that comes next.
+        /// </summary>
+        internal void CloseConfiguration(TabItemViewModel confTab, ConfigurationGUIController controller, bool removeTab)
+        {
+            if (controller != null && controller.MainViewModel.IsEditMode)
+                CommWithSerManager.Instance.StopProcess(this, typeof(IConfigurationWithEditModeProcess));
+            if (controller == ConfigurationGUIController)
+                ConfigurationGUIController = null;
+            if (removeTab && confTab != null)
+            {
+                RemoveTabItem(confTab);
+                if (confTab == configurationTab)
+                    configurationTab = null;
+            }
         }
         #endregion
 
         #region Helpers
         private void ShowConfiguration(DesktopItemTypeEnum type, string headerTitle)
         {
-            TabItemViewModel old = GetDesktopByType(type);
-            if (old != null)
-                RemoveTabItem(old);
-            AddTabItem(new SimpleTabItemViewModel(type, ConfigurationGUIController.MainView) { HeaderTitle = headerTitle, IsSelected = true });
+            if (configurationTab != null && tabs.Contains(configurationTab))
+            {
+                configurationTab.SetContent(ConfigurationGUIController.MainView);
+                configurationTab.HeaderTitle = headerTitle;
+                SelectedTab = configurationTab;
+                return;
+            }
+            configurationTab = new SimpleTabItemViewModel(type, ConfigurationGUIController.MainView) { HeaderTitle = headerTitle, IsSelected = true, CanClose = true };
+            AddTabItem(configurationTab);
         }
 
         private void Notify(ActionLevelEnum level, string title, string description)
@@ -493,7 +606,21 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         public event EventHandler ReconnectEvent;
 
         /// <summary>The user renamed the device.</summary>
-        public event EventHandler NewDeviceNameEvent;
+        public event NewDeviceNameEventHandler NewDeviceNameEvent;
         #endregion
+    }
+
+    /// <summary>Handles NewDeviceNameEvent.</summary>
+    public delegate void NewDeviceNameEventHandler(object sender, NewDeviceNameEventArgs e);
+
+    /// <summary>The device's new name.</summary>
+    public class NewDeviceNameEventArgs : EventArgs
+    {
+        public string Desc { get; private set; }
+
+        public NewDeviceNameEventArgs(string desc)
+        {
+            Desc = desc;
+        }
     }
 }
