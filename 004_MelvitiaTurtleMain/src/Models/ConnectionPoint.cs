@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO.Ports;
 using System.Xml.Serialization;
-using Melvitia.CommunicationLibrary.Devices.Ethernet;
-using Melvitia.CommunicationLibrary.USB;
 
 namespace Melvitia.Turtle.Main.Models
 {

@@ -14,7 +14,6 @@ using System.IO;
 using Microsoft.Win32;
 using Melvitia.RecordCodecs;
 using Melvitia.Turtle.ControlLibrary.UserControls.ConfigurationEditors;
-using Melvitia.CommService.Common.OperationThreads.MSXServices;
 using Melvitia.Configuration.Types.Multilogger;
 using Melvitia.Configuration.Builder.Multilogger;
 using Melvitia.Turtle.ControlLibrary.EventHandlers;

@@ -4,7 +4,7 @@ using Melvitia.Configuration.ConfigurationGUI.ViewModels;
 using Melvitia.Configuration.Types;
 using Melvitia.CommService.Common;
 using Melvitia.CommService.Common.OperationThreads.ULogger;
-using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols;
+using Melvitia.CommunicationLibraryCommon.Protocols.OndraProtocols;
 using Melvitia.Exceptions;
 using Melvitia.MSXUtils;
 using Melvitia.Turtle.ControlLibrary.EventHandlers;

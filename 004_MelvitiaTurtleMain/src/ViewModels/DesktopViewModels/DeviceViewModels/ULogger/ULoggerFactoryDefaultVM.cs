@@ -3,7 +3,7 @@ using Melvitia.Configuration.Builder.ULogger;
 using Melvitia.Configuration.Types;
 using Melvitia.Configuration.Types.ULogger;
 using Melvitia.CommService.Common.OperationThreads.ULogger;
-using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols;
+using Melvitia.CommunicationLibraryCommon.Protocols.OndraProtocols;
 using Melvitia.MSXUtils;
 using Melvitia.ServiceUtils.EventHandlers;
 using Melvitia.Turtle.Main.CommToService.Processes;

@@ -1,4 +1,3 @@
-using Melvitia.CommService.Common.Enums;
 using Melvitia.CommService.Common.OperationThreads.SgxSensor;
 using Melvitia.ServiceUtils;
 using Melvitia.Turtle.Main.CommToService.Operations;

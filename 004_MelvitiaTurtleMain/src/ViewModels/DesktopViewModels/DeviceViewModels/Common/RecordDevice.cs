@@ -1,0 +1,222 @@
+using System;
+using System.Linq;
+using System.Windows.Input;
+using Melvitia.CommService.Common;
+using Melvitia.Exceptions;
+using Melvitia.Turtle.Main.CommToService.Processes;
+using Melvitia.Turtle.Main.Containers;
+using Melvitia.Turtle.Main.Models;
+using Melvitia.Turtle.Main.Resources;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
+using Melvitia.Turtle.Main.ViewModels.DialogViewModels;
+
+namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Common
+{
+    /// <summary>
+    /// The records part of a device: downloading the records into a file shown in the device,
+    /// erasing the device's memory and clearing its counter. The state goes through the device's
+    /// properties, so that it notifies.
+    /// </summary>
+    public class RecordDevice : IDisposable
+    {
+        #region Variables
+        private readonly DeviceViewModel deviceVM;
+        private readonly IRecordsDevice records;
+        private Process downloadProcess;
+        private Process eraseProcess;
+        private Process clearCounterProcess;
+        #endregion
+
+        #region Properties
+        public bool DownloadingRecords { get; set; }
+        public double DownloadingRecordsProgress { get; set; }
+        public bool EraseDataAfterDownLoad { get; set; }
+        public bool ErasingMemory { get; set; }
+        public double ErasingRecordsProgress { get; set; }
+        public bool IsLogging { get; set; }
+        public bool ReadingRecord { get; set; }
+        public int RamOccupation { get; set; }
+        public bool ClearingCounter { get; set; }
+        public double ClearingCounterProgress { get; set; }
+
+        /// <summary>The user may erase the device's records.</summary>
+        public Func<bool> HasRightToEraseRecord { get; set; }
+
+        /// <summary>The records may be erased after they were downloaded.</summary>
+        public Func<bool> CanErasaRecordAfterDownloadFunc { get; set; }
+
+        public ICommand DownloadRecordsCommand { get; private set; }
+        public ICommand EraseRecordsCommand { get; private set; }
+        public ICommand ClearCounterCommand { get; private set; }
+        #endregion
+
+        #region Constructors
+        /// <param name="deviceVM">the device, an IRecordsDevice</param>
+        public RecordDevice(DeviceViewModel deviceVM)
+        {
+            if (!(deviceVM is IRecordsDevice))
+                throw new ArgumentException("The device must implement IRecordsDevice.", "deviceVM");
+            this.deviceVM = deviceVM;
+            records = (IRecordsDevice)deviceVM;
+
+            DownloadRecordsCommand = new RelayCommand(o => StartDownloadRecords(true));
+            EraseRecordsCommand = new RelayCommand(o =>
+            {
+                if (BlockingDialogViewModelContainer.Instance.Show(DialogModeEnum.YesNo, StrLocal.FixMainDlgEraseDataTitle, StrLocal.FixMainDlgEraseDataMessage) == DialogResultEnum.Yes)
+                    EraseRecords();
+            });
+            ClearCounterCommand = new RelayCommand(o => ClearCounter());
+        }
+        #endregion
+
+        #region Methods
+        /// <summary>Downloads the records and, when asked, erases them afterwards.</summary>
+        public void DownloadDataAndErase()
+        {
+            records.EraseDataAfterDownLoad = true;
+            StartDownloadRecords(true);
+        }
+
+        /// <summary>
+        /// Downloads the device's records; they are saved to a file that opens in the device.
+        /// </summary>
+        /// <param name="usedDefaultFileName">the file is named by date and time (no note)</param>
+        public void StartDownloadRecords(bool usedDefaultFileName)
+        {
+            if (records.DownloadingRecords)
+                return;
+
+            downloadProcess = records.GetDownloadRecordsProcess() as Process;
+            if (downloadProcess == null)
+                return;
+
+            Run(downloadProcess, busy => records.DownloadingRecords = busy, progress => records.DownloadingRecordsProgress = progress,
+                e => DownloadRecordsCompleted(e.ResponseData),
+                (s, e) => NotifyStopped(e, StrLocal.FixMainNotifyDownloadUnsuccessful, StrLocal.FixMainNotifyDownloadUnsuccessfulDescription));
+        }
+
+        /// <summary>
+        /// The records came: they are saved to the data folder and the file opens in the device;
+        /// then they are erased where that was asked.
+        /// </summary>
+        public void DownloadRecordsCompleted(OpResponseData responseData)
+        {
+            records.DownloadingRecords = false;
+            records.DownloadingRecordsProgress = 100;
+
+            IRecordsResponseData recordsData = responseData as IRecordsResponseData;
+            if (recordsData == null)
+            {
+                Notify(ActionLevelEnum.warning, StrLocal.FixMainNotifyDownloadUnsuccessful, StrLocal.FixMainNotifyDownloadUnsuccessfulDescription);
+                return;
+            }
+
+            string fileName = records.SaveToFileRecords(recordsData, ProgramSettingsContainer.ProgramSettings.DataFolder, string.Empty);
+            Notify(ActionLevelEnum.information, StrLocal.FixMainNotifyDownloadCompleted, StrLocal.FixMainNotifyDownloadCompletedDescription);
+
+            FileViewModel fileViewModel = records.GetFileViewModel(fileName);
+            if (fileViewModel != null)
+            {
+                fileViewModel.OwnerDeviceViewModel = deviceVM;
+                deviceVM.AddTabItem(new ForeignTabItemViewModel(fileViewModel, fileViewModel.GetDesktopByType(DesktopItemTypeEnum.Records)) { IsSelected = true });
+            }
+
+            if (records.EraseDataAfterDownLoad && (CanErasaRecordAfterDownloadFunc == null || CanErasaRecordAfterDownloadFunc()))
+            {
+                records.EraseDataAfterDownLoad = false;
+                EraseRecords();
+            }
+        }
+
+        /// <summary>Erases the records in the device, where the user has the right.</summary>
+        public void EraseRecords()
+        {
+            if (HasRightToEraseRecord != null && !HasRightToEraseRecord())
+            {
+                Notify(ActionLevelEnum.warning, StrLocal.FixMainNotifyCannotEraseData, StrLocal.InsufficientRights);
+                return;
+            }
+            if (records.ErasingMemory)
+                return;
+
+            eraseProcess = records.GetDependentEraseRecordsProcess();
+            if (eraseProcess == null)
+                return;
+
+            Run(eraseProcess, busy => records.ErasingMemory = busy, progress => records.ErasingRecordsProgress = progress,
+                e => Notify(ActionLevelEnum.information, StrLocal.FixMainNotifyEraseDataCompleted, null),
+                (s, e) =>
+                {
+                    OnEraseDataMemoryError?.Invoke(s, e);
+                    NotifyStopped(e, StrLocal.FixMainNotifyCannotEraseData, null);
+                });
+        }
+
+        /// <summary>Clears the device's counter.</summary>
+        public void ClearCounter()
+        {
+            if (!records.HasCounter || records.ClearingCounter)
+                return;
+
+            clearCounterProcess = records.GetDependentClearCounterProcess();
+            if (clearCounterProcess == null)
+                return;
+
+            Run(clearCounterProcess, busy => records.ClearingCounter = busy, progress => records.ClearingCounterProgress = progress,
+                e => Notify(ActionLevelEnum.information, StrLocal.FixMainNotifyClearCounterCompleted, null),
+                (s, e) => NotifyStopped(e, StrLocal.FixMainNotifyCannotClearCounter, null));
+        }
+
+        /// <summary>Closes the file's tab in the device.</summary>
+        public void CloseFile(FileViewModel fileViewModel)
+        {
+            TabItemViewModel tab = deviceVM.BindTabs.FirstOrDefault(w => w is ForeignTabItemViewModel && ((ForeignTabItemViewModel)w).BaseOnDeviceViewModel == fileViewModel);
+            if (tab != null)
+                deviceVM.RemoveTabItem(tab);
+        }
+
+        /// <summary>
+        /// Starts the process with the busy flag set and its progress followed; the flag is cleared
+        /// when it ends.
+        /// </summary>
+        private static void Run(Process process, Action<bool> setBusy, Action<double> setProgress,
+            Action<ProcessCompletedEventArgs> completed, Process.ProccesStoppedEventHandler stopped)
+        {
+            setBusy(true);
+            setProgress(0);
+            if (process is IProgressPercentProcess)
+                ((IProgressPercentProcess)process).ProgressPercentEvent += (s, e) => setProgress(e.ProgressPercent);
+            process.CompletedEvent += (s, e) => { setBusy(false); completed(e); };
+            process.StoppedEvent += (s, e) => { setBusy(false); stopped(s, e); };
+            process.Start();
+        }
+
+        /// <summary>Tells of a process stopped by an error.</summary>
+        private void NotifyStopped(ProcessStoppedEventArgs e, string title, string description)
+        {
+            if (e.StoppedByError)
+                Notify(ActionLevelEnum.warning, title, e.Error == null ? description : new ExcExplorer(e.Error).UserMessage);
+        }
+
+        private void Notify(ActionLevelEnum level, string title, string description)
+        {
+            NotifyCentrumContainer.NotifyCentrum.AddAction(new NotifyCentrumItemModel(level, title, description) { DeviceDesc = deviceVM.Desc });
+        }
+
+        public void Dispose()
+        {
+            foreach (Process process in new[] { downloadProcess, eraseProcess, clearCounterProcess })
+            {
+                if (process != null && process.IsRunning)
+                    process.Stop();
+            }
+        }
+        #endregion
+
+        #region Events
+        /// <summary>Erasing the device's memory stopped.</summary>
+        public event Process.ProccesStoppedEventHandler OnEraseDataMemoryError;
+        #endregion
+    }
+}
