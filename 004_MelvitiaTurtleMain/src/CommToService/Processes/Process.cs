@@ -17,6 +17,7 @@ namespace Melvitia.Turtle.Main.CommToService.Processes
         protected DeviceViewModel deviceVM;
         protected Exception processError;
         private Thread thread;
+        private volatile bool isRunning;
         private volatile bool isStopping;
         private volatile bool stopByError;
         #endregion
@@ -42,7 +43,7 @@ namespace Melvitia.Turtle.Main.CommToService.Processes
         }
 
         /// <summary>Work runs on the process's thread now.</summary>
-        public bool IsRunning { get { return thread != null && thread.IsAlive; } }
+        public bool IsRunning { get { return isRunning; } }
         #endregion
 
         #region Constructors
@@ -64,6 +65,7 @@ namespace Melvitia.Turtle.Main.CommToService.Processes
             LoggingProcessState(StrLocal.FixMainLoggingProcessStarting, LogTypeEnum.General);
 
             thread = new Thread(Run) { IsBackground = true, Name = GetType().FullName };
+            isRunning = true;
             CommWithSerManager.Instance.AddProcess(this);
             thread.Start();
         }
@@ -108,13 +110,11 @@ namespace Melvitia.Turtle.Main.CommToService.Processes
             }
             finally
             {
+                isRunning = false;
                 CommWithSerManager.Instance.RemoveProcess(this);
             }
 
             Operation operation = ActualOperation;
-            if (!StopByError && operation != null && (operation.IsError || operation.IsCancel))
-                StopByError = operation.IsError;
-
             if (StopByError || IsStopping || (operation != null && operation.IsCancel))
             {
                 Exception stopError = processError ?? (operation == null ? null : operation.Error);

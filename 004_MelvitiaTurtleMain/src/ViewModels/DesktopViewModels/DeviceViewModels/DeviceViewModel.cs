@@ -7,6 +7,7 @@ using Melvitia.CommService.Common;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
 using Melvitia.Configuration.Builder;
 using Melvitia.Configuration.ConfigurationGUI;
+using Melvitia.Configuration.ConfigurationGUI.ViewModels;
 using Melvitia.Exceptions;
 using Melvitia.MSXUtils;
 using Melvitia.ServiceUtils;
@@ -18,7 +19,9 @@ using Melvitia.Turtle.Main.Models;
 using Melvitia.Turtle.Main.Models.ProgramSettings.ProgramSettingsModels;
 using Melvitia.Turtle.Main.Models.ProgramSettings.ProgramSettingsModels.PropertiesByDeviceModels;
 using Melvitia.Turtle.Main.Resources;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Common;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
+using Melvitia.Turtle.Main.ViewModels.DialogViewModels;
 using Melvitia.Types;
 using Melvitia.VisionCommon;
 using Melvitia.Turtle.Main.CommToService;
@@ -51,7 +54,6 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         private Process pingProcess;
         private Process downloadConfigurationProcess;
         protected Process writeConfigurationProcess;
-        private ConfigruationSourceTypeEnum writeConfSource;
         private byte[] originalConfData;
         /// <summary>The configuration tab, while one is open.</summary>
         internal SimpleTabItemViewModel configurationTab;
@@ -197,7 +199,15 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         public ConfigurationGUIController ConfigurationGUIController
         {
             get { return configurationGUIController; }
-            set { configurationGUIController = value; OnPropertyChanged("ConfigurationGUIController"); }
+            set
+            {
+                if (configurationGUIController != null)
+                    configurationGUIController.MainViewModel.ConfigrationChangedMsgEvent -= configuration_StateChanged;
+                configurationGUIController = value;
+                if (configurationGUIController != null)
+                    configurationGUIController.MainViewModel.ConfigrationChangedMsgEvent += configuration_StateChanged;
+                OnPropertyChanged("ConfigurationGUIController");
+            }
         }
 
         public ICommand DownloadConfigurationCommand { get; private set; }
@@ -263,8 +273,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
             if (IsGettingDeviceState || IsForcedDisconnected || IsDisposing)
                 return;
 
-            IsGettingDeviceState = true;
             pingProcess = GetSpecificPingProcess();
+            IsGettingDeviceState = true;
             pingProcess.CompletedEvent += pingProcess_CompletedEvent;
             pingProcess.StoppedEvent += pingProcess_StoppedEvent;
             pingProcess.Start();
@@ -471,8 +481,53 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         }
         #endregion
 
-        #region Configuration: write
-        /// <summary>Encodes the shown configuration and writes it to the device.</summary>
+        #region Configuration: edit mode and write
+        /// <summary>
+        /// The shown configuration went to edit or view: a device with an edit mode is held in it
+        /// by its write process while the user edits.
+        /// </summary>
+        private void configuration_StateChanged(object sender, ConfigrationChangedMsgEventArgs e)
+        {
+            if (e.State == ConfigrationChangedMsgEventArgs.ConfigrationStateEnum.Edit)
+                StartEditMode();
+            else if (IsEditModeProcessRunning && !WritingConf)
+                writeConfigurationProcess.Stop();
+        }
+
+        private bool IsEditModeProcessRunning
+        {
+            get { return writeConfigurationProcess is IConfigurationWithEditModeProcess && writeConfigurationProcess.IsRunning; }
+        }
+
+        private void StartEditMode()
+        {
+            if (IsEditModeProcessRunning)
+                return;
+
+            Process process = Configuration_Write_InitProcess(ConfigruationSourceTypeEnum.device);
+            if (!(process is IConfigurationWithEditModeProcess))
+                return;
+
+            SetWaitingPnl(DesktopItemTypeEnum.Configuration, StrLocal.FixMainConfigStartingEditMode);
+            ((IConfigurationWithEditModeProcess)process).StartEditedEvent += (s, e) =>
+            {
+                RemoveWaitingPnl();
+                // The device holds another configuration than the edited one: it is shown instead.
+                if (e.NewConf && e.ResponseData is IReadConfResponseData)
+                {
+                    Logging(LogTypeEnum.Message, StrLocal.FixMainNotifyAutoLeftConfig);
+                    ConfigurationGUIController.MainViewModel.State = ConfigrationChangedMsgEventArgs.ConfigrationStateEnum.View;
+                    downloadConfigurationProcess_Completed(s, e);
+                }
+            };
+            StartWriteProcess(process);
+        }
+
+        /// <summary>
+        /// Encodes the shown configuration and writes it to the device: through the running edit
+        /// mode, or by a new write process. Where the new configuration needs the records erased,
+        /// the user is asked first and the records are downloaded before the write.
+        /// </summary>
         public void WriteConfiguration(ConfigruationSourceTypeEnum confSource)
         {
             if (ConfigurationGUIController == null || WritingConf)
@@ -487,17 +542,32 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
                 return;
             }
 
-            writeConfSource = confSource;
-            writeConfigurationProcess = Configuration_Write_InitProcess(confSource);
-            if (writeConfigurationProcess is IWriteConfigurationProcess)
-                ((IWriteConfigurationProcess)writeConfigurationProcess).SetWriteConfData(
-                    Configuration_Write_SetRequestData(dataToWrite, configuration, false, false, confSource));
+            bool eraseRecords = this is IRecordsDevice && DeviceInfoData != null && configuration.IsNeedEraseRecord(DeviceInfoData);
+            if (eraseRecords && BlockingDialogViewModelContainer.Instance.Show(DialogModeEnum.YesNo,
+                    StrLocal.FixMainDlgEraseDataAfterConfWriteReqTitle, StrLocal.FixMainDlgEraseDataAfterConfWriteReqMessage) != DialogResultEnum.Yes)
+                return;
 
+            OpRequestData requestData = Configuration_Write_SetRequestData(dataToWrite, configuration, eraseRecords, eraseRecords, confSource);
             WritingConf = true;
             SetWaitingPnl(DesktopItemTypeEnum.Configuration, StrLocal.FixMainConfigWritingData);
-            writeConfigurationProcess.CompletedEvent += (s, e) => WriteConfigurationCompleted(e);
-            writeConfigurationProcess.StoppedEvent += writeConfigurationProcess_Stopped;
-            writeConfigurationProcess.Start();
+            if (confSource == ConfigruationSourceTypeEnum.device && IsEditModeProcessRunning)
+            {
+                ((IWriteConfigurationProcess)writeConfigurationProcess).SetWriteConfData(requestData);
+                return;
+            }
+
+            Process process = Configuration_Write_InitProcess(confSource);
+            if (process is IWriteConfigurationProcess)
+                ((IWriteConfigurationProcess)process).SetWriteConfData(requestData);
+            StartWriteProcess(process);
+        }
+
+        private void StartWriteProcess(Process process)
+        {
+            writeConfigurationProcess = process;
+            process.CompletedEvent += (s, e) => WriteConfigurationCompleted(e);
+            process.StoppedEvent += writeConfigurationProcess_Stopped;
+            process.Start();
         }
 
         /// <summary>Encodes the configuration into the device's memory image; by default it is not encoded.</summary>
@@ -517,11 +587,15 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         /// <summary>The configuration was written: the device's configuration is read again.</summary>
         protected virtual void WriteConfigurationCompleted(ProcessCompletedEventArgs processData)
         {
+            bool written = WritingConf;
             WritingConf = false;
             RemoveWaitingPnl();
+            if (!written)
+                return;
             Notify(ActionLevelEnum.information, StrLocal.FixMainNotifyConfigWrittenSuccessful, null);
-            if (writeConfSource == ConfigruationSourceTypeEnum.device)
-                DownloadConfiguration();
+            if (ConfigurationGUIController != null)
+                ConfigurationGUIController.MainViewModel.State = ConfigrationChangedMsgEventArgs.ConfigrationStateEnum.View;
+            DownloadConfiguration();
         }
 
         private void writeConfigurationProcess_Stopped(object sender, ProcessStoppedEventArgs e)
