@@ -92,7 +92,6 @@ namespace Melvitia.Turtle.Main.CommToService.Operations
                     {
                         lastPercent = result.ProgressPercent;
                         ProgressPercentEvent?.Invoke(this, new ProgressPercentEventArgs(lastPercent));
-                        LoggingOperationState(string.Format(StrLocal.FmtMainLoggingOperationProcess, lastPercent));
                     }
 
                     if (result.State == OpStateEnum.Done)

@@ -23,7 +23,6 @@ using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Common;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
 using Melvitia.Turtle.Main.ViewModels.DialogViewModels;
 using Melvitia.Types;
-using Melvitia.VisionCommon;
 using Melvitia.Turtle.Main.CommToService;
 using UriahCommon.Enums;
 
@@ -255,7 +254,6 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         protected DeviceViewModel(DeviceIdent deviceIdent)
         {
             CommunicationIdent = deviceIdent;
-            UserRole = UserRoleEnum.User;
             DownloadConfigurationCommand = new RelayCommand(o => DownloadConfiguration());
             WriteConfigurationCommand = new RelayCommand(o => WriteConfiguration(ConfigruationSourceTypeEnum.device));
             SaveConfigurationCommand = new RelayCommand(o => SaveConfigurationToFile(o as string));
@@ -398,7 +396,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
             originalConfData = responseData.ConfData;
             DeviceInfoData = configuration;
             if (WantToOrigConfToFile)
-                Configuration_SaveToFile(configuration, Path.Combine(TurtleConsts.Instance.DefaultDataFolder, string.Format("{0}_{1:yyyyMMdd_HHmmss}", DeviceId, DateTime.Now)));
+                Configuration_SaveToFile(configuration, OriginalConfFileName());
 
             InvokeOnWindow(() =>
             {
@@ -633,6 +631,21 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         #endregion
 
         #region Helpers
+        /// <summary>
+        /// The backup file of the configuration read from the device: in the device's folder of the
+        /// data folder (or the data folder itself), named by serial number and time, with the
+        /// backup postfix before the extension.
+        /// </summary>
+        private string OriginalConfFileName()
+        {
+            string dataFolder = ProgramSettingsContainer.ProgramSettings.DataFolder;
+            string folder = MSXEntries.MakePath(dataFolder, SerialNumber.GetValueOrDefault());
+            if (!Directory.Exists(folder))
+                folder = dataFolder;
+            string fileName = MSXEntries.MakeFileName(SerialNumber.GetValueOrDefault(), DateTime.Now);
+            return Path.Combine(folder, Path.GetFileNameWithoutExtension(fileName) + "_" + StrLocal.FixServiceBackupConfigurationFilePostfix + Path.GetExtension(fileName));
+        }
+
         private void ShowConfiguration(DesktopItemTypeEnum type, string headerTitle)
         {
             if (configurationTab != null && tabs.Contains(configurationTab))
