@@ -50,8 +50,6 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         private bool isOldCommApi;
         private Configuration deviceInfoData;
         private ConfigurationGUIController configurationGUIController;
-        private Process pingProcess;
-        private Process downloadConfigurationProcess;
         protected Process writeConfigurationProcess;
         private byte[] originalConfData;
         /// <summary>The configuration tab, while one is open.</summary>
@@ -271,7 +269,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
             if (IsGettingDeviceState || IsForcedDisconnected || IsDisposing)
                 return;
 
-            pingProcess = GetSpecificPingProcess();
+            Process pingProcess = GetSpecificPingProcess();
             IsGettingDeviceState = true;
             pingProcess.CompletedEvent += pingProcess_CompletedEvent;
             pingProcess.StoppedEvent += pingProcess_StoppedEvent;
@@ -361,7 +359,6 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
             if (process == null)
                 return;
 
-            downloadConfigurationProcess = process;
             SetWaitingPnl(DesktopItemTypeEnum.Configuration, StrLocal.FixMainConfigGettingData);
             process.CompletedEvent += downloadConfigurationProcess_Completed;
             process.StoppedEvent += downloadConfigurationProcess_Stopped;
@@ -677,12 +674,10 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
             return FileLog.DeviceViewModelToLogString(this);
         }
 
+        /// <summary>Stops every running process of the device.</summary>
         public override void Dispose()
         {
-            if (pingProcess != null)
-                pingProcess.Stop();
-            if (downloadConfigurationProcess != null)
-                downloadConfigurationProcess.Stop();
+            CommWithSerManager.Instance.StopProcess(this, typeof(Process));
             ConfigurationGUIController = null;
             base.Dispose();
         }
