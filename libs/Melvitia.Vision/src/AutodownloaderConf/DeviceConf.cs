@@ -1,0 +1,68 @@
+using System.Runtime.Serialization;
+using Melvitia.CommunicationLibrary.DeviceIdentification;
+
+namespace Melvitia.AutodownloaderConf
+{
+    /// <summary>
+    /// One device of the autodownloader and how its records are downloaded.
+    /// </summary>
+    [DataContract]
+    public class DeviceConf
+    {
+        #region Properties
+        /// <summary>
+        /// The device.
+        /// </summary>
+        [DataMember]
+        public DeviceIdent DevIdent { get; set; }
+
+        /// <summary>
+        /// Description the user gives the downloaded records; null when the user gives none.
+        /// </summary>
+        [DataMember]
+        public string RecordDesc { get; set; }
+
+        /// <summary>
+        /// True when the user gives the records' description.
+        /// </summary>
+        public bool IsRecDescByUser
+        {
+            get { return RecordDesc != null; }
+        }
+
+        /// <summary>
+        /// True when the records are erased in the device after each download.
+        /// </summary>
+        [DataMember]
+        public bool DeleteRecordAfterAutodownload { get; set; }
+
+        /// <summary>
+        /// True when the device needs a login.
+        /// </summary>
+        [DataMember]
+        public bool IsSecure { get; set; }
+
+        /// <summary>
+        /// User name of the login.
+        /// </summary>
+        [DataMember]
+        public string UserName { get; set; }
+
+        /// <summary>
+        /// Hash of the login's password.
+        /// </summary>
+        [DataMember]
+        public byte[] Password { get; set; }
+        #endregion
+
+        #region Constructors
+        /// <summary>
+        /// The device devIdent with the default download.
+        /// </summary>
+        public DeviceConf(DeviceIdent devIdent)
+        {
+            DevIdent = devIdent;
+        }
+        #endregion
+    }
+}
