@@ -1,0 +1,24 @@
+using System;
+
+namespace Melvitia.Turtle.ControlLibrary.EventHandlers
+{
+    /// <summary>
+    /// A yes/no state that has changed, such as whether an operation runs or buttons may be used.
+    /// </summary>
+    public class BoolChangeEventArgs : EventArgs
+    {
+        #region Properties
+        /// <summary>
+        /// The state after the change.
+        /// </summary>
+        public bool NewState { get; private set; }
+        #endregion
+
+        #region Constructors
+        public BoolChangeEventArgs(bool newState)
+        {
+            NewState = newState;
+        }
+        #endregion
+    }
+}
