@@ -4,13 +4,14 @@ using Melvitia.VisionCommon;
 using System.IO;
 using Melvitia.Turtle.Main.Containers;
 using Melvitia.Turtle.Main.Models.ProgramSettings;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels;
 
 namespace Melvitia.Turtle.Main
 {
     /// <summary>
     /// Logger for main
     /// </summary>
-    public partial class FileLog : Log
+    public  class FileLog : Log
     {
         #region Variables
         private static volatile FileLog instance;
@@ -91,6 +92,14 @@ namespace Melvitia.Turtle.Main
             }
         }
         
+        public static string DeviceViewModelToLogString(DeviceViewModel deviceVM)
+        {
+            if (deviceVM == null)
+                return Resources.StrLocal.FixMainLoggingDeviceViewModelNull2;
+
+            return string.Format(Resources.StrLocal.FmtMainLoggingDeviceType, deviceVM.Type, deviceVM.Desc);
+        }
+
         internal void SetLogType(LogTypeUserEnum logTypeUserEnum)
         {
             // Any value other than basic or all turns logging off.

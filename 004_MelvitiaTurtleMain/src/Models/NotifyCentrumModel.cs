@@ -70,7 +70,7 @@ namespace Melvitia.Turtle.Main.Models
             {
                 // BeginInvoke queues the insert, so the item can appear in BindActions after this
                 // method has returned.
-                App.Current.Dispatcher.BeginInvoke(new Action(() =>
+                Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {
 
                     lock (lockerActions)

@@ -63,8 +63,8 @@ namespace Melvitia.Turtle.Main.Models.DeviceDetailModels
         /// </summary>
         public string Type =>
             DeviceIdent.DevType == DevType.Earth600torr && DeviceIdent.ConnIdent.PhysicalLayer == PhysicalLayerEnum.TCP
-                ? $"{StrLocal.FixMainDeviceDetailLanAdapter}/{App.VisionData.DeviceTypesNames.GetName(TypeID)}"
-                : (DeviceIdent.DevType == DevType.Plc ? StrLocal.FixMainDeviceDetailLanAdapter : App.VisionData.DeviceTypesNames.GetName(TypeID));
+                ? $"{StrLocal.FixMainDeviceDetailLanAdapter}/{TurtleConsts.Instance.DeviceTypesNames.GetName(TypeID)}"
+                : (DeviceIdent.DevType == DevType.Plc ? StrLocal.FixMainDeviceDetailLanAdapter : TurtleConsts.Instance.DeviceTypesNames.GetName(TypeID));
 
         public ObservableCollection<ConnectionIdentTCPIP> Endpoints { get; private set; }
 

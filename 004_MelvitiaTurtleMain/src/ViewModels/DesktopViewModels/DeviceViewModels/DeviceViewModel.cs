@@ -269,7 +269,18 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
             if (IsGettingDeviceState || IsForcedDisconnected || IsDisposing)
                 return;
 
-            Process pingProcess = GetSpecificPingProcess();
+            Process pingProcess;
+            try
+            {
+                pingProcess = GetSpecificPingProcess();
+            }
+            catch (InvalidOperationException)
+            {
+                // A device of a type the program doesn't know (UnknownDeviceViewModel) has no ping;
+                // ManagerDevice asks every device in the background, so it stays unconnected.
+                IsConnect = false;
+                return;
+            }
             IsGettingDeviceState = true;
             pingProcess.CompletedEvent += pingProcess_CompletedEvent;
             pingProcess.StoppedEvent += pingProcess_StoppedEvent;

@@ -9,8 +9,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
 using Melvitia.Turtle.Main.Resources;
-using Melvitia.Turtle.Main.Models.ProgramSettings.ListSettingsModel.FilePointModel;
-using Melvitia.Turtle.Main.Models.ProgramSettings.ListSettingsModel;
+using static Melvitia.Turtle.Main.Models.ProgramSettings.ListSettingsModel.FilePointModel;
+using static Melvitia.Turtle.Main.Models.ProgramSettings.ListSettingsModel;
 
 namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.GroupViewModels
 {
@@ -37,7 +37,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.GroupViewModels
                 deviceDescription = value;
 
                 //если выбрана сортировка по описанию группы то на него и меняем заголовок
-                if (ProgramSettingsContainer.ProgramSettings.SubFolderNamedBy == SubFolderNamedByEnum.descriptiondevice)
+                if (ProgramSettingsContainer.ProgramSettings.SubFolderNamedBy == SubFolderNamedByEnum.name)
                     Title = deviceDescription;
             }
         }

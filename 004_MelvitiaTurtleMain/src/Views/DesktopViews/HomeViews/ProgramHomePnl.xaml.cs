@@ -1,4 +1,3 @@
-using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.HomeViewModels;
 using Melvitia.VisionCommon;
 using Melvitia.Types;
 using System.Diagnostics;

@@ -5,10 +5,7 @@ using Melvitia.Turtle.Main.CommToService.Processes;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Common;
 using Melvitia.CommService.Common;
 using Melvitia.Display.Models;
-using VisionDataModel.RecordsCodec;
-using Melvitia.Configuration.Types.Models;
 using Melvitia.Turtle.Main.Models.ProgramSettings;
-using Melvitia.Configuration.Types.Models.ConfigurationModels;
 
 namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Common
 {

@@ -1,4 +1,3 @@
-using Melvitia.Configuration.Types.Models.ConfigurationModels;
 
 namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.SharedPnls
 {

@@ -1,5 +1,4 @@
 using Melvitia.Types;
-using Melvitia.Utils.ExtensionMethods;
 using Melvitia.VisionCommon;
 using System;
 using System.Globalization;

@@ -1,11 +1,9 @@
 using Melvitia.CommunicationLibrary.DeviceIdentification;
 using Melvitia.Turtle.Main.Helpers;
 using Melvitia.Turtle.Main.Models.DeviceDetailModels;
-using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.DeviceDetails;
 using Melvitia.Types;
 using Melvitia.Utils.CommonExtensionMethods;
 using Melvitia.VisionCommon;
-using Quantities;
 using System;
 using System.ComponentModel;
 using System.Windows;

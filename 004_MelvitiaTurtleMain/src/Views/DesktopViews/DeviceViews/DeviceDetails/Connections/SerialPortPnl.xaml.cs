@@ -1,4 +1,3 @@
-using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.DeviceDetails;
 using Melvitia.Types;
 using System.Windows.Controls;
 

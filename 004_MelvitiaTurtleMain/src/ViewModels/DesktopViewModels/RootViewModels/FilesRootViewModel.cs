@@ -1,0 +1,170 @@
+using Melvitia.Turtle.Main.Containers;
+using Melvitia.Turtle.Main.Models.ProgramSettings;
+using Melvitia.Turtle.Main.Resources;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.GroupViewModels;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
+using Melvitia.Turtle.Main.Views.DesktopViews.FileViews;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using static Melvitia.Turtle.Main.Models.ProgramSettings.ListSettingsModel.FilePointModel;
+
+namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
+{
+    /// <summary>
+    /// The files of the tree: the records and configuration files opened, in groups by the device
+    /// they came from; opening a file, writing them back to the settings.
+    /// </summary>
+    public class FilesRootViewModel : RootViewModel
+    {
+        #region Constructors
+
+        public FilesRootViewModel()
+        {
+            AddTabItem(new SimpleTabItemViewModel(DesktopItemTypeEnum.Home, new RootHomePnl(), true) { HeaderTitle = StrLocal.FixMainTabHeaderFilesHome, IsSelected = true });
+        }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// The view model of a file by its kind. The kinds of file (ULogger, RSLogger, Commeter, SGX
+        /// sensor records; .msx, .mss, .msb) aren't in the build yet, so none is made for now.
+        /// </summary>
+        internal static FileViewModel CreateFileViewModel(string filePath)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Every file under this node, its groups' files too.
+        /// </summary>
+        public ObservableCollection<FileViewModel> GetFiles()
+        {
+            ObservableCollection<FileViewModel> files = new ObservableCollection<FileViewModel>();
+            lock (lockerItemViewModel)
+            {
+                foreach (ItemViewModel ivm in itemsVM)
+                {
+                    if (ivm is FileViewModel)
+                        files.Add(ivm as FileViewModel);
+
+                    if (ivm is FilesGroupViewModel)
+                    {
+                        foreach (var item in (ivm as FilesGroupViewModel).GetFiles())
+                            files.Add(item);
+                    }
+                }
+            }
+            return files;
+        }
+
+        /// <summary>
+        /// The groups directly under this node.
+        /// </summary>
+        internal List<FilesGroupViewModel> GetGroups()
+        {
+            lock (lockerItemViewModel)
+            {
+                return itemsVM.OfType<FilesGroupViewModel>().ToList();
+            }
+        }
+
+        /// <summary>
+        /// Opens a file given by path (a start argument or a second copy's message) and selects it;
+        /// a file that is open already is selected.
+        /// </summary>
+        public void OpenFile(string filePath)
+        {
+            FileViewModel open = GetFiles().FirstOrDefault(f => string.Equals(f.FilePath, filePath, System.StringComparison.OrdinalIgnoreCase));
+            if (open != null)
+            {
+                open.IsSelected = true;
+                return;
+            }
+
+            if (!File.Exists(filePath))
+                return;
+
+            FileViewModel fileViewModel = CreateFileViewModel(filePath);
+            if (fileViewModel == null)
+                return;
+
+            AddItemVM(fileViewModel);
+            fileViewModel.IsSelected = true;
+        }
+
+        protected override void ConfirmAddGroup(object o)
+        {
+            AddItemVM(new FilesGroupViewModel(0, nameOfNewGroup));
+
+            IsExpanded = true;
+
+            RemoveTabItem(SelectedTab);
+        }
+
+        /// <summary>
+        /// Opens the files of the settings, in their groups.
+        /// </summary>
+        internal void LoadOptions()
+        {
+            List<FilePoint> points = Properties.Settings.Default.FileOptions.Files;
+            foreach (FilePoint point in points)
+            {
+                if (point is GroupFilePoint)
+                {
+                    GroupFilePoint groupPoint = point as GroupFilePoint;
+                    FilesGroupViewModel group = new FilesGroupViewModel(groupPoint.AssociateDeviceSerialNumber, groupPoint.DeviceDescription);
+                    AddItemVM(group);
+                    group.LoadSettings(groupPoint.Files);
+                }
+                else if (point is CommonFilePoint)
+                {
+                    FileViewModel fileViewModel = ManageDeviceViewModel.GetDependentFileViewModel(point as CommonFilePoint);
+                    if (fileViewModel != null)
+                        AddItemVM(fileViewModel);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Writes one point for each file and group under this node, in tree order.
+        /// </summary>
+        private void SaveOptions(List<FilePoint> points)
+        {
+            lock (lockerItemViewModel)
+            {
+                foreach (ItemViewModel ivm in itemsVM)
+                {
+                    if (ivm is FilesGroupViewModel)
+                    {
+                        FilesGroupViewModel group = ivm as FilesGroupViewModel;
+                        GroupFilePoint groupPoint = new GroupFilePoint() { AssociateDeviceSerialNumber = group.AssociateDeviceSerialNumber, DeviceDescription = group.DeviceDescription };
+                        group.SaveOptions(groupPoint.Files);
+                        points.Add(groupPoint);
+                    }
+                    else if (ivm is FileViewModel)
+                    {
+                        FileViewModel file = ivm as FileViewModel;
+                        points.Add(new CommonFilePoint() { FilePath = file.FilePath, HasForeignTab = file.OwnerDeviceViewModel != null });
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Replaces the settings' file points by the files and groups of the tree (in memory; the
+        /// program's exit saves the settings).
+        /// </summary>
+        public void SaveOptions()
+        {
+            Properties.Settings.Default.FileOptions.Files.Clear();
+            SaveOptions(Properties.Settings.Default.FileOptions.Files);
+        }
+
+        #endregion
+    }
+}
