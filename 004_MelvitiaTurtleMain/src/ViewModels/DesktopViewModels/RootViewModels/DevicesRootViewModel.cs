@@ -18,6 +18,16 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
     /// </summary>
     public class DevicesRootViewModel : RootViewModel
     {
+        #region Variables
+
+        /// <summary>
+        /// The settings' points that no device is made of yet (USB, serial line); they are written
+        /// back as they were.
+        /// </summary>
+        private readonly List<ConnectionPoint> keptPoints = new List<ConnectionPoint>();
+
+        #endregion
+
         #region Properties
 
         /// <summary>
@@ -163,12 +173,14 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
                     device.SerialNumber = ethernetPoint.DeviceSerialNumber;
                     AddItemVM(device);
                 }
+                else
+                    keptPoints.Add(point);
             }
         }
 
         /// <summary>
         /// Writes one point for each device and group under this node, in tree order; a group's
-        /// devices go into its group point.
+        /// devices go into its group point; the points kept from the settings follow.
         /// </summary>
         protected void SaveOptions(List<ConnectionPoint> points)
         {
@@ -199,6 +211,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
                     }
                 }
             }
+            points.AddRange(keptPoints);
         }
 
         /// <summary>
