@@ -15,6 +15,9 @@ namespace Melvitia.Turtle.ControlLibrary.EventHandlers
         #endregion
 
         #region Constructors
+        /// <summary>
+        /// The state newState after the change.
+        /// </summary>
         public BoolChangeEventArgs(bool newState)
         {
             NewState = newState;

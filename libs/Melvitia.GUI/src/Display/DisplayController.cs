@@ -46,6 +46,9 @@ namespace Melvitia.Display
         #endregion
 
         #region Constructors
+        /// <summary>
+        /// A display with displaySettings, shown in the window of dispatcher.
+        /// </summary>
         public DisplayController(Dispatcher dispatcher, DisplaySettingsModel displaySettings, VisionDataModel.VisionDataModel visionData)
         {
             Dispatcher = dispatcher;

@@ -59,6 +59,9 @@ namespace Melvitia.Turtle.ControlLibrary.UserControls.ActionControl
         #endregion
 
         #region Constructors
+        /// <summary>
+        /// An action not started yet.
+        /// </summary>
         protected ActionControlVM()
         {
             ActionCommand = new RelayCommand(ActionButtonCommand, null);

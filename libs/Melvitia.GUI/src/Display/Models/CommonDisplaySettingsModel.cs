@@ -16,6 +16,9 @@ namespace Melvitia.Display.Models
         #endregion
 
         #region Constructors
+        /// <summary>
+        /// The own display of a device of devType with its shared settings and configuration.
+        /// </summary>
         public CommonDisplaySettingsModel(SharedDeviceDisplaySettingsModel sharedSettings, DevType devType, int graphRange,
             Configuration.Types.Configuration configuration) : base(graphRange)
         {

@@ -43,6 +43,9 @@ namespace Melvitia.Display.Models
         #endregion
 
         #region Constructors
+        /// <summary>
+        /// The channels of a device of devType with its shared settings and configuration.
+        /// </summary>
         public DeviceDisplaySettingsModel(SharedDeviceDisplaySettingsModel sharedSettings, DevType devType,
             Configuration.Types.Configuration configuration, List<byte> channels)
         {

@@ -41,6 +41,9 @@ namespace Melvitia.Display.Models
         #endregion
 
         #region Constructors
+        /// <summary>
+        /// Settings with the graph range graphRange.
+        /// </summary>
         protected DisplaySettingsModel(int graphRange)
         {
             this.graphRange = graphRange;

@@ -32,6 +32,9 @@ namespace Melvitia.Display.Models
         #endregion
 
         #region Constructors
+        /// <summary>
+        /// The ranges with their texts.
+        /// </summary>
         public RangesModel()
         {
             RefreshIntervals = REFRESH_INTERVALS.ToDictionary(s => s, s => SecondsToText(s));

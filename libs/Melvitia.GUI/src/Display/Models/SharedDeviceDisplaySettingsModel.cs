@@ -28,6 +28,9 @@ namespace Melvitia.Display.Models
         #endregion
 
         #region Constructors
+        /// <summary>
+        /// Settings with the refresh interval refresh.
+        /// </summary>
         public SharedDeviceDisplaySettingsModel(ushort refresh)
         {
             this.refresh = refresh;

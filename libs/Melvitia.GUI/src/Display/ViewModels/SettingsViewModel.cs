@@ -56,12 +56,21 @@ namespace Melvitia.Display.ViewModels
             }
         }
 
+        /// <summary>
+        /// Applies the chosen values.
+        /// </summary>
         public ICommand ApplyCommand { get; private set; }
 
+        /// <summary>
+        /// Closes the settings without applying.
+        /// </summary>
         public ICommand CloseCommand { get; private set; }
         #endregion
 
         #region Constructors
+        /// <summary>
+        /// Edits displaySettings, starting from their values.
+        /// </summary>
         public SettingsViewModel(DisplaySettingsModel displaySettings)
         {
             this.displaySettings = displaySettings;
