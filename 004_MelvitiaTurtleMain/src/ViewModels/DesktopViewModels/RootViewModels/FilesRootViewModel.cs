@@ -1,5 +1,3 @@
-using Melvitia.Turtle.Main.Containers;
-using Melvitia.Turtle.Main.Models.ProgramSettings;
 using Melvitia.Turtle.Main.Resources;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.GroupViewModels;
@@ -95,15 +93,6 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
 
             AddItemVM(fileViewModel);
             fileViewModel.IsSelected = true;
-        }
-
-        protected override void ConfirmAddGroup(object o)
-        {
-            AddItemVM(new FilesGroupViewModel(0, nameOfNewGroup));
-
-            IsExpanded = true;
-
-            RemoveTabItem(SelectedTab);
         }
 
         /// <summary>
