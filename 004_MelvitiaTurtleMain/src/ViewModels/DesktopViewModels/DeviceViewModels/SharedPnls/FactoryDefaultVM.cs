@@ -1,5 +1,4 @@
 using Melvitia.Configuration.Builder;
-using Melvitia.Configuration.Builder.ULogger;
 using Melvitia.Configuration.ConfigurationGUI.ViewModels;
 using Melvitia.Configuration.Types;
 using Melvitia.CommService.Common;
@@ -152,7 +151,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Sha
             try
             {
                 string saveFolder;
-                if (ProgramSettingsContainer.ProgramSettings.SubFolderNamedBy == ProgramSettings.SubFolderNamedByEnum.serialnumber)
+                if (ProgramSettingsContainer.ProgramSettings.SubFolderNamedBy == Models.ProgramSettings.SubFolderNamedByEnum.serialnumber)
                 {
                     saveFolder = MSXEntries.MakePath(ProgramSettingsContainer.ProgramSettings.DataFolder, deviceVM.SerialNumber.GetValueOrDefault());
                 }
