@@ -14,7 +14,7 @@ namespace Melvitia.Configuration.Types
         /// <summary>
         /// Firmware version of the device the configuration belongs to.
         /// </summary>
-        public FourBytesType Firmware { get; set; }
+        public FirmwareMelvitiaType Firmware { get; set; }
 
         /// <summary>
         /// Serial number of the device.
@@ -59,7 +59,7 @@ namespace Melvitia.Configuration.Types
         /// </summary>
         protected Configuration()
         {
-            Firmware = new FourBytesType();
+            Firmware = new FirmwareMelvitiaType();
             SerialNumber = new SerialNumberType();
             IsEditMode = true;
         }

@@ -4,7 +4,6 @@ using Melvitia.Configuration.Types.ULogger;
 using Melvitia.Configuration.Types.SgxSensor;
 using Melvitia.Types;
 using System;
-using Configuration = Melvitia.Configuration.Types.Configuration;
 
 namespace Melvitia.Turtle.Main.Helpers
 {
@@ -14,7 +13,7 @@ namespace Melvitia.Turtle.Main.Helpers
 		/// Maps a configuration's runtime type to its device type. ConfigurationSgxSensor maps to
 		/// DevType.Commeter. Null or any other type throws ArgumentException.
 		/// </summary>
-		public static DevType GetDevTypeByConfiguration(Configuration configuration)
+		public static DevType GetDevTypeByConfiguration(Configuration.Types.Configuration configuration)
 		{
 			if (configuration is ConfigurationMultiLogger)
 			{
@@ -40,7 +39,7 @@ namespace Melvitia.Turtle.Main.Helpers
 		/// The reverse of GetDevTypeByConfiguration. It returns a new default configuration each
 		/// call. Add any new device type to both methods.
 		/// </summary>
-		public static Configuration GetConfigurationByDevType(DevType devType)
+		public static Configuration.Types.Configuration GetConfigurationByDevType(DevType devType)
 		{
 			switch (devType)
 			{

@@ -312,7 +312,7 @@ namespace Melvitia.CommService.Stub
                     return new MultiloggerReadCurrentMeasuredDataResponseData();
                 case DevType.LoraSensor when opType == OpType.LoraLogger_Display:
                     return new LoraSensorReadCurrentMeasuredDataResponseData();
-                case DevType.RS5 when opType == OpType.ReadRaw:
+                case DevType.Sigfox when opType == OpType.ReadRaw:
                     return new SgxSensorReadRawDataResponseData { Data = Copy(measured) };
                 default:
                     throw Unsupported(opType);

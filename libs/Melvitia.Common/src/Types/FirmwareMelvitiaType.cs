@@ -18,5 +18,24 @@ namespace Melvitia.Types
             Data[3] = swApi;
         }
         #endregion
+
+        #region Properties
+        /// <summary>
+        /// Hardware ident of the device (Data[2]).
+        /// </summary>
+        public byte HWId
+        {
+            get { return Data[2]; }
+            set { Data[2] = value; }
+        }
+
+        /// <summary>
+        /// Version of the device's communication API (Data[3]).
+        /// </summary>
+        public byte SWApi
+        {
+            get { return Data[3]; }
+        }
+        #endregion
     }
 }

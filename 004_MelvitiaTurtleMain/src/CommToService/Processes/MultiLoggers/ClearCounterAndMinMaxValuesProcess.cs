@@ -1,4 +1,3 @@
-using Melvitia.Configuration.Types.ID;
 using Melvitia.Configuration.Types.Multilogger;
 using Melvitia.CommService.Common.OperationThreads.Multilogger;
 using Melvitia.Turtle.Main.CommToService.Operations;

@@ -1,5 +1,4 @@
 using Melvitia.Turtle.Main.CommToService.Operations;
-using Melvitia.Configuration.Types.ID;
 using Melvitia.Turtle.Main.CommToService.Operations.MultiLoggers;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.MultiLoggers;
 using Melvitia.CommService.Common.OperationThreads.Multilogger;

@@ -195,7 +195,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels.ULogg
             }
 
             // Fix #17900 #17909 - Load di file di tipo U8415.
-            IsU8415 = isValidConfiguration && Configuration.DevKind == 128;
+            IsU8415 = isValidConfiguration && Configuration.Kind == 128;
             // For this device kind the records tab is collapsed and home is selected instead,
             // overriding the selection set in the constructor.
             if (IsU8415)

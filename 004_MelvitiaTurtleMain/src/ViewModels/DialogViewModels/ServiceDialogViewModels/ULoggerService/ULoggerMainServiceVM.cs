@@ -13,21 +13,21 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.ServiceDialogViewMode
         private ULoggerAdjustmentVM uLoggerChannelAdjustmentVM;
         private DeviceLogsVM deviceLogsVM;
         /// <summary>
-        /// Hidden only when the device reports DevKind 128; a missing device model or device info
+        /// Hidden only when the device reports Kind 128; a missing device model or device info
         /// leaves the option visible.
         /// </summary>
         public Visibility ChannelAdjustmentCommandVisibility
         {
-            get => DeviceViewModel?.DeviceInfoData?.DevKind == 128 ? Visibility.Collapsed : Visibility.Visible;
+            get => DeviceViewModel?.DeviceInfoData?.Kind == 128 ? Visibility.Collapsed : Visibility.Visible;
         }
         public Visibility ConfigurationFromFileCommandVisibility
         {
-            get => DeviceViewModel?.DeviceInfoData?.DevKind == 128 ? Visibility.Collapsed : Visibility.Visible;
+            get => DeviceViewModel?.DeviceInfoData?.Kind == 128 ? Visibility.Collapsed : Visibility.Visible;
         }
         public Visibility UpgradeFirmwareCommandVisibility { get => Visibility.Visible; }
         public Visibility DeviceLogsCommandVisibility
         {
-            get => DeviceViewModel?.DeviceInfoData?.DevKind == 128 ? Visibility.Collapsed : Visibility.Visible;
+            get => DeviceViewModel?.DeviceInfoData?.Kind == 128 ? Visibility.Collapsed : Visibility.Visible;
         }
         public ULoggerViewModel ULoggerViewModel { get => DeviceViewModel as ULoggerViewModel; }
 
