@@ -18,7 +18,6 @@ using Melvitia.Turtle.Main.Models.ProgramSettings;
 using System.Xml;
 using Melvitia.Turtle.Main.Helpers;
 using Melvitia.Turtle.Main.ViewModels;
-using Melvitia.Turtle.Main.ViewModels.ManagerDeviceViewModels;
 using Melvitia.Types;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.ProgramSettingsViewModels;
 using Melvitia.Types.Companies;
@@ -359,8 +358,9 @@ namespace Melvitia.Turtle.Main
         }
 
         /// <summary>
-        /// Raised for each string a second copy sends. Window access goes through Dispatcher.Invoke
-        /// because this handler can run off the UI thread.
+        /// Raised for each string a second copy sends, on the pipe's thread. Window access and the
+        /// file's opening (which makes the file's items of the tree) go through Dispatcher.Invoke,
+        /// onto the UI thread, which runs with the program culture.
         /// </summary>
         private void Instance_NewMutexMessageEvent(object sender, MutexMessageEventHandlerEventArgs e)
         {
@@ -373,27 +373,19 @@ namespace Melvitia.Turtle.Main
                         mw.ShowMe();
                     }
 
+                    if (ManageDeviceViewModelContainer.IsInstance)
+                    {
+                        ManageDeviceViewModelContainer.Instance.Files.OpenFile(e.Message);
+                    }
+                    else
+                    {
+                        // If the device container does not exist yet, the path is kept as if it were a
+                        // startup argument. A newer message overwrites one that has not been picked up.
+                        TurtleConsts.Instance.FilePathStartupEventArgs = e.Message;
+                        TurtleConsts.Instance.StartWithParam = true;
+                    }
                 })
             );
-
-            
-
-            // Set on the thread running this handler, so OpenFile below works with the program
-            // culture.
-            System.Threading.Thread.CurrentThread.CurrentCulture = VisionData.ProgramCulture;
-            System.Threading.Thread.CurrentThread.CurrentUICulture = VisionData.ProgramCulture;
-
-            if (ManageDeviceViewModelContainer.IsInstance)
-            {
-                ManageDeviceViewModelContainer.Instance.Files.OpenFile(e.Message);
-            }
-            else
-            {
-                // If the device container does not exist yet, the path is kept as if it were a
-                // startup argument. A newer message overwrites one that has not been picked up.
-                TurtleConsts.Instance.FilePathStartupEventArgs = e.Message;
-                TurtleConsts.Instance.StartWithParam = true;
-            }
         }
 
         /// <summary>
@@ -417,9 +409,15 @@ namespace Melvitia.Turtle.Main
                 Mutex_NamedPipe_Sync_Server.Instance.Stop();
             }
 
-            ManageDeviceViewModelContainer.Instance.Devices.SaveOptions();
-            ManageDeviceViewModelContainer.Instance.Displays.SaveOptions();
-            ManageDeviceViewModelContainer.Instance.Files.SaveOptions();
+            // A copy that handed its file over and shut down never made the tree: nothing to save,
+            // and asking Instance would make it.
+            if (ManageDeviceViewModelContainer.IsInstance)
+            {
+                ManageDeviceViewModelContainer.Instance.Devices.SaveOptions();
+                // The displays' root (ManageDeviceViewModel.Displays.cs) comes with the displays' tree.
+                //ManageDeviceViewModelContainer.Instance.Displays.SaveOptions();
+                ManageDeviceViewModelContainer.Instance.Files.SaveOptions();
+            }
 
             Melvitia.Turtle.Main.Properties.Settings.Default.ProgramOptions = ProgramSettingsContainer.ProgramSettings;
             // Cleared on every exit, so only a start with no saved settings has it set.

@@ -12,7 +12,6 @@ using Melvitia.Turtle.Main.Models.Managers.MelvitiaCloudManager;
 using JwtTokenDecode;
 using Melvitia.Turtle.Main.Models;
 using Melvitia.Turtle.Main.ViewModels.DialogViewModels;
-using Melvitia.Turtle.Main.Models.Logger;
 using Melvitia.ServiceUtils.EventHandlers;
 using MelvitiaCloudCommLibrary.API.MelvitiaCloudActions;
 using UriahCommon.VM;
@@ -31,8 +30,14 @@ namespace Melvitia.Turtle.Main.Managers
     /// </summary>
     public static class MelvitiaCloudManager
     {
-        private static string currentCCApiAdr = "https://api.cloud-backend.example";
-        public static string FrontendAddress = "https://cloud-portal.example";
+        /// <summary>
+        /// The cloud API's address: the CloudApi setting (appSettings), by default the cloud's own.
+        /// </summary>
+        private static string currentCCApiAdr = System.Configuration.ConfigurationManager.AppSettings["CloudApi"] ?? "https://api.cloud-backend.example";
+        /// <summary>
+        /// The cloud portal's address: the CloudPortal setting (appSettings), by default the cloud's own.
+        /// </summary>
+        public static string FrontendAddress = System.Configuration.ConfigurationManager.AppSettings["CloudPortal"] ?? "https://cloud-portal.example";
         /// <summary>
         /// Static initializers run in textual order, so currentCCApiAdr must stay above this line
         /// or the client receives null. A null culture passes a null language.

@@ -29,6 +29,21 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels
         /// </summary>
         public DialogResultEnum Show(DialogModeEnum mode, string title, string message)
         {
+            return Show(mode, title, message, null);
+        }
+
+        /// <summary>
+        /// Shows content (a view whose view model is contentVM) in the dialog, without buttons, and
+        /// waits until the content closes the dialog through its CloseDialogAction.
+        /// </summary>
+        public DialogResultEnum ShowCustomContent(string title, object content, IShowCustomContentVM contentVM)
+        {
+            contentVM.CloseDialogAction = () => Close(DialogResultEnum.Ok);
+            return Show(DialogModeEnum.NoButtons, title, null, content);
+        }
+
+        private DialogResultEnum Show(DialogModeEnum mode, string title, string message, object content)
+        {
             lock (showLock)
             {
                 Dispatcher dispatcher = Application.Current == null ? null : Application.Current.Dispatcher;
@@ -36,6 +51,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels
                 {
                     Title = title;
                     Message = message;
+                    if (content != null)
+                        MessageContent = content;
                     result = DialogResultEnum.Cancel;
                     closed.Reset();
                     InitNewDialog(mode);

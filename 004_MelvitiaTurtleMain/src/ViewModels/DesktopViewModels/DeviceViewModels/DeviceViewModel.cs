@@ -24,6 +24,8 @@ using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
 using Melvitia.Turtle.Main.ViewModels.DialogViewModels;
 using Melvitia.Types;
 using Melvitia.Turtle.Main.CommToService;
+using Melvitia.Turtle.Main.Managers;
+using Melvitia.Turtle.Main.Models.Managers.MelvitiaCloudManager;
 using UriahCommon.Enums;
 
 namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
@@ -48,6 +50,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         private DateTime connectedSince;
         private bool isAutodownload;
         private bool isOldCommApi;
+        private int? deviceId;
+        private DeviceRightsEnum deviceRights;
         private Configuration deviceInfoData;
         private ConfigurationGUIController configurationGUIController;
         protected Process writeConfigurationProcess;
@@ -91,7 +95,18 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         }
 
         /// <summary>The device's id in the cloud, once the cloud knows it.</summary>
-        public int? DeviceId { get; set; }
+        public int? DeviceId
+        {
+            get { return deviceId; }
+            set { deviceId = value; OnPropertyChanged("DeviceId"); }
+        }
+
+        /// <summary>The signed-in account's rights on the device in the cloud.</summary>
+        public DeviceRightsEnum DeviceRights
+        {
+            get { return deviceRights; }
+            set { deviceRights = value; OnPropertyChanged("DeviceRights"); }
+        }
 
         /// <summary>The configuration last read from the device.</summary>
         public Configuration DeviceInfoData
@@ -345,6 +360,22 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         /// <summary>Switches the device to its service mode; a device without one does nothing.</summary>
         public virtual void GoToServiceMode()
         {
+        }
+        #endregion
+
+        #region Cloud
+        /// <summary>
+        /// Asks the cloud for a cloud device's id and the signed-in account's rights on it (by its
+        /// series and key). Not signed in, or not answered, the device has neither.
+        /// </summary>
+        public async void MelvitiaCloudCommonChecking()
+        {
+            if (!IsMelvitiaCloud || !SerieId.HasValue)
+                return;
+
+            DeviceRightsResultModel result = await MelvitiaCloudManager.CheckDeviceRightsAsync(SerieId.Value, KeyIdent, LogErrorEventHandler);
+            DeviceId = result.DeviceId;
+            DeviceRights = result.DeviceRights;
         }
         #endregion
 

@@ -24,6 +24,14 @@ namespace Melvitia.Turtle.Main.Views.DialogViews.SpecialBlockingDialog
             passwordBox.Focus();
         }
 
+        /// <summary>
+        /// A password box can't be bound: each change of the password is handed to the view model.
+        /// </summary>
+        private void PasswordBox_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            ((ViewModels.DialogViewModels.SpecialBlockingDialogVM.LoginToCCVM)DataContext).Password = passwordBox.Password;
+        }
+
         private void LoginToCCView_Loaded(object sender, RoutedEventArgs e)
         {
             // Requires a LoginToCCVM data context by the time the view loads; any other type

@@ -51,7 +51,11 @@ public class LoraSensorViewModel : DeviceWithDisplayViewModel
 {
     #region cloud conf
 
-    private const string melvitiaCloudApiAdr = "https://cloud-backend.example";
+    /// <summary>
+    /// The cloud API's address for the user recalculation: the CloudBackend setting (appSettings),
+    /// by default the cloud's own.
+    /// </summary>
+    private static readonly string melvitiaCloudApiAdr = System.Configuration.ConfigurationManager.AppSettings["CloudBackend"] ?? "https://cloud-backend.example";
 
     /// <summary>
     /// This logs in and then posts the device identity. It returns null on a failed login, a non-OK
