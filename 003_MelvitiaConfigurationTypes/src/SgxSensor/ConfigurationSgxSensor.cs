@@ -145,6 +145,22 @@ namespace Melvitia.Configuration.Types.SgxSensor
 		}
 		
 		
+		/// <summary>
+		/// Type letter of the thermocouple the device measures with ('K', ...); '\0' when it has none.
+		/// </summary>
+		public char TCType { get; set; }
+
+
+		/// <summary>
+		/// The thermocouple type as text, empty when the device has none.
+		/// </summary>
+		public string TCTypeStr {
+			get {
+				return TCType == '\0' ? string.Empty : TCType.ToString();
+			}
+		}
+		
+		
 		public List<ChannelSgxSensor> Channels { get; set; }
 		
 	

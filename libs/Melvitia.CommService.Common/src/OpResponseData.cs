@@ -30,6 +30,8 @@ namespace Melvitia.CommService.Common
     [KnownType(typeof(LoraSensorReadEEPROMDigiSondResponseData))]
     [KnownType(typeof(SgxSensorReadRawDataResponseData))]
     [KnownType(typeof(XPortReadConfResponseData))]
+    [KnownType(typeof(SgxSensorServiceReadResponseData))]
+    [KnownType(typeof(SgxSensorReadConfResponseData))]
     public class OpResponseData
     {
     }

@@ -14,6 +14,8 @@ using Melvitia.CommService.Common.OperationThreads.XPort;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
 using Melvitia.CommunicationLibraryCommon.Protocols.OndraProtocols;
 using Melvitia.CommunicationLibraryCommon.Protocols.XPortFlashProtocol;
+using Melvitia.Configuration.Builder;
+using Melvitia.Configuration.Types;
 using Melvitia.Types;
 
 namespace Melvitia.CommService.Stub
@@ -22,7 +24,7 @@ namespace Melvitia.CommService.Stub
     /// A simulated device: its identity and its memories (configuration, records, service
     /// memory), and the answers to the operations on them.
     /// </summary>
-    public class SimulatedDevice
+    public partial class SimulatedDevice
     {
         #region Constants
         /// <summary>
@@ -75,6 +77,15 @@ namespace Melvitia.CommService.Stub
             ConnIdent = connIdent;
             SerialNumber = serialNumber;
             IsOnline = isOnline;
+            switch (devType)
+            {
+                case DevType.Sigfox:
+                    InitSgxSensor();
+                    break;
+                case DevType.LoraSensor:
+                    InitLoraSensor();
+                    break;
+            }
         }
         #endregion
 
@@ -215,6 +226,8 @@ namespace Melvitia.CommService.Stub
                     return new MultiloggerReadConfResponseData { Data = Copy(confMemory) };
                 case DevType.LoraSensor:
                     return new LoraSensorReadConfResponseData { ConfData = Copy(confMemory), NConf = nConf };
+                case DevType.Sigfox:
+                    return new SgxSensorReadConfResponseData { ConfData = Copy(confMemory), DeviceInfoData = Copy(deviceInfo) };
                 default:
                     throw Unsupported(OpType.ReadConfiguration);
             }
@@ -311,9 +324,9 @@ namespace Melvitia.CommService.Stub
                 case DevType.Multilogger when opType == OpType.Display:
                     return new MultiloggerReadCurrentMeasuredDataResponseData();
                 case DevType.LoraSensor when opType == OpType.LoraLogger_Display:
-                    return new LoraSensorReadCurrentMeasuredDataResponseData();
+                    return new LoraSensorReadCurrentMeasuredDataResponseData { Data = ReadLoraSensorMeasured(), NConf = nConf };
                 case DevType.Sigfox when opType == OpType.ReadRaw:
-                    return new SgxSensorReadRawDataResponseData { Data = Copy(measured) };
+                    return new SgxSensorReadRawDataResponseData { Data = ReadSgxSensorRaw() };
                 default:
                     throw Unsupported(opType);
             }
@@ -327,6 +340,8 @@ namespace Melvitia.CommService.Stub
                     return new ULoggerServiceReadResponseData { Data = ReadService(uLoggerRequest.Address, uLoggerRequest.NumPages) };
                 case LoraSensorServiceReadRequestData loraSensorRequest:
                     return new LoraSensorServiceReadResponseData { Data = ReadService(loraSensorRequest.Address, 1) };
+                case SgxSensorServiceReadRequestData sgxSensorRequest:
+                    return new SgxSensorServiceReadResponseData { Data = ReadService(sgxSensorRequest.Address, 1) };
                 default:
                     throw Unsupported(opType);
             }
@@ -373,6 +388,16 @@ namespace Melvitia.CommService.Stub
             {
                 isServiceMode = true;
             }
+        }
+
+        /// <summary>
+        /// The device's serial number as its configuration holds it.
+        /// </summary>
+        private SerialNumberType ConfSerialNumber()
+        {
+            byte[] bcd = new byte[4];
+            ConfigurationMemory.SetSerialNumber(bcd, 0, SerialNumber);
+            return ConfigurationMemory.GetSerialNumber(bcd, 0);
         }
 
         private NotSupportedException Unsupported(OpType opType)

@@ -166,6 +166,18 @@ namespace Melvitia.CommService.Common.OperationThreads.LoraSensor
     [DataContract]
     public class LoraSensorReadCurrentMeasuredDataResponseData : OpResponseData, IReadCurrentMeasuredResponseData
     {
+        /// <summary>
+        /// The value of each channel as a 32-bit floating point number (little-endian), channel 1
+        /// first; NaN for a channel in error.
+        /// </summary>
+        [DataMember]
+        public byte[] Data { get; set; }
+
+        /// <summary>
+        /// Number of the configuration the values were measured under.
+        /// </summary>
+        [DataMember]
+        public byte NConf { get; set; }
     }
 
     /// <summary>

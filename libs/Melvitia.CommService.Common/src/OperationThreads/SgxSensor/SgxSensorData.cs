@@ -29,6 +29,39 @@ namespace Melvitia.CommService.Common.OperationThreads.SgxSensor
     [DataContract]
     public class SgxSensorServiceReadRequestData : OpRequestData
     {
+        /// <summary>
+        /// Service address of the 256-byte page to read.
+        /// </summary>
+        [DataMember]
+        public uint Address { get; set; }
+    }
+
+    /// <summary>
+    /// A page of an SGX sensor's service memory.
+    /// </summary>
+    [DataContract]
+    public class SgxSensorServiceReadResponseData : ServiceReadResponseData
+    {
+    }
+
+    /// <summary>
+    /// Configuration read from an SGX sensor.
+    /// </summary>
+    [DataContract]
+    public class SgxSensorReadConfResponseData : OpResponseData, IReadConfResponseData
+    {
+        /// <summary>
+        /// The configuration memory.
+        /// </summary>
+        [DataMember]
+        public byte[] ConfData { get; set; }
+
+        /// <summary>
+        /// The device information block (256 bytes): firmware major and minor, hardware ident and
+        /// version of the communication API in its first four bytes.
+        /// </summary>
+        [DataMember]
+        public byte[] DeviceInfoData { get; set; }
     }
 
     /// <summary>

@@ -89,6 +89,21 @@ namespace Melvitia.Configuration.Builder
         }
 
         /// <summary>
+        /// True when the four bytes at offset are a serial number: BCD digits, not all zero.
+        /// </summary>
+        public static bool IsSerialNumber(byte[] data, int offset)
+        {
+            for (int i = offset; i < offset + 4; i++)
+            {
+                if ((data[i] >> 4) > 9 || (data[i] & 0x0F) > 9)
+                {
+                    return false;
+                }
+            }
+            return GetInt32(data, offset) != 0;
+        }
+
+        /// <summary>
         /// Writes a serial number (decimal, up to 8 digits) as four BCD bytes at offset, the most
         /// significant first.
         /// </summary>
