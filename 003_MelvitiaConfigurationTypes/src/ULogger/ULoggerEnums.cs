@@ -67,4 +67,14 @@ namespace Melvitia.Configuration.Types.ULogger
     {
         SMSAliasModeEnum_MELVITIA_ID
     }
+
+    /// <summary>
+    /// What supplies the logger, held in one byte.
+    /// </summary>
+    public enum ULoggerBatteryTypeEnum : byte
+    {
+        lithium,
+        alkaline,
+        externalSupply
+    }
 }

@@ -27,6 +27,7 @@ namespace Melvitia.CommService.Common
         LoraSensor_ReadRawData,
         Flashmonitor_ServiceRead,
         Flashmonitor_ServiceWrite,
-        FlashMonitor_UpgradeFirmware
+        FlashMonitor_UpgradeFirmware,
+        ULogger_SetSpecialRegister
     }
 }

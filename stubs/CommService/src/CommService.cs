@@ -68,10 +68,15 @@ namespace Melvitia.CommService.Stub
             }
         }
 
-        /// <inheritdoc/>
+        /// <summary>
+        /// Cancels the operation with the ticket (a fault for an unknown ticket); an editing
+        /// session it opened on its device ends.
+        /// </summary>
         public void CancelOp(Guid ticket)
         {
-            Find(ticket).CancelRequested = true;
+            RunningOp op = Find(ticket);
+            op.CancelRequested = true;
+            op.Device?.CancelEditing(ticket);
         }
 
         /// <inheritdoc/>
@@ -98,6 +103,7 @@ namespace Melvitia.CommService.Stub
             try
             {
                 SimulatedDevice device = FindDevice(deviceIdent, requestData);
+                op.Device = device;
                 for (int step = 1; step <= Steps; step++)
                 {
                     Thread.Sleep(stepMilliseconds);
@@ -112,7 +118,7 @@ namespace Melvitia.CommService.Stub
                     }
                     op.ProgressPercent = step * 100 / Steps;
                 }
-                op.End(OpStateEnum.Done, device.Execute(opType, requestData), null);
+                op.End(OpStateEnum.Done, device.Execute(opType, requestData, op.Ticket), null);
             }
             catch (Exception ex)
             {
@@ -151,6 +157,7 @@ namespace Melvitia.CommService.Stub
         {
             public Guid Ticket;
             public DateTime Deadline;
+            public volatile SimulatedDevice Device;
             public volatile bool CancelRequested;
             public OpStateEnum State = OpStateEnum.Running;
             public int ProgressPercent;

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;
+using System.Xml;
 using Melvitia.CommService.Common;
 
 namespace Melvitia.CommService.Stub
@@ -22,7 +23,9 @@ namespace Melvitia.CommService.Stub
         public CommServiceHost(string address, IEnumerable<SimulatedDevice> devices, int stepMilliseconds)
         {
             host = new ServiceHost(new CommService(devices, stepMilliseconds));
-            host.AddServiceEndpoint(typeof(ICommService), new NetTcpBinding(SecurityMode.None), address);
+            // Configuration images and service logs are larger than the binding's default limits.
+            var binding = new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = 67108864, ReaderQuotas = XmlDictionaryReaderQuotas.Max };
+            host.AddServiceEndpoint(typeof(ICommService), binding, address);
             host.Open();
         }
         #endregion

@@ -12,7 +12,6 @@ using Melvitia.CommService.Common.OperationThreads.SgxSensor;
 using Melvitia.CommService.Common.OperationThreads.ULogger;
 using Melvitia.CommService.Common.OperationThreads.XPort;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
-using Melvitia.CommunicationLibraryCommon.Protocols.OndraProtocols;
 using Melvitia.CommunicationLibraryCommon.Protocols.XPortFlashProtocol;
 using Melvitia.Types;
 
@@ -22,7 +21,7 @@ namespace Melvitia.CommService.Stub
     /// A simulated device: its identity and its memories (configuration, records, service
     /// memory), and the answers to the operations on them.
     /// </summary>
-    public class SimulatedDevice
+    public partial class SimulatedDevice
     {
         #region Constants
         /// <summary>
@@ -41,6 +40,7 @@ namespace Melvitia.CommService.Stub
         private byte nConf;
         private TimeSpan clockOffset;
         private bool isServiceMode;
+        private Guid? editTicket;
         #endregion
 
         #region Properties
@@ -75,6 +75,10 @@ namespace Melvitia.CommService.Stub
             ConnIdent = connIdent;
             SerialNumber = serialNumber;
             IsOnline = isOnline;
+            if (devType == DevType.ULogger)
+            {
+                InitULogger();
+            }
         }
         #endregion
 
@@ -111,32 +115,31 @@ namespace Melvitia.CommService.Stub
         }
 
         /// <summary>
-        /// Runs an operation on the device's memories and returns its response data, null for an
-        /// operation that returns none. Throws NotSupportedException for an operation the device
-        /// does not answer.
+        /// Runs the operation under ticket on the device's memories and returns its response data,
+        /// null for an operation that returns none. Throws NotSupportedException for an operation
+        /// the device does not answer.
         /// </summary>
-        public OpResponseData Execute(OpType opType, OpRequestData requestData)
+        public OpResponseData Execute(OpType opType, OpRequestData requestData, Guid ticket = default(Guid))
         {
             lock (this)
             {
+                if (DevType == DevType.ULogger && ExecuteULogger(opType, requestData, ticket, out OpResponseData uLoggerResponse))
+                {
+                    return uLoggerResponse;
+                }
                 switch (opType)
                 {
                     case OpType.Ping:
                         return Ping();
                     case OpType.ChangeOfState:
-                        return DevType == DevType.ULogger
-                            ? new ULoggerReadCurrentDevStatesResponseData { PingResponseData = (ULoggerPingResponseData)Ping() }
-                            : null;
+                        return null;
                     case OpType.ReadConfiguration:
                         return ReadConfiguration(requestData);
                     case OpType.WriteConfiguration:
                         WriteConfiguration(requestData);
                         return null;
                     case OpType.StartEditingConfiguration:
-                        return StartEditingConfiguration(requestData);
-                    case OpType.DownloadRecords:
-                    case OpType.ReadRecords:
-                        return ReadRecords(opType);
+                        return null;
                     case OpType.EraseDataMemory:
                         records = new byte[0];
                         return null;
@@ -209,8 +212,6 @@ namespace Melvitia.CommService.Stub
             }
             switch (DevType)
             {
-                case DevType.ULogger:
-                    return ReadULoggerConfiguration(requestData as ULoggerReadConfRequestData);
                 case DevType.Multilogger:
                     return new MultiloggerReadConfResponseData { Data = Copy(confMemory) };
                 case DevType.LoraSensor:
@@ -220,33 +221,12 @@ namespace Melvitia.CommService.Stub
             }
         }
 
-        private ULoggerReadConfResponseData ReadULoggerConfiguration(ULoggerReadConfRequestData request)
-        {
-            bool withInfo = request != null
-                && (request.ReadDeviceInfoData || (request.SectionsMask & ULoggerProtocol.MemSectionsEnum.DEVINFO) != 0);
-            DateTime now = DateTime.Now;
-            return new ULoggerReadConfResponseData
-            {
-                ConfData = Copy(confMemory),
-                DeviceInfoData = withInfo ? Copy(deviceInfo) : null,
-                NConf = nConf,
-                RtcBasic = new ULoggerRtcBasicData { DtDevice = now + clockOffset, DtCommService = now }
-            };
-        }
-
         private void WriteConfiguration(OpRequestData requestData)
         {
             switch (requestData)
             {
                 case XPortWriteConfRequestData xPortRequest:
                     areas[xPortRequest.Area] = Copy(xPortRequest.Data);
-                    return;
-                case ULoggerWriteConfRequestData uLoggerRequest:
-                    if (uLoggerRequest.WriteToRTCRequested && uLoggerRequest.WriteToRtcData != null)
-                    {
-                        clockOffset = uLoggerRequest.WriteToRtcData.DtDevice - uLoggerRequest.WriteToRtcData.DtCommService;
-                    }
-                    StoreConfiguration(uLoggerRequest.ConfData, uLoggerRequest.DeleteMeasuredDataRequested);
                     return;
                 case MultiloggerWriteConfRequestData multiloggerRequest:
                     StoreConfiguration(multiloggerRequest.ConfData, multiloggerRequest.DeleteMeasuredDataRequested);
@@ -272,42 +252,10 @@ namespace Melvitia.CommService.Stub
             }
         }
 
-        private OpResponseData StartEditingConfiguration(OpRequestData requestData)
-        {
-            if (!(requestData is ULoggerKeepEditConfFromPcModeRequestData request))
-            {
-                return null;
-            }
-            return new ULoggerKeepEditConfFromPcModeResponseData
-            {
-                NConf = nConf,
-                readConfResponseData = request.ReadConfNoMatterNConfEquals || request.NConf != nConf
-                    ? ReadULoggerConfiguration(request.readConfRequestData)
-                    : null
-            };
-        }
-
-        private OpResponseData ReadRecords(OpType opType)
-        {
-            if (DevType != DevType.ULogger)
-            {
-                throw Unsupported(opType);
-            }
-            return new ULoggerReadDataMemoryResponseData
-            {
-                Data = Copy(records),
-                RamUcData = new byte[0],
-                OperatingLogData = new byte[0],
-                ReadConfDataULogger = ReadULoggerConfiguration(new ULoggerReadConfRequestData { ReadDeviceInfoData = true })
-            };
-        }
-
         private OpResponseData ReadMeasured(OpType opType)
         {
             switch (DevType)
             {
-                case DevType.ULogger when opType == OpType.Display:
-                    return new ULoggerReadCurrentMeasuredDataResponseData { Data = Copy(measured) };
                 case DevType.Multilogger when opType == OpType.Display:
                     return new MultiloggerReadCurrentMeasuredDataResponseData();
                 case DevType.LoraSensor when opType == OpType.LoraLogger_Display:
@@ -372,6 +320,20 @@ namespace Melvitia.CommService.Stub
             else
             {
                 isServiceMode = true;
+            }
+        }
+
+        /// <summary>
+        /// Ends the editing session of the configuration that the operation under ticket opened.
+        /// </summary>
+        public void CancelEditing(Guid ticket)
+        {
+            lock (this)
+            {
+                if (editTicket == ticket)
+                {
+                    editTicket = null;
+                }
             }
         }
 

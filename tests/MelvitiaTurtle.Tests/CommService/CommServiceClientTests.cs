@@ -9,6 +9,9 @@ using Melvitia.CommService.Common.OperationThreads;
 using Melvitia.CommService.Common.OperationThreads.ULogger;
 using Melvitia.CommService.Stub;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
+using Melvitia.CommunicationLibraryCommon.Protocols.OndraProtocols;
+using Melvitia.Configuration.Builder.ULogger;
+using Melvitia.Configuration.Types.ULogger;
 using Melvitia.Types;
 using Xunit;
 
@@ -58,18 +61,37 @@ namespace MelvitiaTurtle.Tests.CommService
         }
 
         [Fact]
-        public void ReadConfigurationReturnsTheWrittenConfigurationAsItsTypedResponse()
+        public void ConfigurationReadInAnEditingSessionDecodesAndItsWrittenChangeReadsBack()
         {
-            var write = new ULoggerWriteConfRequestData { ConfData = new byte[] { 1, 2, 3 } };
+            var builder = new ConfigurationBuilderULogger(null, ConfigurationBuilderULogger.ConfId_WhoEncodedEnum.Configurator);
+            var edit = new ULoggerKeepEditConfFromPcModeRequestData
+            {
+                NConf = 99,
+                readConfRequestData = new ULoggerReadConfRequestData { SectionsMask = ULoggerProtocol.MemSectionsEnum.Cfg, ReadDeviceInfoData = true }
+            };
+            Guid session = client.StartOp(ULogger, OpType.StartEditingConfiguration, edit, 30);
+            var editing = Assert.IsType<ULoggerKeepEditConfFromPcModeResponseData>(RunToEnd(session).ResponseData);
+            ULoggerReadConfResponseData read = editing.readConfResponseData;
+            var fw = new FirmwareMelvitiaType(read.DeviceInfoData[0], read.DeviceInfoData[1], read.DeviceInfoData[237], read.DeviceInfoData[9]);
+            var conf = new ConfigurationULogger();
+
+            Assert.True(builder.Decode(read.ConfData, 0, conf, read.RtcBasic.DtDevice, read.RtcBasic.DtCommService, read.RtcBasic.LowVoltageDetect, fw, out _));
+            Assert.Equal(17960011, conf.SerialNumber.ToBCDInt());
+            conf.DeviceDescription = "Cold room";
+            conf.Channels[0].AlarmHigh = 30;
+            byte[] confData = read.ConfData;
+            Assert.True(builder.Encode(conf, ref confData, 0, out _));
+            var write = new ULoggerWriteConfRequestData { AncestorTicket = session, ConfData = confData, SectionsMask = ULoggerProtocol.MemSectionsEnum.Cfg };
             Assert.Equal(OpStateEnum.Done, RunToEnd(client.StartOp(ULogger, OpType.WriteConfiguration, write, 30)).State);
 
-            OpResult read = RunToEnd(client.StartOp(ULogger, OpType.ReadConfiguration, new ULoggerReadConfRequestData(), 30));
-
-            Assert.Equal(OpStateEnum.Done, read.State);
-            Assert.Equal(100, read.ProgressPercent);
-            var conf = Assert.IsType<ULoggerReadConfResponseData>(read.ResponseData);
-            Assert.Equal(new byte[] { 1, 2, 3 }, conf.ConfData);
-            Assert.Equal(1, conf.NConf);
+            OpResult result = RunToEnd(client.StartOp(ULogger, OpType.ReadConfiguration, new ULoggerReadConfRequestData(), 30));
+            Assert.Equal(100, result.ProgressPercent);
+            var readBack = Assert.IsType<ULoggerReadConfResponseData>(result.ResponseData);
+            var changed = new ConfigurationULogger();
+            Assert.True(builder.Decode(readBack.ConfData, 0, changed, fw, out _));
+            Assert.Equal("Cold room", changed.DeviceDescription);
+            Assert.Equal(30, changed.Channels[0].AlarmHigh);
+            Assert.Equal(editing.NConf + 1, readBack.NConf);
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Xml.Serialization;
+using Melvitia.MSXUtils.ULogger;
 using Melvitia.Types;
 
 namespace Melvitia.MSXUtils
@@ -9,8 +10,10 @@ namespace Melvitia.MSXUtils
     /// <summary>
     /// The content of an MSX file: what a download from a device leaves (its device information,
     /// configuration and records memories), the record information and the computer it was
-    /// saved on.
+    /// saved on. A family's entries with more blocks derive from it and are saved and loaded as
+    /// their own type.
     /// </summary>
+    [XmlInclude(typeof(MSXEntriesULogger))]
     public class MSXEntries
     {
         #region Constants

@@ -27,6 +27,42 @@ namespace Melvitia.CommService.Common.OperationThreads.ULogger
         /// </summary>
         [DataMember]
         public ULoggerPingResponseData PingResponseData { get; set; }
+
+        /// <summary>
+        /// False while the device is held in reset.
+        /// </summary>
+        [DataMember]
+        public bool IsSwitchedOn { get; set; }
+
+        /// <summary>
+        /// True while the device is in a service mode.
+        /// </summary>
+        [DataMember]
+        public bool IsServiceMode { get; set; }
+
+        /// <summary>
+        /// True while the configuration is being edited from the PC (an editing session is open).
+        /// </summary>
+        [DataMember]
+        public bool IsEditConfFromPcMode { get; set; }
+
+        /// <summary>
+        /// True while a channel is in alarm.
+        /// </summary>
+        [DataMember]
+        public bool IsAlarm { get; set; }
+
+        /// <summary>
+        /// True when an alarm came since the alarm memory was last deactivated.
+        /// </summary>
+        [DataMember]
+        public bool IsAlarmMemory { get; set; }
+
+        /// <summary>
+        /// True while the alarms are muted (until no channel is in alarm).
+        /// </summary>
+        [DataMember]
+        public bool IsAlarmSuspended { get; set; }
     }
 
     /// <summary>
