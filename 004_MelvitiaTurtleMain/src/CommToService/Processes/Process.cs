@@ -9,7 +9,8 @@ namespace Melvitia.Turtle.Main.CommToService.Processes
 {
     /// <summary>
     /// A device job made of operations on the communication service. Start runs Work on its own
-    /// thread; at its end CompletedEvent or, after Stop or an error, StoppedEvent fires.
+    /// thread; at its end CompletedEvent or, after Stop or an error, StoppedEvent fires, on the
+    /// thread that started the process when that thread has a synchronization context (the UI's).
     /// </summary>
     public abstract class Process
     {
@@ -17,6 +18,7 @@ namespace Melvitia.Turtle.Main.CommToService.Processes
         protected DeviceViewModel deviceVM;
         protected Exception processError;
         private Thread thread;
+        private SynchronizationContext startContext;
         private volatile bool isRunning;
         private volatile bool isStopping;
         private volatile bool stopByError;
@@ -35,10 +37,10 @@ namespace Melvitia.Turtle.Main.CommToService.Processes
             set { stopByError = value; }
         }
 
-        /// <summary>Set by Stop; Work ends at its next check.</summary>
+        /// <summary>Set by Stop; true too once an operation failed (StopByError). Work ends at its next check.</summary>
         protected bool IsStopping
         {
-            get { return isStopping; }
+            get { return isStopping || stopByError; }
             set { isStopping = value; }
         }
 
@@ -62,6 +64,7 @@ namespace Melvitia.Turtle.Main.CommToService.Processes
             IsStopping = false;
             StopByError = false;
             processError = null;
+            startContext = SynchronizationContext.Current;
             LoggingProcessState(StrLocal.FixMainLoggingProcessStarting, LogTypeEnum.General);
 
             thread = new Thread(Run) { IsBackground = true, Name = GetType().FullName };
@@ -122,13 +125,28 @@ namespace Melvitia.Turtle.Main.CommToService.Processes
                     LoggingProcessState(string.Format(StrLocal.FmtMainLoggingProcessUnsuccesfully, GetType().Name) + (stopError == null ? "" : " " + stopError.Message), LogTypeEnum.Error);
                 else
                     LoggingProcessState(StrLocal.FixMainLoggingProcessSuccesfullyCancel, LogTypeEnum.General);
-                StoppedEvent?.Invoke(this, new ProcessStoppedEventArgs(StopByError, stopError));
+                var stoppedEventArgs = new ProcessStoppedEventArgs(StopByError, stopError);
+                RaiseOnStartThread(() => StoppedEvent?.Invoke(this, stoppedEventArgs));
             }
             else
             {
                 LoggingProcessState(StrLocal.FixMainLoggingProcessSuccesfullyDone, LogTypeEnum.General);
-                CompletedEvent?.Invoke(this, GetCompletedEventArgs());
+                ProcessCompletedEventArgs completedEventArgs = GetCompletedEventArgs();
+                RaiseOnStartThread(() => CompletedEvent?.Invoke(this, completedEventArgs));
             }
+        }
+
+        /// <summary>
+        /// Runs raise on the thread that started the process, as a BackgroundWorker does, without
+        /// waiting for it; on the process's thread when the starting thread had no context.
+        /// </summary>
+        private void RaiseOnStartThread(Action raise)
+        {
+            SynchronizationContext context = startContext;
+            if (context == null)
+                raise();
+            else
+                context.Post(state => raise(), null);
         }
         #endregion
 
@@ -137,10 +155,10 @@ namespace Melvitia.Turtle.Main.CommToService.Processes
 
         public delegate void ProccesStoppedEventHandler(object source, ProcessStoppedEventArgs e);
 
-        /// <summary>Fires on the process's thread when Work has ended well.</summary>
+        /// <summary>Fires when Work has ended well (on the starting thread, see RaiseOnStartThread).</summary>
         public event ProccesCompletedEventHandler CompletedEvent;
 
-        /// <summary>Fires on the process's thread when the process was stopped or failed.</summary>
+        /// <summary>Fires when the process was stopped or failed (on the starting thread, see RaiseOnStartThread).</summary>
         public event ProccesStoppedEventHandler StoppedEvent;
         #endregion
     }

@@ -57,8 +57,7 @@ namespace Melvitia.Turtle.Main.CommToService.Processes.LanAdapter
                 ActualOperation = new Melvitia.Turtle.Main.CommToService.Operations.LanAdapter.ReadConfigurationOperation(deviceVM, data);
                 ActualOperation.Start();
 
-                // An error does not end the loop here. The loop keeps running until IsStopping is
-                // set.
+                // An error ends the loop: IsStopping is true once StopByError is set.
                 if (ActualOperation.IsError)
                 {               
                     StopByError = true;
