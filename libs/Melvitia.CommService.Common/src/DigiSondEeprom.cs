@@ -3,8 +3,10 @@ using System;
 namespace Melvitia.CommService.Common
 {
     /// <summary>
-    /// Where a device keeps the data of its digital probe (DigiSond): in the EEPROM page that a
-    /// service read at Address returns, from DataOffset on.
+    /// Where a device keeps the EEPROM of its digital probe (DigiSond): in the page that a service
+    /// read at Address returns. The probe's calibration block lies at DataOffset of the image
+    /// (see Melvitia.ConfigurationBuilder.Sonds.DigiSondConfigurationBuilder); a write sends the
+    /// block alone, to Address + DataOffset.
     /// </summary>
     internal static class DigiSondEeprom
     {
@@ -15,28 +17,29 @@ namespace Melvitia.CommService.Common
         public const uint Address = 0x8C000000;
 
         /// <summary>
-        /// Offset of the probe's data in the EEPROM.
+        /// Offset of the probe's calibration block in the EEPROM.
         /// </summary>
         public const int DataOffset = 0x50;
 
         /// <summary>
-        /// Length of the probe's data.
+        /// Length of the calibration block.
         /// </summary>
         public const int DataLength = 32;
         #endregion
 
         #region Methods
         /// <summary>
-        /// The probe's data in an EEPROM page as read; what the page lacks stays 0.
+        /// The probe's EEPROM image in a page as read: the page, with zeros after it when it ends
+        /// before the calibration block does.
         /// </summary>
         public static byte[] Extract(byte[] page)
         {
-            byte[] data = new byte[DataLength];
-            if (page != null && page.Length > DataOffset)
+            byte[] image = page ?? new byte[0];
+            if (image.Length < DataOffset + DataLength)
             {
-                Array.Copy(page, DataOffset, data, 0, Math.Min(DataLength, page.Length - DataOffset));
+                Array.Resize(ref image, DataOffset + DataLength);
             }
-            return data;
+            return image;
         }
         #endregion
     }

@@ -1,6 +1,8 @@
 using System.Runtime.Serialization;
+using Melvitia.CommService.Common.OperationThreads.Commeter;
 using Melvitia.CommService.Common.OperationThreads.LoraSensor;
 using Melvitia.CommService.Common.OperationThreads.Multilogger;
+using Melvitia.CommService.Common.OperationThreads.RSLogger;
 using Melvitia.CommService.Common.OperationThreads.SgxSensor;
 using Melvitia.CommService.Common.OperationThreads.ULogger;
 using Melvitia.CommService.Common.OperationThreads.XPort;
@@ -30,6 +32,12 @@ namespace Melvitia.CommService.Common
     [KnownType(typeof(LoraSensorReadEEPROMDigiSondResponseData))]
     [KnownType(typeof(SgxSensorReadRawDataResponseData))]
     [KnownType(typeof(XPortReadConfResponseData))]
+    [KnownType(typeof(MultiloggerReadMinMaxTimeMarksResponseData))]
+    [KnownType(typeof(MultiloggerReadDataMemoryResponseData))]
+    [KnownType(typeof(RSLoggerReadConfResponseData))]
+    [KnownType(typeof(RSLoggerReadDataMemoryResponseData))]
+    [KnownType(typeof(CommeterReadConfResponseData))]
+    [KnownType(typeof(CommeterReadDataMemoryResponseData))]
     public class OpResponseData
     {
     }

@@ -27,6 +27,11 @@ namespace Melvitia.CommService.Common
         LoraSensor_ReadRawData,
         Flashmonitor_ServiceRead,
         Flashmonitor_ServiceWrite,
-        FlashMonitor_UpgradeFirmware
+        FlashMonitor_UpgradeFirmware,
+        ReadEEPROMDigiSond,
+        WriteEEPROMDigiSond,
+        ReadMinMaxTimeMarks,
+        SendTestEmails,
+        SetSupplyRegistersToSleepMode
     }
 }

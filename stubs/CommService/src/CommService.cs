@@ -72,6 +72,7 @@ namespace Melvitia.CommService.Stub
         public void CancelOp(Guid ticket)
         {
             Find(ticket).CancelRequested = true;
+            devices.ForEach(device => device.EndEditing(ticket));
         }
 
         /// <inheritdoc/>
@@ -112,7 +113,7 @@ namespace Melvitia.CommService.Stub
                     }
                     op.ProgressPercent = step * 100 / Steps;
                 }
-                op.End(OpStateEnum.Done, device.Execute(opType, requestData), null);
+                op.End(OpStateEnum.Done, device.Execute(opType, requestData, op.Ticket), null);
             }
             catch (Exception ex)
             {

@@ -22,12 +22,23 @@ namespace Melvitia.CommService.Stub
         public CommServiceHost(string address, IEnumerable<SimulatedDevice> devices, int stepMilliseconds)
         {
             host = new ServiceHost(new CommService(devices, stepMilliseconds));
-            host.AddServiceEndpoint(typeof(ICommService), new NetTcpBinding(SecurityMode.None), address);
+            host.AddServiceEndpoint(typeof(ICommService), CreateBinding(), address);
             host.Open();
         }
         #endregion
 
         #region Methods
+        /// <summary>
+        /// The service's binding, as the program's App.config sets it: net.tcp without security,
+        /// taking messages and byte arrays of up to 64 MB (a multilogger's EEPROM alone is 64 KB).
+        /// </summary>
+        public static NetTcpBinding CreateBinding()
+        {
+            var binding = new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = 67108864 };
+            binding.ReaderQuotas.MaxArrayLength = 67108864;
+            return binding;
+        }
+
         /// <summary>
         /// Closes the service.
         /// </summary>

@@ -1,13 +1,12 @@
 // Stand-in for a device behind the communication service: it keeps its memories as bytes and
 // answers the service's operations on them. What a device of each family holds comes with that
-// family; until then a device returns what was last written.
+// family (SimulatedDevice.<Family>.cs); until then a device returns what was last written.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Melvitia.CommService.Common;
 using Melvitia.CommService.Common.OperationThreads.LoraSensor;
-using Melvitia.CommService.Common.OperationThreads.Multilogger;
 using Melvitia.CommService.Common.OperationThreads.SgxSensor;
 using Melvitia.CommService.Common.OperationThreads.ULogger;
 using Melvitia.CommService.Common.OperationThreads.XPort;
@@ -22,7 +21,7 @@ namespace Melvitia.CommService.Stub
     /// A simulated device: its identity and its memories (configuration, records, service
     /// memory), and the answers to the operations on them.
     /// </summary>
-    public class SimulatedDevice
+    public partial class SimulatedDevice
     {
         #region Constants
         /// <summary>
@@ -41,6 +40,7 @@ namespace Melvitia.CommService.Stub
         private byte nConf;
         private TimeSpan clockOffset;
         private bool isServiceMode;
+        private Guid? editTicket;
         #endregion
 
         #region Properties
@@ -55,9 +55,9 @@ namespace Melvitia.CommService.Stub
         public ConnectionIdent ConnIdent { get; }
 
         /// <summary>
-        /// Serial number of the device.
+        /// Serial number of the device; a written configuration may change it.
         /// </summary>
-        public int SerialNumber { get; }
+        public int SerialNumber { get; private set; }
 
         /// <summary>
         /// False while the device does not answer.
@@ -111,14 +111,20 @@ namespace Melvitia.CommService.Stub
         }
 
         /// <summary>
-        /// Runs an operation on the device's memories and returns its response data, null for an
-        /// operation that returns none. Throws NotSupportedException for an operation the device
-        /// does not answer.
+        /// Runs an operation (under ticket) on the device's memories and returns its response data,
+        /// null for an operation that returns none. Throws NotSupportedException for an operation
+        /// the device does not answer.
         /// </summary>
-        public OpResponseData Execute(OpType opType, OpRequestData requestData)
+        public OpResponseData Execute(OpType opType, OpRequestData requestData, Guid ticket)
         {
             lock (this)
             {
+                if (ExecuteMultilogger(opType, requestData, ticket, out OpResponseData response)
+                    || ExecuteRSLogger(opType, requestData, out response)
+                    || ExecuteCommeter(opType, requestData, out response))
+                {
+                    return response;
+                }
                 switch (opType)
                 {
                     case OpType.Ping:
@@ -211,8 +217,6 @@ namespace Melvitia.CommService.Stub
             {
                 case DevType.ULogger:
                     return ReadULoggerConfiguration(requestData as ULoggerReadConfRequestData);
-                case DevType.Multilogger:
-                    return new MultiloggerReadConfResponseData { Data = Copy(confMemory) };
                 case DevType.LoraSensor:
                     return new LoraSensorReadConfResponseData { ConfData = Copy(confMemory), NConf = nConf };
                 default:
@@ -247,9 +251,6 @@ namespace Melvitia.CommService.Stub
                         clockOffset = uLoggerRequest.WriteToRtcData.DtDevice - uLoggerRequest.WriteToRtcData.DtCommService;
                     }
                     StoreConfiguration(uLoggerRequest.ConfData, uLoggerRequest.DeleteMeasuredDataRequested);
-                    return;
-                case MultiloggerWriteConfRequestData multiloggerRequest:
-                    StoreConfiguration(multiloggerRequest.ConfData, multiloggerRequest.DeleteMeasuredDataRequested);
                     return;
                 case LoraSensorWriteConfRequestData loraSensorRequest:
                     StoreConfiguration(loraSensorRequest.ConfData, false);
@@ -308,8 +309,6 @@ namespace Melvitia.CommService.Stub
             {
                 case DevType.ULogger when opType == OpType.Display:
                     return new ULoggerReadCurrentMeasuredDataResponseData { Data = Copy(measured) };
-                case DevType.Multilogger when opType == OpType.Display:
-                    return new MultiloggerReadCurrentMeasuredDataResponseData();
                 case DevType.LoraSensor when opType == OpType.LoraLogger_Display:
                     return new LoraSensorReadCurrentMeasuredDataResponseData();
                 case DevType.Sigfox when opType == OpType.ReadRaw:
@@ -372,6 +371,21 @@ namespace Melvitia.CommService.Stub
             else
             {
                 isServiceMode = true;
+            }
+        }
+
+        /// <summary>
+        /// Ends the session of editing the configuration from the PC that the operation ticket
+        /// opened, if it is still open (the operation was cancelled).
+        /// </summary>
+        public void EndEditing(Guid ticket)
+        {
+            lock (this)
+            {
+                if (editTicket == ticket)
+                {
+                    editTicket = null;
+                }
             }
         }
 

@@ -27,6 +27,14 @@ namespace Melvitia.MSXUtils
                 RecInfoBlock = new MSXBlock(1, MSXEntriesFactory.GetRawDataForRecInfoBlock(fw, now, programId, note))
             };
 
+            if (records is ReadDataMemoryResponseData memory)
+            {
+                entries.DevDataBlock = new MSXBlock(1, memory.Data);
+                entries.DevConfBlock = new MSXBlock(1, memory.ConfData);
+                entries.DevInfoBlock = new MSXBlock(1, memory.DeviceInfoData);
+                return entries;
+            }
+
             ULoggerReadDataMemoryResponseData uLogger = records as ULoggerReadDataMemoryResponseData;
             if (uLogger == null)
                 throw new NotSupportedException("Records of " + records.GetType().Name + " cannot be saved.");

@@ -356,11 +356,11 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
             // would write back the values that were just read.
             SetCalibrationPoints();
 
-            byte[] data;
+            byte[] data = null;
             DigiSondConfigurationBuilder builder = new DigiSondConfigurationBuilder();
             // Only the calibration part of SondData is encoded, starting at offset 0 of the
             // produced buffer.
-            builder.EncodeCalib(this.SondData, out data, 0);            
+            builder.EncodeCalib(this.SondData, ref data, 0);            
 
             WriteEEPROMDigiSondProcess writeEEPROMProcess = new WriteEEPROMDigiSondProcess(MultiLoggerViewModel, InputData.Number, data);
             writeEEPROMProcess.StoppedEvent += new Process.ProccesStoppedEventHandler(writeEEPROMProcess_StoppedEvent);

@@ -67,10 +67,10 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
             }
             NewAction(StrLocal.FixServiceAction6);
 
-            MSXEntriesMultilogger msxEntries;
+            MSXEntries msxEntries;
             try
             {
-                MSXStorageMultilogger.LoadFromFile(dlgOpenUpDataFile.FileName, out msxEntries);
+                MSXStorage.LoadFromFile(dlgOpenUpDataFile.FileName, out msxEntries);
             }
             catch (Exception ex)
             {

@@ -252,12 +252,12 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
                 string path = Containers.ProgramSettingsContainer.ProgramSettings.DataFolder;
                 // A serial number of 0 is used when the logger has none. If the folder for that
                 // serial number does not exist, the data folder itself is used.
-                path = MSXEntriesMultilogger.MakePath(path, MultiLoggerViewModel.SerialNumber.HasValue ? MultiLoggerViewModel.SerialNumber.Value : 0);
+                path = MSXEntries.MakePath(path, MultiLoggerViewModel.SerialNumber.HasValue ? MultiLoggerViewModel.SerialNumber.Value : 0);
                 if (!Directory.Exists(path))
                 {
                     path = Containers.ProgramSettingsContainer.ProgramSettings.DataFolder;
                 }
-                string file = MSXEntriesMultilogger.MakeFileName(MultiLoggerViewModel.SerialNumber.HasValue ? MultiLoggerViewModel.SerialNumber.Value : 0, DateTime.Now);
+                string file = MSXEntries.MakeFileName(MultiLoggerViewModel.SerialNumber.HasValue ? MultiLoggerViewModel.SerialNumber.Value : 0, DateTime.Now);
                 string fullPath = Path.Combine(path, file);
                 // The postfix is inserted before the last four characters, which are taken to be
                 // the extension: for example "x.msx" becomes "x_postfix.msx". This assumes the

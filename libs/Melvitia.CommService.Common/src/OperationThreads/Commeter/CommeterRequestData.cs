@@ -14,7 +14,23 @@ namespace Melvitia.CommService.Common.OperationThreads.Commeter
     /// Writing a Commeter's configuration.
     /// </summary>
     [DataContract]
-    public class CommeterWriteConfRequestData : OpRequestData
+    public class CommeterWriteConfRequestData : WriteConfRequestData
+    {
+    }
+
+    /// <summary>
+    /// Configuration memory read from a Commeter.
+    /// </summary>
+    [DataContract]
+    public class CommeterReadConfResponseData : ReadConfResponseData
+    {
+    }
+
+    /// <summary>
+    /// Records memory downloaded from a Commeter.
+    /// </summary>
+    [DataContract]
+    public class CommeterReadDataMemoryResponseData : ReadDataMemoryResponseData
     {
     }
 }

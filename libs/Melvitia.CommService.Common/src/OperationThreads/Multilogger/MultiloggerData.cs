@@ -193,6 +193,12 @@ namespace Melvitia.CommService.Common.OperationThreads.Multilogger
         [DataMember]
         public byte[] Data { get; set; }
 
+        /// <summary>
+        /// Number of the configuration (byte 255 of the EEPROM).
+        /// </summary>
+        [DataMember]
+        public byte NConf { get; set; }
+
         byte[] IReadConfResponseData.ConfData
         {
             get { return Data; }
@@ -204,6 +210,35 @@ namespace Melvitia.CommService.Common.OperationThreads.Multilogger
     /// </summary>
     [DataContract]
     public class MultiloggerReadCurrentMeasuredDataResponseData : OpResponseData, IReadCurrentMeasuredResponseData
+    {
+        /// <summary>
+        /// For each channel the actual, minimum and maximum value (32-bit floats; a minimum of
+        /// 1e8 and a maximum of -1e8 are not set yet), then the counter (32 bits) and the alarm
+        /// states (bit 0 an alarm now, bit 1 the alarm memory, bit 2 muted).
+        /// </summary>
+        [DataMember]
+        public byte[] Data { get; set; }
+    }
+
+    /// <summary>
+    /// When a multilogger's channels reached their minimum and maximum values.
+    /// </summary>
+    [DataContract]
+    public class MultiloggerReadMinMaxTimeMarksResponseData : OpResponseData
+    {
+        /// <summary>
+        /// For each channel the time of its minimum, then of its maximum, each in seconds since
+        /// 2000-01-01 by the device's clock (32 bits), 0 while not set.
+        /// </summary>
+        [DataMember]
+        public byte[] Data { get; set; }
+    }
+
+    /// <summary>
+    /// Records memory downloaded from a multilogger.
+    /// </summary>
+    [DataContract]
+    public class MultiloggerReadDataMemoryResponseData : ReadDataMemoryResponseData
     {
     }
 

@@ -89,6 +89,20 @@ namespace Melvitia.Configuration.Builder
         }
 
         /// <summary>
+        /// True when the four bytes at offset are BCD digits, as a serial number is (an erased
+        /// memory, all 0xFF, is not).
+        /// </summary>
+        public static bool IsSerialNumberValid(byte[] data, int offset)
+        {
+            for (int i = offset; i < offset + 4; i++)
+            {
+                if (data[i] >> 4 > 9 || (data[i] & 0x0F) > 9)
+                    return false;
+            }
+            return true;
+        }
+
+        /// <summary>
         /// Writes a serial number (decimal, up to 8 digits) as four BCD bytes at offset, the most
         /// significant first.
         /// </summary>
