@@ -28,6 +28,11 @@ namespace Melvitia.CommService.Common
         Flashmonitor_ServiceRead,
         Flashmonitor_ServiceWrite,
         FlashMonitor_UpgradeFirmware,
-        ULogger_SetSpecialRegister
+        ULogger_SetSpecialRegister,
+        ReadEEPROMDigiSond,
+        WriteEEPROMDigiSond,
+        ReadMinMaxTimeMarks,
+        SendTestEmails,
+        SetSupplyRegistersToSleepMode
     }
 }

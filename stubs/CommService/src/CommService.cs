@@ -76,7 +76,7 @@ namespace Melvitia.CommService.Stub
         {
             RunningOp op = Find(ticket);
             op.CancelRequested = true;
-            op.Device?.CancelEditing(ticket);
+            op.Device?.EndEditing(ticket);
         }
 
         /// <inheritdoc/>

@@ -1,13 +1,12 @@
 // Stand-in for a device behind the communication service: it keeps its memories as bytes and
 // answers the service's operations on them. What a device of each family holds comes with that
-// family; until then a device returns what was last written.
+// family (SimulatedDevice.<Family>.cs); until then a device returns what was last written.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Melvitia.CommService.Common;
 using Melvitia.CommService.Common.OperationThreads.LoraSensor;
-using Melvitia.CommService.Common.OperationThreads.Multilogger;
 using Melvitia.CommService.Common.OperationThreads.SgxSensor;
 using Melvitia.CommService.Common.OperationThreads.ULogger;
 using Melvitia.CommService.Common.OperationThreads.XPort;
@@ -57,9 +56,9 @@ namespace Melvitia.CommService.Stub
         public ConnectionIdent ConnIdent { get; }
 
         /// <summary>
-        /// Serial number of the device.
+        /// Serial number of the device; a written configuration may change it.
         /// </summary>
-        public int SerialNumber { get; }
+        public int SerialNumber { get; private set; }
 
         /// <summary>
         /// False while the device does not answer.
@@ -133,9 +132,12 @@ namespace Melvitia.CommService.Stub
         {
             lock (this)
             {
-                if (DevType == DevType.ULogger && ExecuteULogger(opType, requestData, ticket, out OpResponseData uLoggerResponse))
+                if ((DevType == DevType.ULogger && ExecuteULogger(opType, requestData, ticket, out OpResponseData response))
+                    || ExecuteMultilogger(opType, requestData, ticket, out response)
+                    || ExecuteRSLogger(opType, requestData, out response)
+                    || ExecuteCommeter(opType, requestData, out response))
                 {
-                    return uLoggerResponse;
+                    return response;
                 }
                 switch (opType)
                 {
@@ -222,8 +224,6 @@ namespace Melvitia.CommService.Stub
             }
             switch (DevType)
             {
-                case DevType.Multilogger:
-                    return new MultiloggerReadConfResponseData { Data = Copy(confMemory) };
                 case DevType.LoraSensor:
                     return new LoraSensorReadConfResponseData { ConfData = Copy(confMemory), NConf = nConf };
                 case DevType.Sigfox:
@@ -239,9 +239,6 @@ namespace Melvitia.CommService.Stub
             {
                 case XPortWriteConfRequestData xPortRequest:
                     areas[xPortRequest.Area] = Copy(xPortRequest.Data);
-                    return;
-                case MultiloggerWriteConfRequestData multiloggerRequest:
-                    StoreConfiguration(multiloggerRequest.ConfData, multiloggerRequest.DeleteMeasuredDataRequested);
                     return;
                 case LoraSensorWriteConfRequestData loraSensorRequest:
                     StoreConfiguration(loraSensorRequest.ConfData, false);
@@ -268,8 +265,6 @@ namespace Melvitia.CommService.Stub
         {
             switch (DevType)
             {
-                case DevType.Multilogger when opType == OpType.Display:
-                    return new MultiloggerReadCurrentMeasuredDataResponseData();
                 case DevType.LoraSensor when opType == OpType.LoraLogger_Display:
                     return new LoraSensorReadCurrentMeasuredDataResponseData { Data = ReadLoraSensorMeasured(), NConf = nConf };
                 case DevType.Sigfox when opType == OpType.ReadRaw:
@@ -348,9 +343,10 @@ namespace Melvitia.CommService.Stub
         }
 
         /// <summary>
-        /// Ends the editing session of the configuration that the operation under ticket opened.
+        /// Ends the session of editing the configuration from the PC that the operation ticket
+        /// opened, if it is still open (the operation was cancelled).
         /// </summary>
-        public void CancelEditing(Guid ticket)
+        public void EndEditing(Guid ticket)
         {
             lock (this)
             {
