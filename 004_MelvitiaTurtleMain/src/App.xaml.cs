@@ -414,8 +414,7 @@ namespace Melvitia.Turtle.Main
             if (ManageDeviceViewModelContainer.IsInstance)
             {
                 ManageDeviceViewModelContainer.Instance.Devices.SaveOptions();
-                // The displays' root (ManageDeviceViewModel.Displays.cs) comes with the displays' tree.
-                //ManageDeviceViewModelContainer.Instance.Displays.SaveOptions();
+                ManageDeviceViewModelContainer.Instance.Displays.SaveOptions();
                 ManageDeviceViewModelContainer.Instance.Files.SaveOptions();
             }
 

@@ -1,7 +1,17 @@
+// A device family's lines stand under its symbol (csproj DefineConstants) until its view model is
+// in the build; until then its devices take DeviceTemplate, the unknown device's.
+#if COMMETER
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Commeter;
+#endif
+#if MULTILOGGER
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.MultiLoggers;
+#endif
+#if RSLOGGER
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.RSLoggers;
+#endif
+#if ULOGGER
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.ULogger;
+#endif
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DisplayViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.GroupViewModels;
@@ -59,10 +69,18 @@ namespace Melvitia.Turtle.Main.Helpers
 			// new group type above IGroupViewModel.
 			if (item is CustomDisplayViewModel) { return CustomDisplayTemplate; }
 			else if (item is DisplayViewModel) { return DisplayTemplate; }
+#if MULTILOGGER
 			else if (item is MultiLoggerViewModel) { return MultiloggerTemplate; }
+#endif
+#if RSLOGGER
 			else if (item is RSLoggerViewModel) { return RSLoggerTemplate; }
+#endif
+#if COMMETER
 			else if (item is CommeterVM) { return CommeterTemplate; }
+#endif
+#if ULOGGER
 			else if (item is ULoggerViewModel) { return ULoggerTemplate; }
+#endif
 			else if (item is ViewModels.DesktopViewModels.DeviceViewModels.DeviceViewModel) { return DeviceTemplate; }
 
 			if (item is DevicesGroupViewModel) { return DevicesGroupTemplate; }

@@ -95,6 +95,7 @@ namespace Melvitia.Turtle.Main.ViewModels
         internal void LoadOptions()
         {
             Devices.LoadOptions();
+            Displays.LoadOptions();
             LoadFiles();
             Home.IsSelected = true;
         }

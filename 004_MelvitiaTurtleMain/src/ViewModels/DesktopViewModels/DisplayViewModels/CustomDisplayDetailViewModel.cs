@@ -9,6 +9,7 @@ using Melvitia.Turtle.Main.Containers;
 using Melvitia.Turtle.Main.Resources;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Common;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels;
 using Melvitia.Turtle.Main.Views.DesktopViews.DisplayViews.DisplayDetails;
 
 namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DisplayViewModels

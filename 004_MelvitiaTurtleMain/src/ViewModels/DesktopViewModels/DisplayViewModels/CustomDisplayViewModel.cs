@@ -12,13 +12,17 @@ using Melvitia.Exceptions;
 using Melvitia.GUICompoment.GUICompomentBasic.Wizard;
 using Melvitia.ServiceUtils.EventHandlers;
 using Melvitia.Turtle.Main.CommToService.Processes;
-using Melvitia.Turtle.Main.CommToService.Processes.MultiLoggers;
 using Melvitia.Turtle.Main.Containers;
 using Melvitia.Turtle.Main.Resources;
-using Melvitia.Turtle.Main.Settings;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Common;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels;
+// The multilogger's lines (its view model, display process and PIN dialog) stand under MULTILOGGER
+// (csproj DefineConstants) until its family is in the build.
+#if MULTILOGGER
+using Melvitia.Turtle.Main.CommToService.Processes.MultiLoggers;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.MultiLoggers;
+#endif
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
 using Melvitia.Turtle.Main.ViewModels.DialogViewModels;
 using Melvitia.Turtle.Main.Views.DesktopViews.DisplayViews;
@@ -94,6 +98,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DisplayViewModels
                 DeviceViewModel dvm = ManageDeviceViewModelContainer.Instance.Devices.GetDevices().FirstOrDefault(device => device.SerialNumber == e.DeviceSerialNumber);
                 if (dvm != null)
                 {
+#if MULTILOGGER
                     if (dvm is MultiLoggerViewModel)
                     {                        
                         // When the multilogger has PIN protection, the reset only runs from the OK
@@ -119,11 +124,13 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DisplayViewModels
                         }
                     }
                     else
+#endif
                         (dvm as IDisplayDevice).ResetMinMaxValues(e.ChannelsNumber);
                 }
             };
 
             // Only multiloggers keep min/max time marks, so other device types are ignored here.
+#if MULTILOGGER
             DisplayController.RefreshMinMaxTimeMarkDelegate += (object sender, DeviceEventArgs e) =>
             {
                 DeviceViewModel dvm = ManageDeviceViewModelContainer.Instance.Devices.GetDevices().FirstOrDefault(device => device.SerialNumber == e.DeviceSerialNumber);
@@ -131,6 +138,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DisplayViewModels
                     (dvm as MultiLoggerViewModel).RefreshMinMaxTimeMark();
                 
             };
+#endif
 
             SettingsViewModel = displayController.SettingsViewModel;           
             SettingsViewModel.CloseSettingsEvent += (object sender, EventArgs e) => { CloseSettingsTab(); };
@@ -199,9 +207,11 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DisplayViewModels
         {
             Configuration.Types.Configuration configuration = null;
 
+#if MULTILOGGER
             if (sender is DisplayProcess)
                 configuration = (e as MultiloggerDisplayProcessEventArgs).Configuration;
             else
+#endif
                 configuration = (sender as Process).DeviceVM.DeviceInfoData;
 
             displayController.NewDisplayData(configuration, e.CurrentMeasuredData, e.CurrentMeasuredPCTime);
@@ -235,7 +245,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DisplayViewModels
                 {
                     DataContext = new CustomDisplayDetailViewModel(Parent as RootViewModel, this, displayController.DisplaySettings as CustomDisplaySettingsModel)
                 };
-                AddTabItem(new SimpleTabItemViewModel(DesktopItemTypeEnum.CustomDisplaySettingsChannels1, wizardView, true)
+                AddTabItem(new SimpleTabItemViewModel(DesktopItemTypeEnum.CustomDisplaySettingsChannels, wizardView, true)
                 {
                     HeaderTitle = StrLocal.FixMainTabHeaderCustomDisplaySettings1,
                     IsSelected = true,
@@ -275,8 +285,10 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DisplayViewModels
                 if (dvm != null && dvm is IDisplayDevice)
                 {
                     (dvm as IDisplayDevice).NewDisplayDataEvent += DisplayProcess_NewDisplayData;
+#if MULTILOGGER
                     if (dvm is MultiLoggerViewModel)
                         (dvm as MultiLoggerViewModel).NewMinMaxTimeMarksEvent += CustomDisplayViewModel_NewMinMaxTimeMarksEvent;
+#endif
                 }
             }
         }
@@ -296,8 +308,10 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DisplayViewModels
                     if (display.DisplayProcess != null)
                     {
                         display.NewDisplayDataEvent -= DisplayProcess_NewDisplayData;
+#if MULTILOGGER
                         if (dvm is MultiLoggerViewModel)
                             (dvm as MultiLoggerViewModel).NewMinMaxTimeMarksEvent -= CustomDisplayViewModel_NewMinMaxTimeMarksEvent;
+#endif
                     }
                 }
             }

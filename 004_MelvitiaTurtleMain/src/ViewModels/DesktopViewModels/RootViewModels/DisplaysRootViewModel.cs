@@ -8,12 +8,20 @@ using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
 using Melvitia.Turtle.Main.Views.DesktopViews.DisplayViews;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows.Input;
+using static Melvitia.Turtle.Main.Models.ProgramSettings.ListSettingsModel.DisplayPointModel;
 
 namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
 {
     public class DisplaysRootViewModel : RootViewModel
     {
+        /// <summary>
+        /// The points of devices' displays whose device isn't in the tree as a display device:
+        /// saved back as they were.
+        /// </summary>
+        private readonly List<DisplayPoint> keptPoints = new List<DisplayPoint>();
+
         public DisplaysRootViewModel()
             : base()
         {
@@ -149,7 +157,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
 
             var wizard = new WizardView
             {
-                DataContext = new DisplayViewModels.CustomDisplayDetailViewModel(parent: this, root: this),
+                DataContext = new DisplayViewModels.CustomDisplayDetailViewModel(parent: this, tabOwner: this, displaySettings: null),
             };
 
             AddTabItem(new SimpleTabItemViewModel(type: (DesktopItemTypeEnum)step,
@@ -236,11 +244,84 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
         }
 
         /// <summary>
+        /// Loads the displays and groups of the settings' display points (the program's start).
+        /// </summary>
+        internal void LoadOptions()
+        {
+            LoadOptions(Properties.Settings.Default.DisplayOptions.Displays);
+        }
+
+        /// <summary>
+        /// A group point becomes a group with its displays inside; a custom display comes back with
+        /// its devices' channels; a device's display opens again on its device (found by its serial
+        /// number), which its point is kept for otherwise.
+        /// </summary>
+        private void LoadOptions(List<DisplayPoint> points)
+        {
+            foreach (DisplayPoint point in points)
+            {
+                DisplaySettingsPoint settingsPoint = point as DisplaySettingsPoint;
+                if (point is GroupDisplayPoint)
+                {
+                    DisplaysGroupViewModel group = new DisplaysGroupViewModel() { Title = (point as GroupDisplayPoint).Name };
+                    AddItemVM(group);
+                    group.LoadOptions((point as GroupDisplayPoint).Displays);
+                }
+                else if (settingsPoint.IsCustom)
+                {
+                    var settings = new Display.Models.CustomDisplaySettingsModel(settingsPoint.GraphRange) { Name = settingsPoint.Name, DisplayViewState = settingsPoint.DisplayViewState };
+                    foreach (DeviceDisplayPoint devicePoint in settingsPoint.DeviceDisplayPoint)
+                    {
+                        IDisplayDevice device = FindDisplayDevice(devicePoint.DeviceSerialNumber);
+                        Configuration.Types.Configuration configuration = (device as DeviceViewModels.DeviceViewModel)?.DeviceInfoData;
+                        if (configuration == null)
+                        {
+                            configuration = Converts.GetConfigurationByDevType(devicePoint.DeviceType);
+                            Configuration.Builder.ConfigurationMemory.SetSerialNumber(configuration.SerialNumber.Data, 0, devicePoint.DeviceSerialNumber);
+                            configuration.DeviceDescription = devicePoint.DeviceDescription;
+                        }
+                        var shared = device != null ? device.CommonDisplaySettingsModel.DeviceDisplaySettingsModel.SharedSettings
+                            : new Display.Models.SharedDeviceDisplaySettingsModel(devicePoint.RefreshInterval);
+                        settings.AddDeviceCustomDisplaySettingsModel(new Display.Models.DeviceDisplaySettingsModel(shared, devicePoint.DeviceType, configuration, devicePoint.ChannelNumberList)
+                        {
+                            ChannelsIsVisibleGraph = devicePoint.ChannelsIsVisibleGraph,
+                            InputsAsDashBoard = devicePoint.InputsAsDashBoard
+                        });
+                    }
+                    AddItemVM(new CustomDisplayViewModel(settings) { Name = settingsPoint.Name });
+                }
+                else
+                {
+                    DeviceDisplayPoint devicePoint = settingsPoint.DeviceDisplayPoint.FirstOrDefault();
+                    IDisplayDevice device = devicePoint == null ? null : FindDisplayDevice(devicePoint.DeviceSerialNumber);
+                    if (device == null)
+                    {
+                        keptPoints.Add(point);
+                        continue;
+                    }
+                    Display.Models.CommonDisplaySettingsModel sett = device.CommonDisplaySettingsModel;
+                    sett.DisplayViewState = settingsPoint.DisplayViewState;
+                    sett.GraphRange = settingsPoint.GraphRange;
+                    sett.DeviceDisplaySettingsModel.SharedSettings.Refresh = devicePoint.RefreshInterval;
+                    sett.DeviceDisplaySettingsModel.ChannelsIsVisibleGraph = devicePoint.ChannelsIsVisibleGraph;
+                    sett.DeviceDisplaySettingsModel.InputsAsDashBoard = devicePoint.InputsAsDashBoard;
+                    device.StartDisplay(this);
+                }
+            }
+        }
+
+        /// <summary>The device of the tree with the serial number that shows displays, or null.</summary>
+        private static IDisplayDevice FindDisplayDevice(int serialNumber)
+        {
+            return Containers.ManageDeviceViewModelContainer.Instance.Devices.GetDevices().FirstOrDefault(d => d.SerialNumber == serialNumber) as IDisplayDevice;
+        }
+
+        /// <summary>
         /// Writes one point for each direct child, in tree order. A group becomes a
         /// GroupDisplayPoint, and its own children are written into that point's Displays list, so
         /// the saved layout keeps its nesting.
         /// </summary>
-        private void SaveOptions(List<ProgramSettings.ListSettingsModel.DisplayPointModel.DisplayPoint> aPoints)
+        private void SaveOptions(List<Models.ProgramSettings.ListSettingsModel.DisplayPointModel.DisplayPoint> aPoints)
         {
             lock (lockerItemViewModel)
             {
@@ -266,12 +347,12 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
                         // yet. Such a display leaves no point in the saved layout.
                         if (sett != null && sett.DeviceDisplaySettingsModel.Configuration != null)
                         {
-                            var point = new ProgramSettings.ListSettingsModel.DisplayPointModel.DisplaySettingsPoint();
+                            var point = new Models.ProgramSettings.ListSettingsModel.DisplayPointModel.DisplaySettingsPoint();
                             point.IsCustom = false;
                             point.DisplayViewState = sett.DisplayViewState;
                             point.GraphRange = sett.GraphRange;
 
-                            var devicePoint = new ProgramSettings.ListSettingsModel.DisplayPointModel.DeviceDisplayPoint();
+                            var devicePoint = new Models.ProgramSettings.ListSettingsModel.DisplayPointModel.DeviceDisplayPoint();
                             devicePoint.RefreshInterval = sett.DeviceDisplaySettingsModel.SharedSettings.Refresh;
                             // The serial number is stored as the integer returned by ToBCDInt, not
                             // as the raw configuration value.
@@ -293,7 +374,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
                     {
                         var cust = ivm as CustomDisplayViewModel;
 
-                        var point = new ProgramSettings.ListSettingsModel.DisplayPointModel.DisplaySettingsPoint();
+                        var point = new Models.ProgramSettings.ListSettingsModel.DisplayPointModel.DisplaySettingsPoint();
                         point.IsCustom = true;
                         point.Name = cust.Name;
                         point.DisplayViewState = cust.DisplayController.DisplaySettings.DisplayViewState;
@@ -304,7 +385,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
                         // null and the loop throws.
                         foreach (var item in (cust.DisplayController.DisplaySettings as Display.Models.CustomDisplaySettingsModel).Devices)
                         {
-                            var devicePoint = new ProgramSettings.ListSettingsModel.DisplayPointModel.DeviceDisplayPoint();
+                            var devicePoint = new Models.ProgramSettings.ListSettingsModel.DisplayPointModel.DeviceDisplayPoint();
                             devicePoint.RefreshInterval = item.SharedSettings.Refresh;
                             devicePoint.DeviceSerialNumber = item.Configuration.SerialNumber.ToBCDInt();
                             devicePoint.ChannelNumberList = item.Channels;
@@ -320,13 +401,14 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
                     }
                     if (ivm is DisplaysGroupViewModel)
                     {
-                        ProgramSettings.ListSettingsModel.DisplayPointModel.GroupDisplayPoint groupDisplayPoint = new ProgramSettings.ListSettingsModel.DisplayPointModel.GroupDisplayPoint();
+                        Models.ProgramSettings.ListSettingsModel.DisplayPointModel.GroupDisplayPoint groupDisplayPoint = new Models.ProgramSettings.ListSettingsModel.DisplayPointModel.GroupDisplayPoint();
                         groupDisplayPoint.Name = (ivm as DisplaysGroupViewModel).Title;
                         (ivm as DisplaysGroupViewModel).SaveOptions(groupDisplayPoint.Displays);
                         aPoints.Add(groupDisplayPoint);
                     }
                 }
             }
+            aPoints.AddRange(keptPoints);
         }
 
         /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Collections;
 using Melvitia.Turtle.Main.Models;
 using Melvitia.Display.Models;
-using Melvitia.Display.Calculations;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DisplayViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;

@@ -15,6 +15,7 @@ namespace Melvitia.GUICompoment.GUICompomentBasic.Wizard
 
         private readonly Action cancel;
         private ContentControl currentPage;
+        private bool backButtonIsVisible = true, nextButtonIsVisible = true;
 
         #endregion
 
@@ -42,6 +43,28 @@ namespace Melvitia.GUICompoment.GUICompomentBasic.Wizard
 
         /// <summary>True when Finish is enabled.</summary>
         public virtual bool CanFinish { get { return false; } }
+
+        /// <summary>Back is shown (true unless the wizard hides it).</summary>
+        public bool BackButtonIsVisible
+        {
+            get { return backButtonIsVisible; }
+            set
+            {
+                backButtonIsVisible = value;
+                OnPropertyChanged(nameof(BackButtonIsVisible));
+            }
+        }
+
+        /// <summary>Next is shown (true unless the wizard hides it).</summary>
+        public bool NextButtonIsVisible
+        {
+            get { return nextButtonIsVisible; }
+            set
+            {
+                nextButtonIsVisible = value;
+                OnPropertyChanged(nameof(NextButtonIsVisible));
+            }
+        }
 
         /// <summary>The text of Next.</summary>
         public virtual string NextTitle { get { return "Next"; } }
@@ -99,9 +122,10 @@ namespace Melvitia.GUICompoment.GUICompomentBasic.Wizard
         }
 
         /// <summary>
-        /// Tells the view to re-read which buttons are enabled and their texts.
+        /// Tells the view to re-read which buttons are enabled and their texts (the view calls it
+        /// too when a choice on the page changes).
         /// </summary>
-        protected void RefreshButtons()
+        public void RefreshButtons()
         {
             OnPropertyChanged(nameof(CanNext));
             OnPropertyChanged(nameof(CanBack));
