@@ -22,20 +22,3 @@ namespace Melvitia.Configuration.Types
         Humidex
     }
 }
-
-namespace Melvitia.Configuration.Types
-{
-    /// <summary>
-    /// How the program shows a device's temperatures and which quantities it computes from them.
-    /// </summary>
-    public class TempUnitAndCompQuantitySettings
-    {
-        #region Properties
-        /// <summary>The unit of the temperatures shown.</summary>
-        public TemperatureUnitEnum TemperatureUnit { get; set; }
-
-        /// <summary>The quantities computed.</summary>
-        public System.Collections.Generic.List<ComputedQuantitiesEnum> ComputedQuantities { get; set; }
-        #endregion
-    }
-}
