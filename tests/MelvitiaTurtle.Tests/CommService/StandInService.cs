@@ -28,7 +28,7 @@ namespace MelvitiaTurtle.Tests.CommService
             string address = "net.tcp://localhost:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/CommService";
             listener.Stop();
             host = new CommServiceHost(address, devices, 5);
-            Client = new CommServiceClient(new NetTcpBinding(SecurityMode.None), new EndpointAddress(address));
+            Client = new CommServiceClient(CommServiceHost.CreateBinding(), new EndpointAddress(address));
         }
 
         /// <summary>
