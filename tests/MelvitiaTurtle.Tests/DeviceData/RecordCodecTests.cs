@@ -29,7 +29,7 @@ namespace MelvitiaTurtle.Tests.DeviceData
     {
         private static readonly DateTime epoch = new DateTime(2000, 1, 1);
 
-        private static MSXEntries SaveAndLoad(StandInService service, DeviceIdent device)
+        internal static MSXEntries SaveAndLoad(StandInService service, DeviceIdent device)
         {
             var records = (IRecordsResponseData)service.Run(device, OpType.DownloadRecords, null);
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));

@@ -163,24 +163,24 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.AutodownloaderConfVi
         }
 
         /// <summary>
-        /// True for any server type except ST_NONE. Turning it on always picks PostgreSQL, even if
+        /// True for any server type except None. Turning it on always picks PostgreSQL, even if
         /// another type was chosen before it was turned off.
         /// </summary>
         public bool EnabledDBServer
         {
             get
             {
-                return ServerType != ServerTypeEnum.ST_NONE;
+                return ServerType != ServerTypeEnum.None;
             }
             set
             {
                 if (value)
                 {
-                    ServerType = ServerTypeEnum.ST_POSTGRE_SQL;
+                    ServerType = ServerTypeEnum.PostgreSQL;
                 }
                 else
                 {
-                    ServerType = ServerTypeEnum.ST_NONE;
+                    ServerType = ServerTypeEnum.None;
                 }
                 // ServerType's setter already raises both names when the value changes; these
                 // lines raise them again even when it did not change.
