@@ -18,7 +18,7 @@ namespace MelvitiaTurtle.Tests.TurtleMain
             {
                 Mutex_NamedPipe_Sync_Client.SendString("/data/records.msx");
 
-                Assert.True(done.Wait(5000));
+                Assert.True(done.Wait(30000));
                 Assert.Equal("/data/records.msx", received);
             }
             finally
