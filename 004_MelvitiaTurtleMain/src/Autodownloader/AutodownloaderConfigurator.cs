@@ -153,6 +153,18 @@ namespace Melvitia.Turtle.Main.Autodownloader
             }
 
         }
+
+        /// <summary>
+        /// Saves Conf to the file and takes it as the loaded state; throws when it can't write.
+        /// </summary>
+        public void Save()
+        {
+            lock (loadingLocker)
+            {
+                Conf.SaveConf(filename);
+                origConf = Conf.Clone();
+            }
+        }
         #endregion
 
         /// <summary>

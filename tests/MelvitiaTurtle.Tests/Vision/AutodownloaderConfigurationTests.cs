@@ -1,28 +1,55 @@
+using System;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using Melvitia.AutodownloaderConf;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
+using Melvitia.DateTimeUtils;
+using Melvitia.MelvitiaDatabase;
+using Melvitia.Turtle.Main;
+using Melvitia.Turtle.Main.Autodownloader;
 using Melvitia.Types;
+using MelvitiaTurtle.Tests.TurtleMain;
 using Xunit;
 
 namespace MelvitiaTurtle.Tests.Vision
 {
+    /// <summary>
+    /// The configurator's file is the machine's own: the test keeps what was there and puts it back.
+    /// </summary>
+    [Collection(TurtleConstsCollection.NAME)]
     public class AutodownloaderConfigurationTests
     {
         [Fact]
-        public void SavedConfigurationLoadsBackTheSameDevices()
+        public void SavedConfigurationLoadsBackAndADamagedFileGivesTheDefaults()
         {
-            var conf = new AutodownloaderConfiguration();
-            conf.DeviceConfs.Add(new DeviceConf(new DeviceIdent(DevType.ULogger,
-                new ConnectionIdentTCPIP { Address = "localhost", Port = 10001 }, 17250123)) { RecordDesc = "hall", DeleteRecordAfterAutodownload = true });
-            conf.DeviceConfs.Add(new DeviceConf(new DeviceIdent(DevType.LoraSensor,
-                new ConnectionIdentTCPIP { Address = "localhost", Port = 10002 }, null)));
-            string file = Path.GetTempFileName();
+            AutodownloaderConfigurator configurator = AutodownloaderConfigurator.Instance;
+            string file = Path.Combine(TurtleConsts.Instance.AppDataFolder, "AutodownloaderConfiguration.xml");
+            byte[] kept = File.Exists(file) ? File.ReadAllBytes(file) : null;
+            Directory.CreateDirectory(TurtleConsts.Instance.AppDataFolder);
             try
             {
-                conf.SaveConf(file);
-                AutodownloaderConfiguration loaded = AutodownloaderConfiguration.LoadConf(file);
-                loaded.SetAllNotAssignedToDefault();
+                File.Delete(file);
+                Assert.True(configurator.LoadWithRecover());
+                AutodownloaderConfiguration conf = configurator.Conf;
+                conf.DeviceConfs.Add(new DeviceConf(new DeviceIdent(DevType.ULogger, new ConnectionIdentTCPIP { Address = "localhost", Port = 10001 }, 17250123))
+                {
+                    RecordDesc = "hall",
+                    DeleteRecordAfterAutodownload = true,
+                    ScheduleConf = new ScheduleConf { Days = DayOfWeekFlaggedEnum.Monday | DayOfWeekFlaggedEnum.Friday, Times = { new TimeSpan(16, 30, 0) } }
+                });
+                conf.DeviceConfs.Add(new DeviceConf(new DeviceIdent(DevType.LoraSensor, new ConnectionIdentTCPIP { Address = "localhost", Port = 10002 }, null)));
+                conf.DefaultScheduleConf.Days = DayOfWeekFlaggedEnum.Sunday;
+                conf.FileStorerConf.DestFolder = "/tmp/records";
+                conf.FileStorerConf.SubfolderBy = FileStorerSubfolderByEnum.Description;
+                conf.ConnPars.ServerType = ServerTypeEnum.PostgreSQL;
+                conf.ConnPars.Database = "turtle";
+                configurator.Save();
 
+                configurator.DiscardLoaded();
+                Assert.True(configurator.LoadWithRecover());
+                AutodownloaderConfiguration loaded = configurator.Conf;
+                Assert.NotSame(loaded, configurator.GetOrigConf());
                 Assert.Equal(2, loaded.DeviceConfs.Count);
                 for (int i = 0; i < 2; i++)
                 {
@@ -33,10 +60,51 @@ namespace MelvitiaTurtle.Tests.Vision
                     Assert.Equal(conf.DeviceConfs[i].RecordDesc, loaded.DeviceConfs[i].RecordDesc);
                     Assert.Equal(conf.DeviceConfs[i].DeleteRecordAfterAutodownload, loaded.DeviceConfs[i].DeleteRecordAfterAutodownload);
                 }
+                Assert.Equal(conf.DeviceConfs[0].ScheduleConf.ToInfoString(), loaded.DeviceConfs[0].ScheduleConf.ToInfoString());
+                Assert.Null(loaded.DeviceConfs[1].ScheduleConf);
+                Assert.Equal(DayOfWeekFlaggedEnum.Sunday, loaded.DefaultScheduleConf.Days);
+                Assert.Equal("/tmp/records", loaded.FileStorerConf.DestFolder);
+                Assert.Equal(FileStorerSubfolderByEnum.Description, loaded.FileStorerConf.SubfolderBy);
+                Assert.Equal(ServerTypeEnum.PostgreSQL, loaded.ConnPars.ServerType);
+                Assert.Equal("turtle", loaded.ConnPars.Database);
+
+                File.WriteAllText(file, "<AutodownloaderConfiguration><DeviceConfs>");
+                Assert.False(configurator.LoadWithRecover());
+                Assert.Empty(configurator.Conf.DeviceConfs);
+                Assert.Equal(ServerTypeEnum.None, configurator.Conf.ConnPars.ServerType);
+                Assert.Null(configurator.Conf.FileStorerConf.DestFolder);
+                Assert.Equal(new ScheduleConf().ToInfoString(), configurator.Conf.DefaultScheduleConf.ToInfoString());
             }
             finally
             {
-                File.Delete(file);
+                if (kept == null)
+                    File.Delete(file);
+                else
+                    File.WriteAllBytes(file, kept);
+                configurator.DiscardLoaded();
+            }
+        }
+
+        [Fact]
+        public void AScheduleShowsItsFlaggedDaysFromMondayAndItsCloneSharesNothing()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+            try
+            {
+                var schedule = new ScheduleConf { Days = DayOfWeekFlaggedEnum.Sunday | DayOfWeekFlaggedEnum.Monday | DayOfWeekFlaggedEnum.Friday };
+                schedule.Times.Add(new TimeSpan(16, 30, 0));
+                ScheduleConf clone = schedule.Clone();
+                clone.Days = DayOfWeekFlaggedEnum.Tuesday;
+                clone.Times.Clear();
+
+                Assert.Equal("Mon, Fri, Sun: 00:00, 16:30", schedule.ToInfoString());
+                Assert.Equal("Mon, Tue, Wed, Thu, Fri, Sat, Sun: 00:00", new ScheduleConf().ToInfoString());
+                Assert.Equal("Tue: ", clone.ToInfoString());
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
             }
         }
     }

@@ -1,12 +1,13 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization;
+using Melvitia.MelvitiaDatabase;
 
 namespace Melvitia.AutodownloaderConf
 {
     /// <summary>
-    /// Settings of the autodownloader: the devices whose records it downloads. Kept as an XML
-    /// file.
+    /// Settings of the autodownloader: the devices whose records it downloads, when, where the
+    /// files go and the database they are exported to. Kept as an XML file.
     /// </summary>
     [DataContract]
     public class AutodownloaderConfiguration
@@ -21,15 +22,33 @@ namespace Melvitia.AutodownloaderConf
         /// </summary>
         [DataMember]
         public List<DeviceConf> DeviceConfs { get; set; }
+
+        /// <summary>
+        /// The database the downloaded records are exported to (ServerType None: none).
+        /// </summary>
+        [DataMember]
+        public ConnPars ConnPars { get; set; }
+
+        /// <summary>
+        /// The schedule of every device that has none of its own.
+        /// </summary>
+        [DataMember]
+        public ScheduleConf DefaultScheduleConf { get; set; }
+
+        /// <summary>
+        /// Where the downloaded files are stored.
+        /// </summary>
+        [DataMember]
+        public FileStorerConf FileStorerConf { get; set; }
         #endregion
 
         #region Constructors
         /// <summary>
-        /// A configuration without devices.
+        /// A configuration without devices, its other parts the defaults.
         /// </summary>
         public AutodownloaderConfiguration()
         {
-            DeviceConfs = new List<DeviceConf>();
+            SetAllNotAssignedToDefault();
         }
         #endregion
 
@@ -73,12 +92,19 @@ namespace Melvitia.AutodownloaderConf
         }
 
         /// <summary>
-        /// Gives what a loaded file left out its default: the device list becomes empty.
+        /// Gives what a loaded file left out its default: no devices, no database, the default
+        /// schedule, the common data folder with a subfolder by serial number.
         /// </summary>
         public void SetAllNotAssignedToDefault()
         {
             if (DeviceConfs == null)
                 DeviceConfs = new List<DeviceConf>();
+            if (ConnPars == null)
+                ConnPars = new ConnPars();
+            if (DefaultScheduleConf == null)
+                DefaultScheduleConf = new ScheduleConf();
+            if (FileStorerConf == null)
+                FileStorerConf = new FileStorerConf();
         }
         #endregion
     }

@@ -17,6 +17,12 @@ namespace Melvitia.AutodownloaderConf
         public DeviceIdent DevIdent { get; set; }
 
         /// <summary>
+        /// The device's own schedule; null: the configuration's default schedule.
+        /// </summary>
+        [DataMember]
+        public ScheduleConf ScheduleConf { get; set; }
+
+        /// <summary>
         /// Description the user gives the downloaded records; null when the user gives none.
         /// </summary>
         [DataMember]
