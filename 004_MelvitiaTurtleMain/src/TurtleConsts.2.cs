@@ -66,6 +66,12 @@ namespace Melvitia.Turtle.Main
         #region Melvitia Devices
 
         public DevType SupportedDevices { get { return DevType.Turtle; } }
+
+        /// <summary>The newest software API of the ULogger's firmware that the program knows.</summary>
+        public byte SWApiULogger { get { return 1; } }
+
+        /// <summary>The newest software API of the SGX and LoRa sensors' firmware that the program knows.</summary>
+        public byte SWApiSigfox { get { return 1; } }
         #endregion // Melvitia Devices
 
         #endregion Override

@@ -39,8 +39,7 @@ namespace Melvitia.Turtle.Main.ViewModels
         }
 
         /// <summary>
-        /// The file view model of a saved file point, by the file's kind; null for a path that isn't
-        /// a file the program opens.
+        /// The file view model of a saved file point, by the file's kind.
         /// </summary>
         public static FileViewModel GetDependentFileViewModel(CommonFilePoint commonFilePoint)
         {

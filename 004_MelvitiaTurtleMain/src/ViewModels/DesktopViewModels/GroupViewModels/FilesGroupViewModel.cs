@@ -129,7 +129,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.GroupViewModels
                     // The count includes every item, not only files, so nested groups also count
                     // toward the limit of five.
                     ItemViewModel itemFVM = itemsVM.FirstOrDefault(w => w is FileViewModel);
-                    if (itemsVM != null)
+                    if (itemFVM != null)
                     {
                         earliestFVM = itemFVM as FileViewModel;
                     }

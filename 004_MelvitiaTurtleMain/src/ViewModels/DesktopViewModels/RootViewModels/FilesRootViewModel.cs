@@ -3,6 +3,15 @@ using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.GroupViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
 using Melvitia.Turtle.Main.Views.DesktopViews.FileViews;
+using Melvitia.MSXUtils;
+using Melvitia.RecordCodecs;
+using Melvitia.ServiceUtils;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels.Commeter;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels.RSLogger;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels.SgxSensor;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels.ULogger;
+using Melvitia.Types;
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
@@ -29,12 +38,36 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
         #region Methods
 
         /// <summary>
-        /// The view model of a file by its kind. The kinds of file (ULogger, RSLogger, Commeter, SGX
-        /// sensor records; .msx, .mss, .msb) aren't in the build yet, so none is made for now.
+        /// The view model of a records file (.msx, .mss, .msb: MSX entries) by the family of its
+        /// device; a family without a kind of file, or a file that is missing or doesn't load, opens
+        /// as an unknown file.
         /// </summary>
         internal static FileViewModel CreateFileViewModel(string filePath)
         {
-            return null;
+            MSXEntries entries = new MSXEntries();
+            try
+            {
+                if (File.Exists(filePath))
+                    MSXStorage.LoadFromFile(filePath, out entries);
+            }
+            catch (Exception ex)
+            {
+                FileLog.Instance.Append(LogTypeEnum.WARN, StrLocal.FixMainNotifyCannotOpenFile + " " + filePath + ": " + ex.Message);
+            }
+
+            switch (entries.DevType)
+            {
+                case DevType.ULogger:
+                    return new ULoggerFileViewModel(filePath, null, entries);
+                case DevType.RSLogger:
+                    return new RSLoggerFileViewModel(filePath, null, entries);
+                case DevType.Commeter:
+                    return new CommeterFileViewModel(filePath, null, entries);
+                case DevType.Sigfox:
+                    return new SgxSensorFileVM(filePath, null, entries);
+                default:
+                    return new UnknownFileViewModel(filePath, null, entries, DeviceFileTypeEnum.Unknown);
+            }
         }
 
         /// <summary>

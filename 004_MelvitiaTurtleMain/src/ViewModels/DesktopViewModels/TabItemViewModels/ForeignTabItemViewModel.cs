@@ -19,7 +19,11 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels
             BaseOnDeviceViewModel = baseOnDeviceViewModel;
             ForeignTab = foreignTab;
             if (foreignTab != null)
+            {
                 HeaderTitle = foreignTab.HeaderTitle;
+                // The other item's tab may get its content later (a file's records once decoded).
+                foreignTab.PropertyChanged += (s, e) => { if (e.PropertyName == "Content") OnPropertyChanged("Content"); };
+            }
             CanClose = true;
         }
 

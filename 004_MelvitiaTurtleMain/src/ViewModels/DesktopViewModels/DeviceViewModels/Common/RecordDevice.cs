@@ -1,13 +1,19 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Windows;
 using System.Windows.Input;
 using Melvitia.CommService.Common;
 using Melvitia.Exceptions;
+using Melvitia.MSXUtils;
 using Melvitia.Turtle.Main.CommToService.Processes;
 using Melvitia.Turtle.Main.Containers;
 using Melvitia.Turtle.Main.Models;
+using Melvitia.Turtle.Main.Models.ProgramSettings;
 using Melvitia.Turtle.Main.Resources;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.GroupViewModels;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
 using Melvitia.Turtle.Main.ViewModels.DialogViewModels;
 
@@ -97,8 +103,9 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Com
         }
 
         /// <summary>
-        /// The records came: they are saved to the data folder and the file opens in the device;
-        /// then they are erased where that was asked.
+        /// The records came: they are saved to the device's folder under the data folder, and the
+        /// file opens in the device and in the device's files group (kept in the settings); then
+        /// they are erased where that was asked. Records the device can't save fail with its notice.
         /// </summary>
         public void DownloadRecordsCompleted(OpResponseData responseData)
         {
@@ -112,21 +119,61 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Com
                 return;
             }
 
-            string fileName = records.SaveToFileRecords(recordsData, ProgramSettingsContainer.ProgramSettings.DataFolder, string.Empty);
-            Notify(ActionLevelEnum.information, StrLocal.FixMainNotifyDownloadCompleted, StrLocal.FixMainNotifyDownloadCompletedDescription);
-
-            FileViewModel fileViewModel = records.GetFileViewModel(fileName);
-            if (fileViewModel != null)
+            try
             {
-                fileViewModel.OwnerDeviceViewModel = deviceVM;
-                deviceVM.AddTabItem(new ForeignTabItemViewModel(fileViewModel, fileViewModel.GetDesktopByType(DesktopItemTypeEnum.Records)) { IsSelected = true });
+                string fileName = records.SaveToFileRecords(recordsData, DeviceFolder(), string.Empty);
+                Application.Current.Dispatcher.Invoke(() => OpenFile(fileName));
             }
+            catch (Exception ex)
+            {
+                Notify(ActionLevelEnum.warning, StrLocal.FixMainNotifyDownloadUnsuccessful, new ExcExplorer(ex).UserMessage);
+                return;
+            }
+            Notify(ActionLevelEnum.information, StrLocal.FixMainNotifyDownloadCompleted, StrLocal.FixMainNotifyDownloadCompletedDescription);
 
             if (records.EraseDataAfterDownLoad && (CanErasaRecordAfterDownloadFunc == null || CanErasaRecordAfterDownloadFunc()))
             {
                 records.EraseDataAfterDownLoad = false;
                 EraseRecords();
             }
+        }
+
+        /// <summary>
+        /// The device's folder under the data folder, named by its serial number or description as
+        /// the subfolder setting says; made where missing.
+        /// </summary>
+        private string DeviceFolder()
+        {
+            ProgramSettingsModel settings = ProgramSettingsContainer.ProgramSettings;
+            string index = settings.SubFolderNamedBy == SubFolderNamedByEnum.name && !string.IsNullOrEmpty(deviceVM.Desc)
+                ? deviceVM.Desc : deviceVM.SerialNumber.GetValueOrDefault().ToString();
+            string folder = MSXEntries.MakePath(settings.DataFolder, index);
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        /// <summary>
+        /// Opens the downloaded file (on the UI thread) in the device's files group, made where
+        /// missing, and as a tab of the device.
+        /// </summary>
+        private void OpenFile(string fileName)
+        {
+            FileViewModel fileViewModel = records.GetFileViewModel(fileName);
+            if (fileViewModel == null)
+                return;
+
+            FilesRootViewModel files = ManageDeviceViewModelContainer.Instance.Files;
+            int serialNumber = deviceVM.SerialNumber.GetValueOrDefault();
+            FilesGroupViewModel group = files.GetGroups().FirstOrDefault(g => g.AssociateDeviceSerialNumber == serialNumber);
+            if (group == null)
+            {
+                group = new FilesGroupViewModel(serialNumber, deviceVM.Desc);
+                files.AddItemVM(group);
+            }
+            group.AddItemVM(fileViewModel);
+
+            fileViewModel.OwnerDeviceViewModel = deviceVM;
+            deviceVM.AddTabItem(new ForeignTabItemViewModel(fileViewModel, fileViewModel.GetDesktopByType(DesktopItemTypeEnum.Records)) { IsSelected = true });
         }
 
         /// <summary>Erases the records in the device, where the user has the right.</summary>

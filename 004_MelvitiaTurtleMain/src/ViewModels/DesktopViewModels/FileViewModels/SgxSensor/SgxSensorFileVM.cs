@@ -61,9 +61,14 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels.SgxSe
                             DialogResultEnum.No) return;
                     }
 
+#if SGXSENSOR
                     configurationGUI =
                         new SgxSensorConfigurationGUIController(Melvitia.Configuration.ConfigurationGUI.ConfigurationViewEnum.Normal, (ConfigurationSgxSensor) Configuration,
                             Application.Current.Dispatcher, 0, App.VisionData, false, null, ProgramSettingsContainer.ProgramSettings.PropertiesByDeviceModel.SgxSensorProperties.HasSimpleConfModel.IsAdvancedMode);
+#else
+                    // The family's configuration controller comes with its issue (SGXSENSOR).
+                    configurationGUI = CreatePlainConfigurationGUI();
+#endif
                     configurationGUI.LogMessageEvent += (sender1, e1) =>
                     {
                         var s = e1.Message;
@@ -92,7 +97,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels.SgxSe
         //**********************
         //METODI PROTETTI CLASSE
 
-        protected override RecordGUIController CreateDependentRecordGUI(RecordData aRecordData, Dispatcher mainDispatcher, string sourceName, VisionDataModel aVisionData)
+        protected override RecordGUIController CreateDependentRecordGUI(RecordData aRecordData, Dispatcher mainDispatcher, string sourceName, VisionDataModel.VisionDataModel aVisionData)
         {
             // No records controller is built for this device family.
             return null;

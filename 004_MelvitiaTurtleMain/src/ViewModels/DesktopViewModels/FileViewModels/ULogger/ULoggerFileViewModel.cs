@@ -8,6 +8,7 @@ using Melvitia.Configuration.ConfigurationGUI;
 using Melvitia.Configuration.Types.ULogger;
 using Melvitia.Exceptions;
 using Melvitia.MSXUtils;
+using Melvitia.RecordCodecs;
 using Melvitia.RecordCodecs.ULogger;
 using Melvitia.ServiceUtils.EventHandlers;
 using Melvitia.Turtle.Main.Containers;
@@ -115,9 +116,14 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels.ULogg
                             DialogResultEnum.No) return;
                     }
 
+#if ULOGGER
                     configurationGUI =
                         new ULoggerConfigurationGUIController(ConfigurationViewEnum.Normal, (ConfigurationULogger) Configuration,
                             Application.Current.Dispatcher, 0, App.VisionData, false, null, ProgramSettingsContainer.ProgramSettings.PropertiesByDeviceModel.UloggerProperties.HasSimpleConfModel.IsAdvancedMode);
+#else
+                    // The family's configuration controller comes with its issue (ULOGGER).
+                    configurationGUI = CreatePlainConfigurationGUI();
+#endif
                     // Messages from the configuration GUI go only to the file log, with the full
                     // exception detail added when there is one.
                     configurationGUI.LogMessageEvent += (sender1, e1) =>
@@ -143,7 +149,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels.ULogg
 
         #endregion
 
-        protected override RecordGUIController CreateDependentRecordGUI(RecordData aRecordData, Dispatcher mainDispatcher, string sourceName, VisionDataModel aVisionData)
+        protected override RecordGUIController CreateDependentRecordGUI(RecordData aRecordData, Dispatcher mainDispatcher, string sourceName, VisionDataModel.VisionDataModel aVisionData)
         {
             // Records are shown through the ULogger-specific controller, which the
             // recordGUIUloggerController property casts back to.
