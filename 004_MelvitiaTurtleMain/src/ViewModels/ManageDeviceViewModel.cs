@@ -1,5 +1,6 @@
 using Melvitia.Turtle.Main.Containers;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.ProgramSettingsViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels;
 using System.Collections.ObjectModel;
 
@@ -138,7 +139,7 @@ namespace Melvitia.Turtle.Main.ViewModels
         /// </summary>
         public void ShowProgramSettingsCC()
         {
-            Home.ShowProgramSettings();
+            Home.ShowProgramSettings(ProgramSettingsMainVM.Page.Cloud);
         }
 
         /// <summary>
@@ -146,7 +147,7 @@ namespace Melvitia.Turtle.Main.ViewModels
         /// </summary>
         public void ShowProgramSettingsDatabase()
         {
-            Home.ShowProgramSettings();
+            Home.ShowProgramSettings(ProgramSettingsMainVM.Page.Database);
         }
 
         /// <summary>
@@ -154,7 +155,7 @@ namespace Melvitia.Turtle.Main.ViewModels
         /// </summary>
         public void ShowProgramSettingsRecord()
         {
-            Home.ShowProgramSettings();
+            Home.ShowProgramSettings(ProgramSettingsMainVM.Page.DataFolders);
         }
 
         /// <summary>

@@ -247,8 +247,6 @@ namespace Melvitia.Turtle.Main.Models.ProgramSettings
             this.DBConnPars.CopyFrom(aFrom.DBConnPars);
             this.PropertiesByDeviceModel.CopyFrom(aFrom.PropertiesByDeviceModel);
             this.DesignModel.CopyFrom(aFrom.DesignModel);
-            // Always reset to false, not taken from aFrom.
-            MelvitiaCloudDepend = false;
         }
 
         public void SetCannotCreateFolderPath()

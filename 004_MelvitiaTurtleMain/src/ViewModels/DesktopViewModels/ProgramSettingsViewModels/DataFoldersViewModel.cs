@@ -5,7 +5,7 @@ using System.Windows.Input;
 
 namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.ProgramSettingsViewModels
 {
-    internal class DataFoldersViewModel : ViewModelBase
+    public class DataFoldersViewModel : ViewModelBase
     {
         private readonly ProgramSettingsModel data;
 
@@ -17,7 +17,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.ProgramSettingsViewM
         /// <summary>
         /// Folder string where raw reception data from autodownloader files are saved
         /// </summary>
-        public string TargetDataFolderInfoExample { get { return (SubFolderName == SubFolderNamedByEnum.TestTakerName)? data.DataFolder + @"\Storage room 123" : data.DataFolder + @"\16940001"; } }
+        public string TargetDataFolderInfoExample { get { return (SubFolderName == SubFolderNamedByEnum.name)? data.DataFolder + @"\Storage room 123" : data.DataFolder + @"\16940001"; } }
 
         /// <summary>
         /// Manage how files with reception data are put in subfolders

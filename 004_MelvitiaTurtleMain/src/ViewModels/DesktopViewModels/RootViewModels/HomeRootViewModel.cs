@@ -1,8 +1,12 @@
+using System.Windows;
+using Melvitia.Turtle.Main.Containers;
 using Melvitia.Turtle.Main.Resources;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.LicenceViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.NotifyCentrumViewModels;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.ProgramSettingsViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
 using Melvitia.Turtle.Main.Views.DesktopViews.HomeViews;
+using Melvitia.Turtle.Main.Views.DesktopViews.HomeViews.ProgramSettingsViews;
 
 namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
 {
@@ -18,6 +22,12 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
         {
             AddTabItem(new SimpleTabItemViewModel(DesktopItemTypeEnum.Home, new ProgramHomePnl(), true) { HeaderTitle = StrLocal.FixMainTabHeaderProgramHome, IsSelected = true });
             AddTabItem(new SimpleTabItemViewModel(DesktopItemTypeEnum.Licence, new LicenceView() { DataContext = new LicenceViewModel() }, true) { HeaderTitle = StrLocal.FixMainTabHeaderLicence });
+            // Hidden until ShowProgramSettings.
+            AddTabItem(new SimpleTabItemViewModel(DesktopItemTypeEnum.ProgramSettings, new MainView() { DataContext = ProgramSettingsContainer.ProgramSettingsVM }, true)
+            {
+                HeaderTitle = StrLocal.FixMainTabHeaderProgramOptions,
+                Visible = Visibility.Collapsed
+            });
         }
 
         #endregion
@@ -44,10 +54,11 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
         }
 
         /// <summary>
-        /// Selects the home and shows its program settings' tab.
+        /// Selects the home and shows its program settings' tab at the page.
         /// </summary>
-        public void ShowProgramSettings()
+        public void ShowProgramSettings(ProgramSettingsMainVM.Page page)
         {
+            ProgramSettingsContainer.ProgramSettingsVM.SelectedPage = (int)page;
             IsSelected = true;
             ShowTab(DesktopItemTypeEnum.ProgramSettings);
         }
@@ -74,7 +85,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
         /// </summary>
         public void GoToDatabaseConnSett()
         {
-            ShowProgramSettings();
+            ShowProgramSettings(ProgramSettingsMainVM.Page.Database);
         }
 
         #endregion

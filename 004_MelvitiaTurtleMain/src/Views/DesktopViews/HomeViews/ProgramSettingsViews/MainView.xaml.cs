@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.HomeViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.ProgramSettingsViewModels;
 
 namespace Melvitia.Turtle.Main.Views.DesktopViews.HomeViews.ProgramSettingsViews

@@ -1,4 +1,3 @@
-using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.ProgramSettingsViewModels.PropertiesByDeviceViewModels;
 using System.Windows.Controls;
 
 namespace Melvitia.Turtle.Main.Views.DesktopViews.HomeViews.ProgramSettingsViews.PropertiesByDeviceViews
