@@ -1,6 +1,9 @@
 using Melvitia.Turtle.Main.Containers;
 using Melvitia.Turtle.Main.Models.ProgramSettings;
+using Melvitia.Turtle.Main.ViewModels.DialogViewModels.SpecialBlockingDialogVM;
+using Melvitia.Turtle.Main.Views.DialogViews.SpecialBlockingDialog;
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -97,10 +100,18 @@ namespace Melvitia.Turtle.Main
 
         /// <summary>
         /// Keeps the window's normal bounds, its state (a minimised window comes back as it was) and
-        /// the tree panel's state; the program's exit saves the settings.
+        /// the tree panel's state; the program's exit saves the settings. Exports to the database
+        /// still running are shown until they end, or the user doesn't wait.
         /// </summary>
         private void Window_Closing(object sender, CancelEventArgs e)
         {
+            List<ICheckExportingData> exporting = ManageDeviceViewModelContainer.Instance.Files.GetExporting();
+            if (exporting.Count > 0)
+            {
+                CheckExportingDataDialogVM dialog = new CheckExportingDataDialogVM(exporting);
+                BlockingDialogViewModelContainer.Instance.ShowCustomContent(Main.Resources.StrLocal.FixExportDataToDBInProgress, new CheckExportingDataDialogView { DataContext = dialog }, dialog);
+            }
+
             Rect bounds = WindowState == WindowState.Normal ? new Rect(Left, Top, Width, Height) : RestoreBounds;
             Properties.Settings.Default.WindowOptions = new WindowSettings()
             {

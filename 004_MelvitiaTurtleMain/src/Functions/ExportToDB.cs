@@ -17,6 +17,19 @@ namespace Melvitia.Turtle.Main.Functions
 		public static Action<String, int> DecodingDoneEvent;
 
 		/// <summary>
+		/// True where the program settings name a database; else the tab shows the dialog that
+		/// leads to the database settings.
+		/// </summary>
+		internal static bool IsDatabaseSet(ViewModels.DesktopViewModels.TabItemViewModel tab)
+		{
+			if (ProgramSettingsContainer.ProgramSettings.DBConnPars.ServerType != ServerTypeEnum.None)
+				return true;
+			ManageDeviceViewModelContainer.Instance.SetWinFormsToHidden(true);
+			tab.Dialog = new ViewModels.DialogViewModels.DatabaseConnNotSetGoToSettDialogVM(() => ManageDeviceViewModelContainer.Instance.SetWinFormsToHidden(false));
+			return false;
+		}
+
+		/// <summary>
 		/// Returns true only when the store completes. After the server check, status gets true
 		/// once and false on every exit. progress gets 0 first, then the storer's values.
 		/// </summary>

@@ -1,12 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Melvitia.CommService.Stub;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
 using Melvitia.MelvitiaDatabase;
 using Melvitia.MelvitiaDatabaseStorers;
 using Melvitia.MSXUtils;
 using Melvitia.RecordCodecs;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.ProgramSettingsViewModels;
 using Melvitia.Types;
 using MelvitiaTurtle.Tests.CommService;
 using MelvitiaTurtle.Tests.DeviceData;
@@ -65,6 +67,21 @@ namespace MelvitiaTurtle.Tests.Database
             {
                 Drop(cdb.ConnPars.Database);
             }
+        }
+
+        [Fact]
+        public void TheDatabasePageListsTheServersDatabasesInTheBackgroundAndTellsAWrongPassword()
+        {
+            var page = new DatabaseViewModel(null);
+            DatabaseViewModel.EnumerateDBs(Pars("postgres"), page);
+            Assert.True(SpinWait.SpinUntil(() => !page.EnumeratingDBsInProgress, 10000));
+            Assert.Contains(Env("DATABASE", "turtle_test"), page.EnumeratedDBs);
+
+            ConnPars wrong = Pars("postgres");
+            wrong.Password += "x";
+            DatabaseViewModel.ConnectionTest(wrong, page);
+            Assert.False(page.IsSuccessfulConnectionTestResult);
+            Assert.EndsWith(CheckServiceabilityResult.LoginFailed.ToString(), page.ResultMessage);
         }
 
         [Fact]

@@ -5,8 +5,10 @@ using System.IO.Ports;
 using System.Xml.Serialization;
 using Melvitia.Configuration.Types;
 using Melvitia.MelvitiaDatabase;
+using Melvitia.Turtle.Main.Containers;
 using Melvitia.Turtle.Main.Models.ProgramSettings;
 using Melvitia.Turtle.Main.Models.ProgramSettings.ProgramSettingsModels.PropertiesByDeviceModels;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.ProgramSettingsViewModels;
 using Xunit;
 using static Melvitia.Turtle.Main.Models.ProgramSettings.ListSettingsModel.DevicePointSettingsModel;
 
@@ -96,6 +98,33 @@ namespace MelvitiaTurtle.Tests.TurtleMain
             var ethernet = Assert.IsType<EthernetConnectionPoint>(Assert.Single(group.Connections));
             Assert.Equal(10002, ethernet.Port);
             Assert.Equal(17, ethernet.DeviceSerialNumber);
+        }
+
+        [Fact]
+        public void AnAppliedEditGoesIntoTheProgramsOwnSettingsObjectsAndKeepsTheCloudsSetting()
+        {
+            var program = new ProgramSettingsModel();
+            ProgramSettingsContainer.ProgramSettings = program;
+            var designModel = program.DesignModel;
+            var uloggerConnection = program.PropertiesByDeviceModel.UloggerProperties.ConnectionSettingsModel;
+            var vm = new ProgramSettingsMainVM();
+            vm.UpdateDataSource();
+
+            vm.ProgramSettings.ShortcutViewSeconds = 20;
+            vm.ProgramSettings.DesignModel.IsNavigationPnlOnLeftSide = false;
+            vm.ProgramSettings.PropertiesByDeviceModel.UloggerProperties.ConnectionSettingsModel.IsControlledConnection = true;
+            program.MelvitiaCloudDepend = true;     // the cloud's page sets it at once
+            Assert.Equal(7, program.ShortcutViewSeconds);
+
+            vm.ApplyToProgram();
+
+            Assert.Same(program, ProgramSettingsContainer.ProgramSettings);
+            Assert.Same(designModel, program.DesignModel);
+            Assert.Same(uloggerConnection, program.PropertiesByDeviceModel.UloggerProperties.ConnectionSettingsModel);
+            Assert.Equal(20, program.ShortcutViewSeconds);
+            Assert.False(program.DesignModel.IsNavigationPnlOnLeftSide);
+            Assert.True(uloggerConnection.IsControlledConnection);
+            Assert.True(program.MelvitiaCloudDepend);
         }
 
         [Fact]

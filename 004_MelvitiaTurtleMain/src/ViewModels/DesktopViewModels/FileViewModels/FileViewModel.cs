@@ -10,12 +10,15 @@ using Melvitia.MSXUtils;
 using Melvitia.Record.RecordGUI;
 using Melvitia.RecordCodecs;
 using Melvitia.ServiceUtils;
+using Melvitia.Turtle.Main.Containers;
+using Melvitia.Turtle.Main.Functions;
 using Melvitia.Turtle.Main.Managers;
 using Melvitia.Turtle.Main.Resources;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Common;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
+using Melvitia.Turtle.Main.ViewModels.DialogViewModels.SpecialBlockingDialogVM;
 using Melvitia.Turtle.Main.Views.DesktopViews.FileViews;
 using Melvitia.Turtle.Main.Views.DesktopViews.FileViews.ErrorViews;
 using Melvitia.Types;
@@ -29,13 +32,15 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels
     /// records of a file not shown for a while are released (MemoryManager) and decoded again
     /// when it is shown.
     /// </summary>
-    public abstract class FileViewModel : BaseOnDeviceViewModel
+    public abstract class FileViewModel : BaseOnDeviceViewModel, ICheckExportingData
     {
         #region Variables
 
         private bool isExist = true;
         private bool isLoading;
         private string errorText;
+        private bool sendingData;
+        private int sendingDataProgress;
 
         /// <summary>The file's content.</summary>
         protected MSXEntries msxEntries;
@@ -105,6 +110,31 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels
         /// <summary>Closes the file.</summary>
         public ICommand CloseFileCommand { get; private set; }
 
+        /// <summary>The file's records are being exported to the database.</summary>
+        public bool SendingData
+        {
+            get { return sendingData; }
+            private set
+            {
+                sendingData = value;
+                OnPropertyChanged(nameof(SendingData));
+            }
+        }
+
+        /// <summary>How far the export has got, in percent.</summary>
+        public int SendingDataProgress
+        {
+            get { return sendingDataProgress; }
+            private set
+            {
+                sendingDataProgress = value;
+                OnPropertyChanged(nameof(SendingDataProgress));
+            }
+        }
+
+        /// <summary>Exports the file's records to the database (ExportToDB); a database not set leads to its settings.</summary>
+        public ICommand ExportToDBCommand { get; private set; }
+
         /// <summary>
         /// The file is shown: selected in the tree or as the selected tab of its device. Selecting
         /// it decodes its records where they aren't in memory.
@@ -145,6 +175,11 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels
         protected virtual void InitCommands()
         {
             CloseFileCommand = new RelayCommand(o => CloseFile());
+            ExportToDBCommand = new RelayCommand(o =>
+            {
+                if (ExportToDB.IsDatabaseSet(SelectedTab))
+                    ExportToDatabase();
+            });
         }
 
         /// <summary>Decodes the configuration block into Configuration and sets isValidConfiguration.</summary>
@@ -202,6 +237,20 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels
         public void CheckIsExist()
         {
             IsExist = File.Exists(FilePath);
+        }
+
+        /// <summary>
+        /// Exports the file's records to the database of the program settings in the background
+        /// (one export at a time); the notify centre tells how it ended.
+        /// </summary>
+        internal void ExportToDatabase()
+        {
+            if (SendingData)
+                return;
+            SendingData = true;
+            Models.ProgramSettings.ProgramSettingsModel settings = ProgramSettingsContainer.ProgramSettings;
+            Task.Run(() => ExportToDB.ExportToDBFunc(settings, Title, s => SendingData = s, p => SendingDataProgress = p, msxEntries))
+                .ContinueWith(t => SendingData = false);
         }
 
         /// <summary>

@@ -7,15 +7,18 @@ using Melvitia.MSXUtils;
 using Melvitia.RecordCodecs;
 using Melvitia.ServiceUtils;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels.Commeter;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels.HomeVM;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels.RSLogger;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels.SgxSensor;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels.ULogger;
+using Melvitia.Turtle.Main.ViewModels.DialogViewModels.SpecialBlockingDialogVM;
 using Melvitia.Types;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using System.Windows.Input;
 using static Melvitia.Turtle.Main.Models.ProgramSettings.ListSettingsModel.FilePointModel;
 
 namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
@@ -26,11 +29,25 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
     /// </summary>
     public class FilesRootViewModel : RootViewModel
     {
+        #region Variables
+
+        private MassExportViewModel massExport;
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>Shows the batch export to the database (a tab of this node).</summary>
+        public ICommand MassExportCommand { get; private set; }
+
+        #endregion
+
         #region Constructors
 
         public FilesRootViewModel()
         {
             AddTabItem(new SimpleTabItemViewModel(DesktopItemTypeEnum.Home, new RootHomePnl(), true) { HeaderTitle = StrLocal.FixMainTabHeaderFilesHome, IsSelected = true });
+            MassExportCommand = new RelayCommand(o => ShowMassExport());
         }
 
         #endregion
@@ -126,6 +143,40 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
 
             AddItemVM(fileViewModel);
             fileViewModel.IsSelected = true;
+        }
+
+        /// <summary>
+        /// Shows the batch export's tab; its view model, made the first time, goes on exporting
+        /// while the tab is closed.
+        /// </summary>
+        private void ShowMassExport()
+        {
+            IsSelected = true;
+            TabItemViewModel tab = GetDesktopByType(DesktopItemTypeEnum.MassExport);
+            if (tab != null)
+            {
+                SelectedTab = tab;
+                return;
+            }
+            if (massExport == null)
+                massExport = new MassExportViewModel();
+            AddTabItem(new SimpleTabItemViewModel(DesktopItemTypeEnum.MassExport, new MassExportView { DataContext = massExport })
+            {
+                HeaderTitle = StrLocal.BatchExportToDB,
+                IsSelected = true,
+                CanClose = true
+            });
+        }
+
+        /// <summary>
+        /// The exports to the database still running: the files' and the batch export.
+        /// </summary>
+        internal List<ICheckExportingData> GetExporting()
+        {
+            List<ICheckExportingData> exporting = GetFiles().Where(f => f.SendingData).Cast<ICheckExportingData>().ToList();
+            if (massExport != null && massExport.SendingData)
+                exporting.Add(massExport);
+            return exporting;
         }
 
         /// <summary>

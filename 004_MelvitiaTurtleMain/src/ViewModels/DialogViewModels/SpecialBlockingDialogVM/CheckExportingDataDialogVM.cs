@@ -1,9 +1,14 @@
+using System;
+using System.Linq;
+using System.Windows.Input;
+
 namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.SpecialBlockingDialogVM
 {
     /// <summary>
-    /// Wraps the items shown before export so the dialog can bind to one observable collection.
+    /// The exports still running when the main window closes, in one observable collection: the
+    /// dialog closes when the last ends, or when the user doesn't wait.
     /// </summary>
-    internal class CheckExportingDataDialogVM : ViewModelBase
+    internal class CheckExportingDataDialogVM : ViewModelBase, IShowCustomContentVM
     {
         #region Properties
 
@@ -11,6 +16,16 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.SpecialBlockingDialog
         /// Collection of the <see cref="CheckExportingDataItemVM"/>
         /// </summary>
         public System.Collections.ObjectModel.ObservableCollection<CheckExportingDataItemVM> CheckExportingDataItemVM { get; private set; }
+
+        /// <summary>
+        /// Closes the dialog (the blocking dialog sets it).
+        /// </summary>
+        public Action CloseDialogAction { get; set; }
+
+        /// <summary>
+        /// Closes the dialog without waiting for the exports.
+        /// </summary>
+        public ICommand CloseCommand { get; private set; }
 
         #endregion
         #region Constractor
@@ -30,7 +45,13 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.SpecialBlockingDialog
             foreach (ICheckExportingData item in exportingFileVM)
             {
                 CheckExportingDataItemVM.Add(new CheckExportingDataItemVM(item));
+                item.PropertyChanged += (sender, e) =>
+                {
+                    if (e.PropertyName == nameof(ICheckExportingData.SendingData) && !exportingFileVM.Any(i => i.SendingData))
+                        CloseDialogAction?.Invoke();
+                };
             }
+            CloseCommand = new RelayCommand(o => CloseDialogAction?.Invoke());
         }
         
         #endregion

@@ -154,7 +154,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Com
 
         /// <summary>
         /// Opens the downloaded file (on the UI thread) in the device's files group, made where
-        /// missing, and as a tab of the device.
+        /// missing, and as a tab of the device; exports it to the database where the settings ask.
         /// </summary>
         private void OpenFile(string fileName)
         {
@@ -174,6 +174,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Com
 
             fileViewModel.OwnerDeviceViewModel = deviceVM;
             deviceVM.AddTabItem(new ForeignTabItemViewModel(fileViewModel, fileViewModel.GetDesktopByType(DesktopItemTypeEnum.Records)) { IsSelected = true });
+            if (ProgramSettingsContainer.ProgramSettings.SendDataToDBAuto)
+                fileViewModel.ExportToDatabase();
         }
 
         /// <summary>Erases the records in the device, where the user has the right.</summary>
