@@ -101,7 +101,7 @@ namespace MelvitiaTurtle.Tests.TurtleMain
         }
 
         [Fact]
-        public void AnAppliedEditGoesIntoTheProgramsOwnSettingsObjectsAndKeepsTheCloudsSetting()
+        public void AValidEditGoesIntoTheProgramsOwnSettingsObjectsAndKeepsTheCloudsSetting()
         {
             var program = new ProgramSettingsModel();
             ProgramSettingsContainer.ProgramSettings = program;
@@ -110,13 +110,15 @@ namespace MelvitiaTurtle.Tests.TurtleMain
             var vm = new ProgramSettingsMainVM();
             vm.UpdateDataSource();
 
-            vm.ProgramSettings.ShortcutViewSeconds = 20;
             vm.ProgramSettings.DesignModel.IsNavigationPnlOnLeftSide = false;
             vm.ProgramSettings.PropertiesByDeviceModel.UloggerProperties.ConnectionSettingsModel.IsControlledConnection = true;
             program.MelvitiaCloudDepend = true;     // the cloud's page sets it at once
+            vm.ProgramSettings.ShortcutViewSeconds = 0;
+            Assert.False(vm.ApplyToProgram());
             Assert.Equal(7, program.ShortcutViewSeconds);
 
-            vm.ApplyToProgram();
+            vm.ProgramSettings.ShortcutViewSeconds = 20;
+            Assert.True(vm.ApplyToProgram());
 
             Assert.Same(program, ProgramSettingsContainer.ProgramSettings);
             Assert.Same(designModel, program.DesignModel);

@@ -283,6 +283,8 @@ namespace Melvitia.Turtle.Main.Models.ProgramSettings
 
         public override bool Validate()
         {
+            // Errors of an earlier run are cleared, so a mended value validates.
+            this.ValidationError.ErrorList.Clear();
             return Melvitia.Configuration.Types.ConfigurationValidation.IsValid(this.validatedProperties, GetValidationError, this.ValidationError);
         }
 

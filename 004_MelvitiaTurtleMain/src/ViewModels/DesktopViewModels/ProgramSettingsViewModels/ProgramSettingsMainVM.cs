@@ -115,26 +115,27 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.ProgramSettingsViewM
         }
 
         /// <summary>
-        /// The program's settings take the edit's values into their own objects (others listen to
-        /// them); what the pages keep at once (the cloud's) stays.
+        /// A valid edit goes into the program's own settings objects (others listen to them); what
+        /// the pages keep at once (the cloud's) stays. An invalid one stays, its fields showing
+        /// their errors.
         /// </summary>
-        internal void ApplyToProgram()
+        internal bool ApplyToProgram()
         {
+            if (!ProgramSettings.Validate())
+                return false;
             ProgramSettingsContainer.ProgramSettings.CopyFrom(ProgramSettings);
+            return true;
         }
 
         /// <summary>
-        /// A valid edit goes to the program (ApplyToProgram) and is saved: the files' groups take
-        /// their titles by the subfolder naming, the log its level, the registry the language for
-        /// the next start. An invalid one stays, its fields showing their errors.
+        /// ApplyToProgram, then the edit is saved: the files' groups take their titles by the
+        /// subfolder naming, the log its level, the registry the language for the next start.
         /// </summary>
         private void Apply()
         {
-            if (!ProgramSettings.Validate())
-                return;
-
             bool isRetitled = ProgramSettingsContainer.ProgramSettings.SubFolderNamedBy != ProgramSettings.SubFolderNamedBy;
-            ApplyToProgram();
+            if (!ApplyToProgram())
+                return;
             if (isRetitled)
             {
                 foreach (var group in ManageDeviceViewModelContainer.Instance.Files.GetGroups())
