@@ -247,8 +247,6 @@ namespace Melvitia.Turtle.Main.Models.ProgramSettings
             this.DBConnPars.CopyFrom(aFrom.DBConnPars);
             this.PropertiesByDeviceModel.CopyFrom(aFrom.PropertiesByDeviceModel);
             this.DesignModel.CopyFrom(aFrom.DesignModel);
-            // Always reset to false, not taken from aFrom.
-            MelvitiaCloudDepend = false;
         }
 
         public void SetCannotCreateFolderPath()
@@ -285,6 +283,8 @@ namespace Melvitia.Turtle.Main.Models.ProgramSettings
 
         public override bool Validate()
         {
+            // Errors of an earlier run are cleared, so a mended value validates.
+            this.ValidationError.ErrorList.Clear();
             return Melvitia.Configuration.Types.ConfigurationValidation.IsValid(this.validatedProperties, GetValidationError, this.ValidationError);
         }
 
