@@ -72,6 +72,9 @@ namespace Melvitia.Turtle.Main
 
         /// <summary>The newest software API of the SGX and LoRa sensors' firmware that the program knows.</summary>
         public byte SWApiSigfox { get { return 1; } }
+
+        /// <summary>The customer ident of this build's SGX and LoRa sensors (0, the company's own); 0xFF is none.</summary>
+        public byte CustId { get { return 0; } }
         #endregion // Melvitia Devices
 
         #endregion Override

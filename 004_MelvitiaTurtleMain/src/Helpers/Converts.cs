@@ -1,3 +1,5 @@
+using Melvitia.Configuration.Types.Commeter;
+using Melvitia.Configuration.Types.LoraSensor;
 using Melvitia.Configuration.Types.Multilogger;
 using Melvitia.Configuration.Types.RSLogger;
 using Melvitia.Configuration.Types.ULogger;
@@ -10,8 +12,8 @@ namespace Melvitia.Turtle.Main.Helpers
 	public static class Converts
 	{
 		/// <summary>
-		/// Maps a configuration's runtime type to its device type. ConfigurationSgxSensor maps to
-		/// DevType.Commeter. Null or any other type throws ArgumentException.
+		/// Maps a configuration's runtime type to its device type. Null or any other type throws
+		/// ArgumentException.
 		/// </summary>
 		public static DevType GetDevTypeByConfiguration(Configuration.Types.Configuration configuration)
 		{
@@ -28,7 +30,13 @@ namespace Melvitia.Turtle.Main.Helpers
 				return DevType.ULogger;
             } else if (configuration is ConfigurationSgxSensor)
 			{
+				return DevType.Sigfox;
+            } else if (configuration is ConfigurationCommeter)
+			{
 				return DevType.Commeter;
+            } else if (configuration is ConfigurationLoraSensor)
+			{
+				return DevType.LoraSensor;
             } else
 			{
 				throw new ArgumentException("This function dont know this configuration of device type.");
@@ -49,8 +57,12 @@ namespace Melvitia.Turtle.Main.Helpers
 					return new ConfigurationRSLogger();
 				case DevType.ULogger:
 					return new ConfigurationULogger();
-				case DevType.Commeter:
+				case DevType.Sigfox:
 					return new ConfigurationSgxSensor();
+				case DevType.Commeter:
+					return new ConfigurationCommeter();
+				case DevType.LoraSensor:
+					return new ConfigurationLoraSensor();
 				default:
 					throw new ArgumentException("This function dont know this devType.");
 			}

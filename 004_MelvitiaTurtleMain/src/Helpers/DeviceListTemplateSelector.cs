@@ -1,14 +1,10 @@
 // A device family's lines stand under its symbol (csproj DefineConstants) until its view model is
 // in the build; until then its devices take DeviceTemplate, the unknown device's.
-#if COMMETER
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Commeter;
-#endif
 #if MULTILOGGER
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.MultiLoggers;
 #endif
-#if RSLOGGER
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.RSLoggers;
-#endif
 #if ULOGGER
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.ULogger;
 #endif
@@ -72,12 +68,8 @@ namespace Melvitia.Turtle.Main.Helpers
 #if MULTILOGGER
 			else if (item is MultiLoggerViewModel) { return MultiloggerTemplate; }
 #endif
-#if RSLOGGER
 			else if (item is RSLoggerViewModel) { return RSLoggerTemplate; }
-#endif
-#if COMMETER
 			else if (item is CommeterVM) { return CommeterTemplate; }
-#endif
 #if ULOGGER
 			else if (item is ULoggerViewModel) { return ULoggerTemplate; }
 #endif

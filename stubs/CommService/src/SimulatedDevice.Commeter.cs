@@ -1,7 +1,8 @@
 // Stand-in for a Commeter: its configuration memory (0x40 bytes, laid out by
 // ConfigurationBuilderCommeter, at first a default configuration with its serial number) and its
 // device information (the firmware's four bytes). A download returns the records of its one
-// channel as SimulatedDevice.Loggers.cs describes them; erasing starts them anew.
+// channel as SimulatedDevice.Loggers.cs describes them; erasing starts them anew. Its states
+// (ChangeOfState) give its serial number.
 using System;
 using Melvitia.CommService.Common;
 using Melvitia.CommService.Common.OperationThreads.Commeter;
@@ -27,6 +28,11 @@ namespace Melvitia.CommService.Stub
             if (opType == OpType.EraseDataMemory)
             {
                 recordsStart = DateTime.Now;
+                return true;
+            }
+            if (opType == OpType.ChangeOfState)
+            {
+                response = new CommeterReadCurrentDevStatesResponseData { SerialNumber = SerialNumber };
                 return true;
             }
             return ExecuteBlockLogger<ConfigurationCommeter, ConfigurationBuilderCommeterError, CommeterReadConfResponseData, CommeterReadDataMemoryResponseData>(

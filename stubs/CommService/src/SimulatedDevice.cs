@@ -171,7 +171,7 @@ namespace Melvitia.CommService.Stub
                         WriteService(writeRequest.Address, writeRequest.Data);
                         return null;
                     case OpType.EnterService:
-                        isServiceMode = true;
+                        EnterSgxSensorMode(requestData as SgxSensorEnterServiceModeRequestData);
                         return null;
                     case OpType.LoraSensor_EnterToServiceMode:
                         EnterLoraSensorMode(requestData as LoraSensorEnterServiceModeRequestData);
@@ -205,6 +205,8 @@ namespace Melvitia.CommService.Stub
                         SwApi = InfoByte(3),
                         CustId = 0xFF
                     };
+                case DevType.Sigfox:
+                    return new SgxSensorPingResponseData { SerialNumber = SerialNumber, IsServiceMode = isServiceMode, CustId = 0xFF };
                 default:
                     throw Unsupported(OpType.Ping);
             }
@@ -330,6 +332,13 @@ namespace Melvitia.CommService.Stub
             {
                 isServiceMode = true;
             }
+        }
+
+        private void EnterSgxSensorMode(SgxSensorEnterServiceModeRequestData request)
+        {
+            SgxSensorEnterServiceModeEnum mode = request == null ? SgxSensorEnterServiceModeEnum.Service : request.Mode;
+            IsOnline = mode != SgxSensorEnterServiceModeEnum.SwitchOff;
+            isServiceMode = mode == SgxSensorEnterServiceModeEnum.Service;
         }
 
         /// <summary>

@@ -147,5 +147,18 @@ namespace MelvitiaTurtle.Tests.CommService
             Assert.Equal(600, cmConf.RecordInterval);
             Assert.Equal(new byte[] { 1, 1, 1, 1 }, new[] { rsRead.NConf, rsConf.ConfNumber, cmRead.NConf, cmConf.ConfNumber });
         }
+
+        [Fact]
+        public void RSLoggerStatesStartAnewWhenCleared()
+        {
+            var states = (RSLoggerReadCurrentDevStatesResponseData)Run(DevType.RSLogger, OpType.ChangeOfState, null).ResponseData;
+            Assert.Equal(2, states.MinValues.Length);
+            Assert.Equal(OpStateEnum.Done, Run(DevType.RSLogger, OpType.ClearCounterMinMaxAndAlarmIndications, new RSLoggerClearCounterMinMaxAlarmIndicationRequestData()).State);
+
+            states = (RSLoggerReadCurrentDevStatesResponseData)Run(DevType.RSLogger, OpType.ChangeOfState, null).ResponseData;
+            Assert.Equal(0u, states.Counter);
+            Assert.Equal(states.MinValues, states.MaxValues);
+            Assert.Equal(17960000 + (int)DevType.Commeter, ((CommeterReadCurrentDevStatesResponseData)Run(DevType.Commeter, OpType.ChangeOfState, null).ResponseData).SerialNumber);
+        }
     }
 }

@@ -106,5 +106,26 @@ namespace MelvitiaTurtle.Tests.DeviceData
                 Assert.InRange(System.BitConverter.ToSingle(raw.Data, 8), 990f, 1040f);
             }
         }
+
+        [Fact]
+        public void ServiceModeShowsInThePingUntilTheRestartAndASwitchedOffSensorAnswersNoMore()
+        {
+            var connection = new ConnectionIdentTCPIP { Address = "sgx.test", Port = 10001 };
+            var device = new DeviceIdent(DevType.Sigfox, connection, 17960014);
+            using (var service = new StandInService(new SimulatedDevice(DevType.Sigfox, connection, 17960014, true)))
+            {
+                bool InServiceMode(SgxSensorEnterServiceModeEnum mode)
+                {
+                    service.Run(device, OpType.EnterService, new SgxSensorEnterServiceModeRequestData { Mode = mode });
+                    var ping = (SgxSensorPingResponseData)service.Run(device, OpType.Ping, null);
+                    Assert.Equal(17960014, ping.SerialNumber);
+                    return ping.IsServiceMode;
+                }
+
+                Assert.True(InServiceMode(SgxSensorEnterServiceModeEnum.Service));
+                Assert.False(InServiceMode(SgxSensorEnterServiceModeEnum.Reset));
+                Assert.ThrowsAny<Xunit.Sdk.XunitException>(() => InServiceMode(SgxSensorEnterServiceModeEnum.SwitchOff));
+            }
+        }
     }
 }

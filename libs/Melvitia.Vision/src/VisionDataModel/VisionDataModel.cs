@@ -34,6 +34,10 @@ namespace Melvitia.VisionDataModel
         /// </summary>
         public string OldLoggerSWKey { get; set; }
         public bool OldLoggerSWKeyFound { get; set; }
+        /// <summary>
+        /// What the program knows of the LoRa sensors' licence.
+        /// </summary>
+        public LoraSensorData LoraSensorData { get; set; }
         #endregion
 
         #region Constructors
@@ -44,7 +48,21 @@ namespace Melvitia.VisionDataModel
             DeviceTypesNames = new DeviceTypesNames();
             ProgramCulture = CultureInfo.CurrentCulture;
             ReportModel = new ReportModel();
+            LoraSensorData = new LoraSensorData();
         }
+        #endregion
+    }
+
+    /// <summary>
+    /// The LoRa sensors' licence: nothing in this program activates a full one.
+    /// </summary>
+    public class LoraSensorData
+    {
+        #region Properties
+        /// <summary>
+        /// The full licence of the LoRa sensors is activated (false until something activates it).
+        /// </summary>
+        public bool IsFullLicence { get; set; }
         #endregion
     }
 }

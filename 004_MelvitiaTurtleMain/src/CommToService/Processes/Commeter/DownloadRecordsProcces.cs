@@ -1,5 +1,5 @@
 using Melvitia.Turtle.Main.CommToService.Operations;
-using Melvitia.Turtle.Main.CommToService.Operations.RSLoggers;
+using Melvitia.Turtle.Main.CommToService.Operations.Commeter;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Commeter;
 
 namespace Melvitia.Turtle.Main.CommToService.Processes.Commeter

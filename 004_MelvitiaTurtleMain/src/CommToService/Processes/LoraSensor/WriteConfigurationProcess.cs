@@ -29,8 +29,8 @@ namespace Melvitia.Turtle.Main.CommToService.Processes.LoraSensor
         /// </summary>
         protected override void Work()
         {
-            // The waiting panel and the WritingConf flag are cleared at the end of Work on both
-            // the success and the error path.
+            // The waiting panel is cleared at the end of Work; WritingConf stays set for the
+            // device's completed or stopped handler, which reads it and clears it.
             deviceVM.WritingConf = true;
             deviceVM.SetWaitingPnl(GetGroupOfDesktopItemType.ConfigurationAndDisplayTypes(), StrLocal.FixMainConfigWritingData);
 
@@ -56,7 +56,6 @@ namespace Melvitia.Turtle.Main.CommToService.Processes.LoraSensor
             // this process.
             ActualOperation.ProgressPercentEvent -= new Operation.ProgressPercentEventHandler(ActualizeProgress);
             deviceVM.RemoveWaitingPnl();
-            deviceVM.WritingConf = false;
         }
 
         private void ActualizeProgress(object sender, Operation.ProgressPercentEventArgs e)

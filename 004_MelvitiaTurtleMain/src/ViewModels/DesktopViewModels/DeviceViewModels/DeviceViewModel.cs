@@ -323,6 +323,39 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         }
 
         /// <summary>
+        /// Ends a ping: where no configuration is held or the connection had dropped, the device's
+        /// configuration is read and kept as DeviceInfoData (its description as Desc) and the
+        /// device is connected; a read that fails leaves it unconnected.
+        /// </summary>
+        protected void ReadDeviceInfo()
+        {
+            if (DeviceInfoData != null && IsConnect)
+            {
+                IsGettingDeviceState = false;
+                return;
+            }
+            Process process = Configuration_Download2_InitProcess();
+            process.CompletedEvent += (s, e) =>
+            {
+                Configuration configuration;
+                ConfigurationBuilderError errorSummary;
+                if (e.ResponseData is IReadConfResponseData data && Configuration_Download3_Decode(data, out configuration, out errorSummary))
+                {
+                    DeviceInfoData = configuration;
+                    Desc = configuration.DeviceDescription;
+                    IsConnect = true;
+                }
+                IsGettingDeviceState = false;
+            };
+            process.StoppedEvent += (s, e) =>
+            {
+                IsConnect = false;
+                IsGettingDeviceState = false;
+            };
+            process.Start();
+        }
+
+        /// <summary>
         /// Shows the connection time; a controlled connection held for its time is disconnected.
         /// </summary>
         public void RefreshConnectionTime()

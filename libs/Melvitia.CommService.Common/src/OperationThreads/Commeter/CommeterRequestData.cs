@@ -19,6 +19,19 @@ namespace Melvitia.CommService.Common.OperationThreads.Commeter
     }
 
     /// <summary>
+    /// Current states of a Commeter (its ping data).
+    /// </summary>
+    [DataContract]
+    public class CommeterReadCurrentDevStatesResponseData : OpResponseData
+    {
+        /// <summary>
+        /// Serial number of the device.
+        /// </summary>
+        [DataMember]
+        public int SerialNumber { get; set; }
+    }
+
+    /// <summary>
     /// Configuration memory read from a Commeter.
     /// </summary>
     [DataContract]

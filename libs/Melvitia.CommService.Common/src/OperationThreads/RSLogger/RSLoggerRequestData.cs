@@ -27,6 +27,43 @@ namespace Melvitia.CommService.Common.OperationThreads.RSLogger
     }
 
     /// <summary>
+    /// Current states of an RS logger: what its records' header holds now.
+    /// </summary>
+    [DataContract]
+    public class RSLoggerReadCurrentDevStatesResponseData : OpResponseData
+    {
+        /// <summary>
+        /// Serial number of the device.
+        /// </summary>
+        [DataMember]
+        public int SerialNumber { get; set; }
+
+        /// <summary>
+        /// Each channel's minimum since the last clearing.
+        /// </summary>
+        [DataMember]
+        public float[] MinValues { get; set; }
+
+        /// <summary>
+        /// Each channel's maximum since the last clearing.
+        /// </summary>
+        [DataMember]
+        public float[] MaxValues { get; set; }
+
+        /// <summary>
+        /// Records taken since the last clearing.
+        /// </summary>
+        [DataMember]
+        public uint Counter { get; set; }
+
+        /// <summary>
+        /// Each channel's alarm indication: it was outside its alarm's limits since the last clearing.
+        /// </summary>
+        [DataMember]
+        public bool[] AlarmIndications { get; set; }
+    }
+
+    /// <summary>
     /// Configuration memory read from an RS logger.
     /// </summary>
     [DataContract]

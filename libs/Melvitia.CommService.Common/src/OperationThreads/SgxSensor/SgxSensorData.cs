@@ -3,6 +3,19 @@ using System.Runtime.Serialization;
 namespace Melvitia.CommService.Common.OperationThreads.SgxSensor
 {
     /// <summary>
+    /// What an SGX sensor does on EnterService.
+    /// </summary>
+    public enum SgxSensorEnterServiceModeEnum
+    {
+        /// <summary>Enters its service mode.</summary>
+        Service,
+        /// <summary>Switches off.</summary>
+        SwitchOff,
+        /// <summary>Restarts, leaving the service mode.</summary>
+        Reset
+    }
+
+    /// <summary>
     /// Writing an SGX sensor's configuration.
     /// </summary>
     [DataContract]
@@ -21,6 +34,36 @@ namespace Melvitia.CommService.Common.OperationThreads.SgxSensor
     [DataContract]
     public class SgxSensorEnterServiceModeRequestData : OpRequestData
     {
+        /// <summary>
+        /// What the sensor does.
+        /// </summary>
+        [DataMember]
+        public SgxSensorEnterServiceModeEnum Mode { get; set; }
+    }
+
+    /// <summary>
+    /// Answer of an SGX sensor to a ping.
+    /// </summary>
+    [DataContract]
+    public class SgxSensorPingResponseData : OpResponseData
+    {
+        /// <summary>
+        /// Serial number of the device.
+        /// </summary>
+        [DataMember]
+        public int SerialNumber { get; set; }
+
+        /// <summary>
+        /// True while the device is in its service mode.
+        /// </summary>
+        [DataMember]
+        public bool IsServiceMode { get; set; }
+
+        /// <summary>
+        /// Customer identifier, 0xFF for none.
+        /// </summary>
+        [DataMember]
+        public byte CustId { get; set; }
     }
 
     /// <summary>
@@ -42,6 +85,21 @@ namespace Melvitia.CommService.Common.OperationThreads.SgxSensor
     [DataContract]
     public class SgxSensorServiceReadResponseData : ServiceReadResponseData
     {
+    }
+
+    /// <summary>
+    /// The digital probe's (DigiSond) EEPROM page read through an SGX sensor.
+    /// </summary>
+    [DataContract]
+    public class SgxSensorReadEEPROMDigiSondResponseData : SgxSensorServiceReadResponseData, IEEPROMDigiSondResponseData
+    {
+        /// <summary>
+        /// The probe's data in the page.
+        /// </summary>
+        public byte[] EEPROMDigiSondData
+        {
+            get { return DigiSondEeprom.Extract(Data); }
+        }
     }
 
     /// <summary>

@@ -15,7 +15,6 @@ using Melvitia.Turtle.Main.CommToService.Processes.LoraSensor;
 using Melvitia.Turtle.Main.Containers;
 using Melvitia.Turtle.Main.Models;
 using Melvitia.Turtle.Main.Resources;
-using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.ContentViewModels.DeviceContentViewModels.Configuration;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Common;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DisplayViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DisplayViewModels.LoraSensors;
@@ -24,9 +23,6 @@ using Melvitia.Turtle.Main.Views.DesktopViews.DeviceViews.LoraSensor;
 using Melvitia.Types;
 using Melvitia.Types.Cloud;
 using Melvitia.Types.Cloud.Configuration;
-using Melvitia.Types.Files;
-using Melvitia.Types.Files.CsvFile;
-using Melvitia.Types.Records.Body;
 using Melvitia.VisionCommon;
 using Melvitia.Display.Models;
 using MelvitiaCloudCommLibrary.API;
@@ -395,6 +391,12 @@ public class LoraSensorViewModel : DeviceWithDisplayViewModel
     #endregion
 
     #region write conf
+
+    protected override bool Configurtaion_Encode(byte[] originalData, Configuration.Types.Configuration configuration, out byte[] dataToWrite, out ConfigurationBuilderError errorSummary)
+    {
+        dataToWrite = (byte[])originalData?.Clone();
+        return new ConfigurationBuilderLoraSensor(LogErrorEventHandler).Encode(configuration, ref dataToWrite, 0, out errorSummary);
+    }
 
     protected override Process Configuration_Write_InitProcess(ConfigruationSourceTypeEnum confSource)
     {

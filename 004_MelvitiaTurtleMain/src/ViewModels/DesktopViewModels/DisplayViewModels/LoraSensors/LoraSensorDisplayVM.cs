@@ -1,6 +1,5 @@
 using Melvitia.CommService.Common.OperationThreads.LoraSensor;
 using Melvitia.Display.Models;
-using Melvitia.Turtle.Main.CommToService.Processes.LoraSensors;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.LoraSensor;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
 using Melvitia.Turtle.Main.Views.DesktopViews.DisplayViews.MultiLoggers;

@@ -62,13 +62,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels.Comme
 
                     // A new controller replaces any earlier one in configurationGUI on each
                     // command run; handlers hooked to the old one stay on it.
-#if COMMETER
                     configurationGUI = new CommeterConfigurationGUIController(
                         ConfigurationViewEnum.Detail, temp, Application.Current.Dispatcher, 0, App.VisionData, false);
-#else
-                    // The family's configuration controller comes with its issue (COMMETER).
-                    configurationGUI = CreatePlainConfigurationGUI();
-#endif
                                        
                     // Log messages from the editor go to the file log, with the full exception
                     // detail appended when one is attached.

@@ -104,14 +104,9 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels.RSLog
                     // Fix 27389: Altrimenti quando si apre una configurazione esistente, c'e' sempre il messaggio con caricamento configurazione.
                     configuration.ApproximateRemainingRecordTimeHelper.IsValid = false;
 
-#if RSLOGGER
                     configurationGUI =
                         new RSLoggerConfigurationGUIController(ConfigurationViewEnum.Normal, configuration,
                             Application.Current.Dispatcher, 0, App.VisionData, false);
-#else
-                    // The family's configuration controller comes with its issue (RSLOGGER).
-                    configurationGUI = CreatePlainConfigurationGUI();
-#endif
                     configurationGUI.LogMessageEvent += (sender1, e1) =>
                     {
                         var s = e1.Message;

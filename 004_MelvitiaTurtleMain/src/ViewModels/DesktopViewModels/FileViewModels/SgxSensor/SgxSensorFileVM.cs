@@ -61,14 +61,9 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels.SgxSe
                             DialogResultEnum.No) return;
                     }
 
-#if SGXSENSOR
                     configurationGUI =
                         new SgxSensorConfigurationGUIController(Melvitia.Configuration.ConfigurationGUI.ConfigurationViewEnum.Normal, (ConfigurationSgxSensor) Configuration,
                             Application.Current.Dispatcher, 0, App.VisionData, false, null, ProgramSettingsContainer.ProgramSettings.PropertiesByDeviceModel.SgxSensorProperties.HasSimpleConfModel.IsAdvancedMode);
-#else
-                    // The family's configuration controller comes with its issue (SGXSENSOR).
-                    configurationGUI = CreatePlainConfigurationGUI();
-#endif
                     configurationGUI.LogMessageEvent += (sender1, e1) =>
                     {
                         var s = e1.Message;

@@ -18,8 +18,8 @@ namespace Melvitia.Turtle.Main.Views.DesktopViews.DeviceViews.DeviceDetails
     {
       InitializeComponent();
 
-      // Add Sigfox to the list.
-      if (TurtleConsts.Instance.SupportedDeviceTypes.Contains(DevType.Cometlink))
+      // Add Sigfox to the list (App adds it to the supported types when started so).
+      if (TurtleConsts.Instance.SupportedDeviceTypes.Contains(DevType.Sigfox))
       {
         // The item comes from the list box resources, so it appears only when the supported types
         // include this device type, and always after the items declared in XAML.

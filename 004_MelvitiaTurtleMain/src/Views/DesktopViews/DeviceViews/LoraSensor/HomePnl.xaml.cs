@@ -1,10 +1,7 @@
 using Melvitia.Turtle.Main.Resources;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels;
-using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.DeviceDetails;
 using Melvitia.Turtle.Main.Views.DesktopViews.DeviceViews.DeviceDetails;
 using Melvitia.VisionCommon;
-using MVVMCommon;
-using Quantities;
 using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
