@@ -35,6 +35,10 @@ namespace Melvitia.Turtle.Main.Models.ProgramSettings
                 public string DeviceDesc { get; set; }
                 public string ConnectionID { get; set; } = "";
                 public int? DeviceSerialNumber { get; set; }
+                /// <summary>
+                /// Type of the device, so that the tree makes its family's view model again.
+                /// </summary>
+                public DevType DeviceType { get; set; }
             }
 
             [Serializable]

@@ -182,7 +182,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
                     DeviceIdent ident = new DeviceIdent()
                     {
                         ConnIdent = new ConnectionIdentTCPIP() { Address = ethernetPoint.Address, Port = ethernetPoint.Port },
-                        SerialNumber = ethernetPoint.DeviceSerialNumber
+                        SerialNumber = ethernetPoint.DeviceSerialNumber,
+                        DevType = ethernetPoint.DeviceType
                     };
                     DeviceViewModel device = CreateDeviceViewModel(ident);
                     device.Desc = ethernetPoint.DeviceDesc;
@@ -221,7 +222,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
                                 Address = conn.Address,
                                 Port = conn.Port,
                                 DeviceDesc = device.Desc,
-                                DeviceSerialNumber = device.SerialNumber
+                                DeviceSerialNumber = device.SerialNumber,
+                                DeviceType = device.CommunicationIdent.DevType
                             });
                         }
                     }
