@@ -300,6 +300,9 @@ namespace Melvitia.Turtle.Main
 
             #endregion
 
+            // The devices' autodownload state reads the autodownloader's configuration.
+            Autodownloader.AutodownloaderConfigurator.Instance.LoadWithRecover();
+
             // App_Startup_NotifyCentrumContainer_NotifyCentrum_AddAction
             NotifyCentrumContainer.NotifyCentrum.AddAction(new NotifyCentrumItemModel(ActionLevelEnum.information, StrLocal.FixMainNotifyStartProgram));
 

@@ -8,6 +8,7 @@ using Melvitia.DateTimeUtils;
 using Melvitia.MelvitiaDatabase;
 using Melvitia.Turtle.Main;
 using Melvitia.Turtle.Main.Autodownloader;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.AutodownloaderConfViewModels;
 using Melvitia.Types;
 using MelvitiaTurtle.Tests.TurtleMain;
 using Xunit;
@@ -106,6 +107,43 @@ namespace MelvitiaTurtle.Tests.Vision
             {
                 Thread.CurrentThread.CurrentCulture = culture;
             }
+        }
+
+        [Fact]
+        public void TheScheduleEditorChangesTheScheduleItEdits()
+        {
+            var schedule = new ScheduleConf();
+            var vm = new ScheduleConfViewModel(schedule);
+            vm.Days[0].IsChecked = false;
+            vm.Days[6].IsChecked = false;
+            vm.Days[6].IsChecked = false;
+            vm.NewTime = "16:30";
+            vm.AddTimeCmd.Execute(null);
+            vm.NewTime = "24:00";
+            vm.AddTimeCmd.Execute(null);
+            vm.RemoveTimeCmd.Execute(TimeSpan.Zero);
+
+            Assert.Equal(DayOfWeekFlaggedEnum.Tuesday | DayOfWeekFlaggedEnum.Wednesday | DayOfWeekFlaggedEnum.Thursday
+                | DayOfWeekFlaggedEnum.Friday | DayOfWeekFlaggedEnum.Saturday, schedule.Days);
+            Assert.Equal(new[] { new TimeSpan(16, 30, 0) }, schedule.Times);
+        }
+
+        [Fact]
+        public void ADeviceConfKeepsACopyOfTheDevicesIdentAndItsCloneSharesNothing()
+        {
+            var connection = new ConnectionIdentTCPIP { Address = "localhost", Port = 10001 };
+            var ident = new DeviceIdent(DevType.ULogger, connection, 17250123);
+            var conf = new DeviceConf(ident) { ScheduleConf = new ScheduleConf() };
+            connection.Port = 10002;
+            ident.SerialNumber = 1;
+            DeviceConf clone = conf.Clone();
+            clone.ScheduleConf.Days = DayOfWeekFlaggedEnum.None;
+            clone.RecordDesc = "hall";
+
+            Assert.Equal(17250123, conf.DevIdent.SerialNumber);
+            Assert.Equal(10001, ((ConnectionIdentTCPIP)conf.DevIdent.ConnIdent).Port);
+            Assert.Equal(new ScheduleConf().Days, conf.ScheduleConf.Days);
+            Assert.Null(conf.RecordDesc);
         }
     }
 }

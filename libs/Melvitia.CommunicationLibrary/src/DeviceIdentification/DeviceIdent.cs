@@ -44,6 +44,14 @@ namespace Melvitia.CommunicationLibrary.DeviceIdentification
         {
             get { return DevType.ToString(); }
         }
+
+        /// <summary>
+        /// Connection as it is shown.
+        /// </summary>
+        public string ConnectionInfo
+        {
+            get { return ConnIdent == null ? string.Empty : ConnIdent.ToString(); }
+        }
         #endregion
 
         #region Constructors
@@ -60,6 +68,16 @@ namespace Melvitia.CommunicationLibrary.DeviceIdentification
             DevType = devType;
             ConnIdent = connIdent;
             SerialNumber = serialNumber;
+        }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Type, serial number and connection.
+        /// </summary>
+        public override string ToString()
+        {
+            return DeviceTypeInfo + " " + SerialNumberInfo + " (" + ConnectionInfo + ")";
         }
         #endregion
     }

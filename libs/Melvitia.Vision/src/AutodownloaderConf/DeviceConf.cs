@@ -1,3 +1,4 @@
+using System.IO;
 using System.Runtime.Serialization;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
 
@@ -63,11 +64,32 @@ namespace Melvitia.AutodownloaderConf
 
         #region Constructors
         /// <summary>
-        /// The device devIdent with the default download.
+        /// The device devIdent (a copy of it) with the default download.
         /// </summary>
         public DeviceConf(DeviceIdent devIdent)
         {
-            DevIdent = devIdent;
+            DevIdent = Copy(devIdent);
+        }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// A deep copy.
+        /// </summary>
+        public DeviceConf Clone()
+        {
+            return Copy(this);
+        }
+
+        private static T Copy<T>(T value)
+        {
+            DataContractSerializer serializer = new DataContractSerializer(typeof(T));
+            using (MemoryStream stream = new MemoryStream())
+            {
+                serializer.WriteObject(stream, value);
+                stream.Position = 0;
+                return (T)serializer.ReadObject(stream);
+            }
         }
         #endregion
     }

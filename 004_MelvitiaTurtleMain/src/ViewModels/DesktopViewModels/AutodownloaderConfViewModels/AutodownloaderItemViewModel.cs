@@ -282,7 +282,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.AutodownloaderConfVi
       {
         try
         {
-          using(EventLog evLog= new EventLog("Autodownloader"))
+          using(System.Diagnostics.EventLog evLog= new System.Diagnostics.EventLog("Autodownloader"))
           {
             using (ServiceController svcCtrl= new ServiceController(
                   "MeasDataAutodownloaderSvc"))

@@ -35,6 +35,14 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.AutodownloaderConfVi
 
         public Melvitia.AutodownloaderConf.DeviceConf DeviceConf { get; private set; }
 
+        public AutodownloaderDeviceConfsVM ParentVM
+        {
+            get
+            {
+                return parentVM;
+            }
+        }
+
         public string DeviceInfo
         {
             get

@@ -19,6 +19,7 @@ using Melvitia.Turtle.Main.Models;
 using Melvitia.Turtle.Main.Models.ProgramSettings.ProgramSettingsModels;
 using Melvitia.Turtle.Main.Models.ProgramSettings.ProgramSettingsModels.PropertiesByDeviceModels;
 using Melvitia.Turtle.Main.Resources;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.AutodownloaderConfViewModels.Dialog;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Common;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
 using Melvitia.Turtle.Main.ViewModels.DialogViewModels;
@@ -227,6 +228,13 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         public ICommand SaveConfigurationCommand { get; private set; }
         public ICommand CloseConfigurationCommand { get; private set; }
 
+        /// <summary>
+        /// Add and edit of the device's autodownload: both open AutodownloaderForDeviceDialogVM,
+        /// which adds the device or edits it as the autodownloader's configuration holds it.
+        /// </summary>
+        public ICommand AddToAutodownloadCommand { get; private set; }
+        public ICommand EditAutodownloadCommand { get; private set; }
+
         public abstract DevType Type { get; }
         public abstract string Model { get; }
         public abstract string PicturePath { get; }
@@ -271,6 +279,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
             WriteConfigurationCommand = new RelayCommand(o => WriteConfiguration(ConfigruationSourceTypeEnum.device));
             SaveConfigurationCommand = new RelayCommand(o => SaveConfigurationToFile(o as string));
             CloseConfigurationCommand = new RelayCommand(o => CloseConfiguration());
+            AddToAutodownloadCommand = EditAutodownloadCommand = new RelayCommand(o => AutodownloaderForDeviceDialogVM.Show(this));
         }
         #endregion
 
@@ -340,15 +349,14 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
             }
         }
 
-        /// <summary>Reads whether the autodownloader's configuration holds the device.</summary>
+        /// <summary>
+        /// Reads whether the autodownloader's configuration as loaded or saved holds the device (an
+        /// edit not yet applied doesn't count; that copy is never changed in place).
+        /// </summary>
         public void RefreshAutodownloadState()
         {
-            AutodownloaderConfigurator configurator = AutodownloaderConfigurator.Instance;
-            lock (configurator.loadingLocker)
-            {
-                IsAutodownload = configurator.IsLoaded && configurator.Conf != null
-                    && configurator.Conf.DeviceConfs.Any(w => w.DevIdent.ConnIdent.EqualsConn(CommunicationIdent.ConnIdent));
-            }
+            IsAutodownload = AutodownloaderConfigurator.Instance.GetOrigConf().DeviceConfs
+                .Any(w => w.DevIdent.ConnIdent.EqualsConn(CommunicationIdent.ConnIdent));
         }
 
         /// <summary>Called when DeviceInfoData changed.</summary>

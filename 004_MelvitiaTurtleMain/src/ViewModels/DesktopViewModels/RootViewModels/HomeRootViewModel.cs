@@ -1,6 +1,7 @@
 using System.Windows;
 using Melvitia.Turtle.Main.Containers;
 using Melvitia.Turtle.Main.Resources;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.AutodownloaderConfViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.LicenceViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.NotifyCentrumViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.ProgramSettingsViewModels;
@@ -11,8 +12,8 @@ using Melvitia.Turtle.Main.Views.DesktopViews.HomeViews.ProgramSettingsViews;
 namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
 {
     /// <summary>
-    /// The home of the tree: the program's home, its licence, the notify centre and the program
-    /// settings, each a tab.
+    /// The home of the tree: the program's home, its licence, the notify centre, the program
+    /// settings and the autodownloader's configuration, each a tab.
     /// </summary>
     public class HomeRootViewModel : RootViewModel
     {
@@ -28,6 +29,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
                 HeaderTitle = StrLocal.FixMainTabHeaderProgramOptions,
                 Visible = Visibility.Collapsed
             });
+            // Hidden until ShowAutodownloaderConf.
+            AddTabItem(new AutodownloaderConfViewModel().CarrierTabItemVM);
         }
 
         #endregion
