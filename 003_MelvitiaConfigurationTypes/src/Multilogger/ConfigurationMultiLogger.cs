@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Melvitia.Configuration.Types.Multilogger
 {
@@ -72,6 +73,20 @@ namespace Melvitia.Configuration.Types.Multilogger
             XPort = new XPortMultilogger(this);
             ServiceInformation = new ServiceInformation(this);
             CalibrationConstants = new CalibrationConstants(this);
+        }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// The records hold a value of each channel every RecordInterval, so a change of the
+        /// interval or of the channels needs the records erased; so does a configuration of another
+        /// family.
+        /// </summary>
+        public override bool IsNeedEraseRecord(Configuration conf)
+        {
+            ConfigurationMultiLogger other = conf as ConfigurationMultiLogger;
+            return other == null || other.RecordInterval != RecordInterval
+                || !other.Channels.Select(c => c.Number).SequenceEqual(Channels.Select(c => c.Number));
         }
         #endregion
     }

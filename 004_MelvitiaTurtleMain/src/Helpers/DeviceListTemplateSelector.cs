@@ -3,9 +3,7 @@
 #if COMMETER
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Commeter;
 #endif
-#if MULTILOGGER
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.MultiLoggers;
-#endif
 #if RSLOGGER
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.RSLoggers;
 #endif
@@ -69,9 +67,7 @@ namespace Melvitia.Turtle.Main.Helpers
 			// new group type above IGroupViewModel.
 			if (item is CustomDisplayViewModel) { return CustomDisplayTemplate; }
 			else if (item is DisplayViewModel) { return DisplayTemplate; }
-#if MULTILOGGER
 			else if (item is MultiLoggerViewModel) { return MultiloggerTemplate; }
-#endif
 #if RSLOGGER
 			else if (item is RSLoggerViewModel) { return RSLoggerTemplate; }
 #endif

@@ -1513,6 +1513,12 @@ namespace Melvitia.Turtle.Main.Resources {
             }
         }
         
+        internal static string FixMainDlgPINWrong {
+            get {
+                return ResourceManager.GetString("FixMainDlgPINWrong", resourceCulture);
+            }
+        }
+        
         internal static string FixMainDlgProblemInWrittingConfigTitle {
             get {
                 return ResourceManager.GetString("FixMainDlgProblemInWrittingConfigTitle", resourceCulture);

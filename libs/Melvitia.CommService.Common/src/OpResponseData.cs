@@ -36,6 +36,7 @@ namespace Melvitia.CommService.Common
     [KnownType(typeof(SgxSensorReadConfResponseData))]
     [KnownType(typeof(MultiloggerReadMinMaxTimeMarksResponseData))]
     [KnownType(typeof(MultiloggerReadDataMemoryResponseData))]
+    [KnownType(typeof(MultiloggerPingResponseData))]
     [KnownType(typeof(RSLoggerReadConfResponseData))]
     [KnownType(typeof(RSLoggerReadDataMemoryResponseData))]
     [KnownType(typeof(CommeterReadConfResponseData))]

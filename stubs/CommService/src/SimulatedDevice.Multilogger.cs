@@ -2,10 +2,11 @@
 // ConfigurationBuilderMultilogger; at first a default configuration with its serial number - a
 // digital probe on input 0 measuring temperature and humidity, an analog input 1 - in sections 1
 // and 2 and again, as the factory configuration, in sections 3 and 4) and its device information
-// (the firmware's four bytes). A read or write touches only the pages of its mask (bit n is page
-// n + 1); a write needs the session of editing from the PC that StartEditingConfiguration opened
-// and ends it (so does cancelling that operation). Each input with a digital probe holds the
-// probe's EEPROM image (256 bytes, its calibration at 0x50, see DigiSondConfigurationBuilder).
+// (the firmware's four bytes, which a ping answers with the serial number). A read or write
+// touches only the pages of its mask (bit n is page n + 1); a write needs the session of editing
+// from the PC that StartEditingConfiguration opened and ends it (so does cancelling that
+// operation). Each input with a digital probe holds the probe's EEPROM image (256 bytes, its
+// calibration at 0x50, see DigiSondConfigurationBuilder).
 // A download returns the records as SimulatedDevice.Loggers.cs describes them, a value for each
 // channel of the configuration. Display returns for each channel its value now and its minimum and
 // maximum since they were cleared (Single each), then the counter (UInt32, one count every 10 s

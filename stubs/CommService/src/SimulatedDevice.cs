@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using Melvitia.CommService.Common;
 using Melvitia.CommService.Common.OperationThreads.LoraSensor;
+using Melvitia.CommService.Common.OperationThreads.Multilogger;
 using Melvitia.CommService.Common.OperationThreads.SgxSensor;
 using Melvitia.CommService.Common.OperationThreads.ULogger;
 using Melvitia.CommService.Common.OperationThreads.XPort;
@@ -195,6 +196,8 @@ namespace Melvitia.CommService.Stub
             {
                 case DevType.ULogger:
                     return new ULoggerPingResponseData { SerialNumber = SerialNumber };
+                case DevType.Multilogger:
+                    return new MultiloggerPingResponseData { SerialNumber = SerialNumber, FW = Copy(deviceInfo) };
                 case DevType.LoraSensor:
                     return new LoraSensorPingResponseData
                     {

@@ -60,5 +60,22 @@ namespace MelvitiaTurtle.Tests.DeviceData
             Assert.False(builder.Decode(pages, 0, new ConfigurationMultiLogger(), EepromSectionsEnum.page1_4, out error));
             Assert.Equal("InvalidSerialNumber", error.ToString());
         }
+
+        // A write asks to erase the records where they would no longer decode with the new configuration.
+        [Fact]
+        public void ChangedIntervalOrChannelsNeedTheRecordsErasedAnotherPINDoesNot()
+        {
+            var held = new ConfigurationMultiLogger();
+            held.Channels.Add(new ChannelMultilogger(held) { Number = 1 });
+            var edited = new ConfigurationMultiLogger { DeactPIN = 99 };
+            edited.Channels.Add(new ChannelMultilogger(edited) { Number = 1 });
+            Assert.False(edited.IsNeedEraseRecord(held));
+
+            edited.RecordInterval = 30;
+            Assert.True(edited.IsNeedEraseRecord(held));
+            edited.RecordInterval = held.RecordInterval;
+            edited.Channels.Add(new ChannelMultilogger(edited) { Number = 2 });
+            Assert.True(edited.IsNeedEraseRecord(held));
+        }
     }
 }

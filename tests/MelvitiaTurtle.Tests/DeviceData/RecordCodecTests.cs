@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Melvitia.CommService.Common;
+using Melvitia.CommService.Common.OperationThreads.Multilogger;
 using Melvitia.CommService.Common.OperationThreads.RSLogger;
 using Melvitia.CommService.Stub;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
@@ -116,6 +117,24 @@ namespace MelvitiaTurtle.Tests.DeviceData
                 AssertWave(channels[0].Records, 20, 3, 0, v => v * 9 / 5 + 32);
                 AssertWave(channels[1].Records, 22, 3, 1, v => v);
                 Assert.All(channels[2].Records.Zip(channels[0].Records, (dew, t) => t.Value - dew.Value), d => Assert.InRange(d, 1, 100));
+            }
+        }
+
+        // The multilogger's ping (its serial number and firmware) and its records saved and decoded with its channels.
+        [Fact]
+        public void MultiloggerAnswersItsPingAndItsRecordsDecodeWithItsChannels()
+        {
+            var connection = new ConnectionIdentTCPIP { Address = "multilogger.test", Port = 10001 };
+            var ident = new DeviceIdent(DevType.Multilogger, connection, 17960002);
+            using (var service = new StandInService(new SimulatedDevice(DevType.Multilogger, connection, 17960002, true)))
+            {
+                var ping = (MultiloggerPingResponseData)service.Run(ident, OpType.Ping, null);
+                Assert.Equal(17960002, ping.SerialNumber);
+                Assert.Equal(new byte[] { 2, 10, 1, 3 }, ping.FW);
+
+                Codec codec = Codec.Create(SaveAndLoad(service, ident));
+                Assert.True(codec.Decode(), codec.ErrorReportsToString());
+                Assert.Equal(new[] { "Temperature", "Humidity", "Current" }, codec.RecordData.Devices[0].Channels.Select(c => c.Name));
             }
         }
     }

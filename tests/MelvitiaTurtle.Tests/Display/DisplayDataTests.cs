@@ -12,6 +12,10 @@ using Melvitia.Configuration.Types.SgxSensor;
 using Melvitia.Configuration.Types.ULogger;
 using Melvitia.Display;
 using Melvitia.Display.Models;
+using Melvitia.Display.MultiLoggers;
+using Melvitia.Turtle.Main.Models.MultiLoggers;
+using Melvitia.Utils;
+using Melvitia.Utils.ConvertUtils;
 using Melvitia.Types;
 using Xunit;
 
@@ -72,6 +76,17 @@ namespace MelvitiaTurtle.Tests.Display
 
             settings.RemoveDeviceCustomDisplaySettingsModel(device);
             Assert.Null(settings.GetDeviceDisplaySettingsModel(17960016));
+        }
+
+        // A binary channel's value in error shows as in error, as an analog one's does.
+        [Fact]
+        public void BinaryChannelValueInErrorIsShownInError()
+        {
+            var conf = new ConfigurationMultiLogger();
+            var error = new FloatAndStateCommon(float.NaN, FloatStateEnum.ERROR);
+            var model = new BinaryChannelDisplayModel(new ChannelValue { Actual = error, Min = error, Max = error }, new ChannelMultilogger(conf), "off", "on", "");
+            Assert.True(model.IsActValErr);
+            Assert.Equal("ERROR", model.ActValErr);
         }
     }
 }

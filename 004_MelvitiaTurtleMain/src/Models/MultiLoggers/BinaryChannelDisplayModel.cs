@@ -1,6 +1,7 @@
 using Melvitia.Configuration.Types.Multilogger;
 using Melvitia.Display.MultiLoggers;
 using Melvitia.Utils;
+using FloatStateEnum = Melvitia.Utils.ConvertUtils.FloatStateEnum;
 
 namespace Melvitia.Turtle.Main.Models.MultiLoggers
 {
@@ -27,8 +28,7 @@ namespace Melvitia.Turtle.Main.Models.MultiLoggers
                 ActualValue = BinaryStateTrueDescription;
             }
 
-            // IsActValErr is not assigned in this constructor, so this relies on whatever the base
-            // class has already set.
+            IsActValErr = channelData.Actual.State != FloatStateEnum.OK;
             if (IsActValErr) ActValErr = channelData.Actual.State.ToString();
         }
 

@@ -17,12 +17,14 @@ namespace Melvitia.Turtle.Main.CommToService.Processes.MultiLoggers
 
         protected override void Work()
         {
-            // The as-cast yields null when the device info is not a ConfigurationMultiLogger, and
-            // reading DeactPIN then throws a NullReferenceException.
+            // The PIN comes from the configuration, read first where the view model holds none yet.
+            ConfigurationMultiLogger configuration = ReadConfigurationFirst();
+            if (configuration == null)
+                return;
             MultiloggerDeactAlarmsRequestData data = new MultiloggerDeactAlarmsRequestData()
             {
                 Switch = MultiloggerDeactAlarmSwitchEnum.DeactAlarmMemory,
-                Pin = (MultiLoggerVM.DeviceInfoData as ConfigurationMultiLogger).DeactPIN
+                Pin = configuration.DeactPIN
             };
 
             // The same operation class as muting is used; only the switch value decides that the

@@ -17,12 +17,14 @@ namespace Melvitia.Turtle.Main.CommToService.Processes.MultiLoggers
 
         protected override void Work()
         {
-            // The PIN comes from the stored configuration, so it must have been read from the
-            // device before this runs, and a failed cast throws here.
+            // The PIN comes from the configuration, read first where the view model holds none yet.
+            ConfigurationMultiLogger configuration = ReadConfigurationFirst();
+            if (configuration == null)
+                return;
             MultiloggerDeactAlarmsRequestData data = new MultiloggerDeactAlarmsRequestData()
             {
                 Switch = MultiloggerDeactAlarmSwitchEnum.MuteAlarm,
-                Pin = (MultiLoggerVM.DeviceInfoData as ConfigurationMultiLogger).DeactPIN
+                Pin = configuration.DeactPIN
             };
 
             // Muting shares the deactivation operation, and the switch value alone tells it apart

@@ -17,12 +17,8 @@ using Melvitia.Turtle.Main.Resources;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Common;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels;
-// The multilogger's lines (its view model, display process and PIN dialog) stand under MULTILOGGER
-// (csproj DefineConstants) until its family is in the build.
-#if MULTILOGGER
 using Melvitia.Turtle.Main.CommToService.Processes.MultiLoggers;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.MultiLoggers;
-#endif
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
 using Melvitia.Turtle.Main.ViewModels.DialogViewModels;
 using Melvitia.Turtle.Main.Views.DesktopViews.DisplayViews;
@@ -98,18 +94,20 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DisplayViewModels
                 DeviceViewModel dvm = ManageDeviceViewModelContainer.Instance.Devices.GetDevices().FirstOrDefault(device => device.SerialNumber == e.DeviceSerialNumber);
                 if (dvm != null)
                 {
-#if MULTILOGGER
                     if (dvm is MultiLoggerViewModel)
                     {                        
                         // When the multilogger has PIN protection, the reset only runs from the OK
                         // callback of a PIN dialog shown on the Display tab; Cancel does nothing.
-                        if (((ConfigurationMultiLogger)dvm.DeviceInfoData).DeactPINProtection)
+                        // The configuration is read first where the device holds none yet.
+                        ((MultiLoggerViewModel)dvm).WithConfiguration(conf =>
+                        {
+                        if (conf.DeactPINProtection)
                         {
                             TabItemViewModel tab = GetDesktopByType(DesktopItemTypeEnum.Display);
 
                             PINDialogViewModel pdvm = new PINDialogViewModel(StrLocal.FixMainDlgPIN2Title,
                                                                              string.Format(StrLocal.FmtMainDlgPIN2Message, dvm.Desc),
-                                                                             ((ConfigurationMultiLogger)dvm.DeviceInfoData).DeactPIN,
+                                                                             conf.DeactPIN,
                                                                              delegate (object o1) { }, //  Cancel
                                                                              delegate (object o2) 
                                                                              {                                                                                 
@@ -122,15 +120,14 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DisplayViewModels
                         {                            
                             ((MultiLoggerViewModel)dvm).ResetMinMaxValues(e.ChannelsNumber);
                         }
+                        });
                     }
                     else
-#endif
                         (dvm as IDisplayDevice).ResetMinMaxValues(e.ChannelsNumber);
                 }
             };
 
             // Only multiloggers keep min/max time marks, so other device types are ignored here.
-#if MULTILOGGER
             DisplayController.RefreshMinMaxTimeMarkDelegate += (object sender, DeviceEventArgs e) =>
             {
                 DeviceViewModel dvm = ManageDeviceViewModelContainer.Instance.Devices.GetDevices().FirstOrDefault(device => device.SerialNumber == e.DeviceSerialNumber);
@@ -138,7 +135,6 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DisplayViewModels
                     (dvm as MultiLoggerViewModel).RefreshMinMaxTimeMark();
                 
             };
-#endif
 
             SettingsViewModel = displayController.SettingsViewModel;           
             SettingsViewModel.CloseSettingsEvent += (object sender, EventArgs e) => { CloseSettingsTab(); };
@@ -207,11 +203,9 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DisplayViewModels
         {
             Configuration.Types.Configuration configuration = null;
 
-#if MULTILOGGER
             if (sender is DisplayProcess)
                 configuration = (e as MultiloggerDisplayProcessEventArgs).Configuration;
             else
-#endif
                 configuration = (sender as Process).DeviceVM.DeviceInfoData;
 
             displayController.NewDisplayData(configuration, e.CurrentMeasuredData, e.CurrentMeasuredPCTime);
@@ -285,10 +279,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DisplayViewModels
                 if (dvm != null && dvm is IDisplayDevice)
                 {
                     (dvm as IDisplayDevice).NewDisplayDataEvent += DisplayProcess_NewDisplayData;
-#if MULTILOGGER
                     if (dvm is MultiLoggerViewModel)
                         (dvm as MultiLoggerViewModel).NewMinMaxTimeMarksEvent += CustomDisplayViewModel_NewMinMaxTimeMarksEvent;
-#endif
                 }
             }
         }
@@ -308,10 +300,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DisplayViewModels
                     if (display.DisplayProcess != null)
                     {
                         display.NewDisplayDataEvent -= DisplayProcess_NewDisplayData;
-#if MULTILOGGER
                         if (dvm is MultiLoggerViewModel)
                             (dvm as MultiLoggerViewModel).NewMinMaxTimeMarksEvent -= CustomDisplayViewModel_NewMinMaxTimeMarksEvent;
-#endif
                     }
                 }
             }

@@ -7,6 +7,7 @@ using Melvitia.MSXUtils;
 using Melvitia.RecordCodecs;
 using Melvitia.ServiceUtils;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels.Commeter;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels.MultiLogger;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels.RSLogger;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels.SgxSensor;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels.ULogger;
@@ -65,6 +66,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
                     return new CommeterFileViewModel(filePath, null, entries);
                 case DevType.Sigfox:
                     return new SgxSensorFileVM(filePath, null, entries);
+                case DevType.Multilogger:
+                    return new MultiLoggerFileViewModel(filePath, null, entries);
                 default:
                     return new UnknownFileViewModel(filePath, null, entries, DeviceFileTypeEnum.Unknown);
             }

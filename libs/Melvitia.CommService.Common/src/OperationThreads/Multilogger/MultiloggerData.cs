@@ -182,6 +182,25 @@ namespace Melvitia.CommService.Common.OperationThreads.Multilogger
     }
 
     /// <summary>
+    /// Answer of a multilogger to a ping.
+    /// </summary>
+    [DataContract]
+    public class MultiloggerPingResponseData : OpResponseData
+    {
+        /// <summary>
+        /// Serial number of the device.
+        /// </summary>
+        [DataMember]
+        public int SerialNumber { get; set; }
+
+        /// <summary>
+        /// The firmware's four bytes (version, hardware ID, software API).
+        /// </summary>
+        [DataMember]
+        public byte[] FW { get; set; }
+    }
+
+    /// <summary>
     /// EEPROM read from a multilogger.
     /// </summary>
     [DataContract]

@@ -1,5 +1,4 @@
 using Melvitia.Types;
-using MVVMCommon;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
