@@ -354,7 +354,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
                 if (marks != null)
                     NewMinMaxTimeMarksEvent?.Invoke(this, new NewMinMaxTimeMarksEventArg { DeviceSerialNumber = SerialNumber.GetValueOrDefault(), Data = marks.Data });
             };
-            process.StoppedEvent += (s, e) => Logging(LogTypeEnum.Error, e.StoppedByError
+            process.StoppedEvent += (s, e) => Logging(e.StoppedByError ? LogTypeEnum.Error : LogTypeEnum.Message, e.StoppedByError
                 ? StrLocal.FixMainLoggingReadMinMaxTimeMarksStoppedByError + e.Error?.Message : StrLocal.FixMainLoggingReadMinMaxTimeMarksStopped);
             process.Start();
         }
