@@ -1,9 +1,7 @@
 // A device family's lines stand under its symbol (csproj DefineConstants) until its view model is
 // in the build; until then its devices take DeviceTemplate, the unknown device's.
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Commeter;
-#if MULTILOGGER
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.MultiLoggers;
-#endif
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.RSLoggers;
 #if ULOGGER
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.ULogger;
@@ -65,9 +63,7 @@ namespace Melvitia.Turtle.Main.Helpers
 			// new group type above IGroupViewModel.
 			if (item is CustomDisplayViewModel) { return CustomDisplayTemplate; }
 			else if (item is DisplayViewModel) { return DisplayTemplate; }
-#if MULTILOGGER
 			else if (item is MultiLoggerViewModel) { return MultiloggerTemplate; }
-#endif
 			else if (item is RSLoggerViewModel) { return RSLoggerTemplate; }
 			else if (item is CommeterVM) { return CommeterTemplate; }
 #if ULOGGER

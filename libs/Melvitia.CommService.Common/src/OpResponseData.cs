@@ -38,6 +38,7 @@ namespace Melvitia.CommService.Common
     [KnownType(typeof(SgxSensorReadEEPROMDigiSondResponseData))]
     [KnownType(typeof(MultiloggerReadMinMaxTimeMarksResponseData))]
     [KnownType(typeof(MultiloggerReadDataMemoryResponseData))]
+    [KnownType(typeof(MultiloggerPingResponseData))]
     [KnownType(typeof(RSLoggerReadConfResponseData))]
     [KnownType(typeof(RSLoggerReadDataMemoryResponseData))]
     [KnownType(typeof(RSLoggerReadCurrentDevStatesResponseData))]

@@ -4,6 +4,7 @@ using Melvitia.Turtle.Main.Resources;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Commeter;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.LoraSensor;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.MultiLoggers;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.RSLoggers;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.SgxSensor;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.GroupViewModels;
@@ -68,6 +69,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
         {
             switch (deviceIdent.DevType)
             {
+                case DevType.Multilogger:
+                    return new MultiLoggerViewModel(deviceIdent);
                 case DevType.Sigfox:
                     return new SgxSensorViewModel(deviceIdent);
                 case DevType.RSLogger:
