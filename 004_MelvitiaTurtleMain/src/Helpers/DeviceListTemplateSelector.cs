@@ -9,9 +9,7 @@ using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.MultiLo
 #if RSLOGGER
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.RSLoggers;
 #endif
-#if ULOGGER
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.ULogger;
-#endif
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DisplayViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.GroupViewModels;
@@ -78,9 +76,7 @@ namespace Melvitia.Turtle.Main.Helpers
 #if COMMETER
 			else if (item is CommeterVM) { return CommeterTemplate; }
 #endif
-#if ULOGGER
 			else if (item is ULoggerViewModel) { return ULoggerTemplate; }
-#endif
 			else if (item is ViewModels.DesktopViewModels.DeviceViewModels.DeviceViewModel) { return DeviceTemplate; }
 
 			if (item is DevicesGroupViewModel) { return DevicesGroupTemplate; }

@@ -37,7 +37,8 @@
 //   4 + 4 * N bytes: device time in seconds since 2000-01-01 (Int32), then each channel's value
 //   (float) in the configuration's order. The device starts with a day of records; erasing
 //   (EraseDataMemory, or a write that asks for it or changes the channels' kinds or the interval)
-//   empties them. The response carries the configuration with the device information.
+//   empties them. The response carries the configuration with the device information; a write
+//   that asks for the records (ReadMeasuredDataRequested) answers them as they were before it.
 // Service memory (256-byte pages, erased bytes read 0xFF): the probe's EEPROM (0x8C000000, its data
 //   from 0x50), the service log (0x8E3C0000, 6144 pages; 0x8E460000, 512 pages before firmware 1.14),
 //   the operating log (0x8E440000, 256 pages), the JSON buffer (0x8E480000, 256 pages). The logs hold
@@ -154,7 +155,10 @@ namespace Melvitia.CommService.Stub
                     response = ReadULoggerConfiguration(requestData as ULoggerReadConfRequestData);
                     return true;
                 case OpType.WriteConfiguration when requestData is ULoggerWriteConfRequestData:
-                    WriteULoggerConfiguration((ULoggerWriteConfRequestData)requestData);
+                    var writeRequest = (ULoggerWriteConfRequestData)requestData;
+                    // The records asked for are read before the write, which may erase them.
+                    response = writeRequest.ReadMeasuredDataRequested ? ULoggerRecords() : null;
+                    WriteULoggerConfiguration(writeRequest);
                     return true;
                 case OpType.StartEditingConfiguration when requestData is ULoggerKeepEditConfFromPcModeRequestData:
                     var editRequest = (ULoggerKeepEditConfFromPcModeRequestData)requestData;
@@ -169,13 +173,7 @@ namespace Melvitia.CommService.Stub
                     return true;
                 case OpType.DownloadRecords:
                 case OpType.ReadRecords:
-                    response = new ULoggerReadDataMemoryResponseData
-                    {
-                        Data = Copy(records),
-                        RamUcData = new byte[0],
-                        OperatingLogData = new byte[0],
-                        ReadConfDataULogger = ReadULoggerConfiguration(new ULoggerReadConfRequestData { ReadDeviceInfoData = true })
-                    };
+                    response = ULoggerRecords();
                     return true;
                 case OpType.EraseDataMemory:
                     EraseULoggerRecords();
@@ -210,6 +208,17 @@ namespace Melvitia.CommService.Stub
                 default:
                     return false;
             }
+        }
+
+        private ULoggerReadDataMemoryResponseData ULoggerRecords()
+        {
+            return new ULoggerReadDataMemoryResponseData
+            {
+                Data = Copy(records),
+                RamUcData = new byte[0],
+                OperatingLogData = new byte[0],
+                ReadConfDataULogger = ReadULoggerConfiguration(new ULoggerReadConfRequestData { ReadDeviceInfoData = true })
+            };
         }
 
         private FirmwareMelvitiaType ULoggerFirmware()

@@ -1,5 +1,6 @@
 using System.Threading;
 using Melvitia.Turtle.Main.CommToService.Operations;
+using Melvitia.Turtle.Main.CommToService.Operations.ULogger;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.ULogger;
 
 namespace Melvitia.Turtle.Main.CommToService.Processes.ULogger

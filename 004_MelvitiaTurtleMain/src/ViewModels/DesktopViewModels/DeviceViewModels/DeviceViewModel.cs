@@ -58,8 +58,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         private byte[] originalConfData;
         /// <summary>The configuration tab, while one is open.</summary>
         internal SimpleTabItemViewModel configurationTab;
-        /// <summary>The device's firmware, from its ping or its device information.</summary>
-        protected FirmwareMelvitiaType fw;
+        /// <summary>The device's firmware, from its ping or its device information (the service dialogs read it).</summary>
+        protected internal FirmwareMelvitiaType fw;
         #endregion
 
         #region Properties
@@ -437,9 +437,12 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
             if (WantToOrigConfToFile)
                 Configuration_SaveToFile(configuration, OriginalConfFileName());
 
+            // The tab edits a configuration of its own: DeviceInfoData stays the device's, which a
+            // write compares the edited one with (IsNeedEraseRecord).
+            Configuration_Download3_Decode(responseData, out Configuration shown, out errorSummary);
             InvokeOnWindow(() =>
             {
-                Configuration_Download7_InitGUI(configuration);
+                Configuration_Download7_InitGUI(shown);
                 ShowConfiguration(DesktopItemTypeEnum.Configuration, StrLocal.FixMainConfTabHeaderTitle);
             });
             RemoveWaitingPnl();
@@ -621,14 +624,14 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         /// <summary>The request data of the write.</summary>
         protected abstract OpRequestData Configuration_Write_SetRequestData(byte[] dataToWrite, Configuration configuration, bool readMeasuredDataRequested, bool deleteMeasuredDataRequested, ConfigruationSourceTypeEnum confSource);
 
-        /// <summary>The configuration was written: the device's configuration is read again.</summary>
+        /// <summary>
+        /// The configuration was written (a write process completes only by writing; a write
+        /// process may itself have cleared WritingConf by now): it is read again.
+        /// </summary>
         protected virtual void WriteConfigurationCompleted(ProcessCompletedEventArgs processData)
         {
-            bool written = WritingConf;
             WritingConf = false;
             RemoveWaitingPnl();
-            if (!written)
-                return;
             Notify(ActionLevelEnum.information, StrLocal.FixMainNotifyConfigWrittenSuccessful, null);
             if (ConfigurationGUIController != null)
                 ConfigurationGUIController.MainViewModel.State = ConfigrationChangedMsgEventArgs.ConfigrationStateEnum.View;

@@ -2,9 +2,11 @@ using Melvitia.CommunicationLibrary.DeviceIdentification;
 using Melvitia.GUICompoment.GUICompomentBasic.Wizard;
 using Melvitia.Turtle.Main.Resources;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.ULogger;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.GroupViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
 using Melvitia.Turtle.Main.Views.DesktopViews.DeviceViews;
+using Melvitia.Types;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
@@ -56,13 +58,18 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
         #region Methods
 
         /// <summary>
-        /// The device view model of a device ident, made by its device type. The device families'
-        /// view models (ULogger, MultiLogger, RSLogger, SGX sensor, Commeter, LoRa sensor) aren't in
-        /// the build yet, so every type is made as an unknown device for now.
+        /// The device view model of a device ident, made by its device type; a type whose family's
+        /// view model isn't in the build yet is made as an unknown device.
         /// </summary>
         internal static DeviceViewModel CreateDeviceViewModel(DeviceIdent deviceIdent)
         {
-            return new UnknownDeviceViewModel(deviceIdent);
+            switch (deviceIdent.DevType)
+            {
+                case DevType.ULogger:
+                    return new ULoggerViewModel(deviceIdent);
+                default:
+                    return new UnknownDeviceViewModel(deviceIdent);
+            }
         }
 
         /// <summary>

@@ -116,14 +116,9 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels.ULogg
                             DialogResultEnum.No) return;
                     }
 
-#if ULOGGER
                     configurationGUI =
                         new ULoggerConfigurationGUIController(ConfigurationViewEnum.Normal, (ConfigurationULogger) Configuration,
                             Application.Current.Dispatcher, 0, App.VisionData, false, null, ProgramSettingsContainer.ProgramSettings.PropertiesByDeviceModel.UloggerProperties.HasSimpleConfModel.IsAdvancedMode);
-#else
-                    // The family's configuration controller comes with its issue (ULOGGER).
-                    configurationGUI = CreatePlainConfigurationGUI();
-#endif
                     // Messages from the configuration GUI go only to the file log, with the full
                     // exception detail added when there is one.
                     configurationGUI.LogMessageEvent += (sender1, e1) =>
