@@ -1,11 +1,7 @@
-// A device family's lines stand under its symbol (csproj DefineConstants) until its view model is
-// in the build; until then its devices take DeviceTemplate, the unknown device's.
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Commeter;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.MultiLoggers;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.RSLoggers;
-#if ULOGGER
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.ULogger;
-#endif
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DisplayViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.GroupViewModels;
@@ -66,9 +62,7 @@ namespace Melvitia.Turtle.Main.Helpers
 			else if (item is MultiLoggerViewModel) { return MultiloggerTemplate; }
 			else if (item is RSLoggerViewModel) { return RSLoggerTemplate; }
 			else if (item is CommeterVM) { return CommeterTemplate; }
-#if ULOGGER
 			else if (item is ULoggerViewModel) { return ULoggerTemplate; }
-#endif
 			else if (item is ViewModels.DesktopViewModels.DeviceViewModels.DeviceViewModel) { return DeviceTemplate; }
 
 			if (item is DevicesGroupViewModel) { return DevicesGroupTemplate; }

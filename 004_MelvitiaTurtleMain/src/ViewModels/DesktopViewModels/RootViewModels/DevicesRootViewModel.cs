@@ -7,6 +7,7 @@ using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.LoraSen
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.MultiLoggers;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.RSLoggers;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.SgxSensor;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.ULogger;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.GroupViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
 using Melvitia.Turtle.Main.Views.DesktopViews.DeviceViews;
@@ -79,6 +80,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
                     return new CommeterVM(deviceIdent);
                 case DevType.LoraSensor:
                     return new LoraSensorViewModel(deviceIdent);
+                case DevType.ULogger:
+                    return new ULoggerViewModel(deviceIdent);
                 default:
                     return new UnknownDeviceViewModel(deviceIdent);
             }
