@@ -1,14 +1,12 @@
 using System.Windows;
 using System.Windows.Threading;
-using Melvitia.CommunicationLibraryCommon.Protocols.OndraProtocols.MultiloggerProtocol;
-using Melvitia.Configuration.Builder.Multilogger;
 using Melvitia.Configuration.Types.Multilogger;
 
 namespace Melvitia.Configuration.ConfigurationGUI
 {
     /// <summary>
-    /// Shows a copy of a multilogger's configuration (the one given stays as it was read, for a
-    /// write to compare with), a field per value by its parts; its values change in edit mode.
+    /// Shows a multilogger's configuration, a field per value by its parts; its values change in
+    /// edit mode.
     /// </summary>
     public class MultiLoggerConfigurationGUIController : ConfigurationGUIController
     {
@@ -18,7 +16,7 @@ namespace Melvitia.Configuration.ConfigurationGUI
         /// <param name="canEdit">the configuration may be edited (a device's), not only viewed (a file's)</param>
         public MultiLoggerConfigurationGUIController(ConfigurationViewEnum viewType, ConfigurationMultiLogger configuration, Dispatcher dispatcher,
             int selectedPart, VisionDataModel.VisionDataModel visionData, bool canEdit)
-            : base(viewType, Copy(configuration), dispatcher)
+            : base(viewType, configuration, dispatcher)
         {
             // The configuration keeps changes only in edit mode.
             Configuration.IsEditMode = false;
@@ -27,19 +25,6 @@ namespace Melvitia.Configuration.ConfigurationGUI
             view.parts.SelectedIndex = selectedPart;
             view.edit.Visibility = canEdit ? Visibility.Visible : Visibility.Collapsed;
             MainView.Content = view;
-        }
-        #endregion
-
-        #region Methods
-        /// <summary>The configuration encoded and decoded again; itself where that fails.</summary>
-        private static ConfigurationMultiLogger Copy(ConfigurationMultiLogger configuration)
-        {
-            var builder = new ConfigurationBuilderMultilogger();
-            var copy = new ConfigurationMultiLogger { Firmware = configuration.Firmware };
-            byte[] image = null;
-            ConfigurationBuilderMultiloggerError error;
-            return builder.Encode(configuration, ref image, 0, out error) && builder.Decode(image, 0, copy, EepromSectionsEnum.section1_6, out error)
-                ? copy : configuration;
         }
         #endregion
     }
