@@ -78,8 +78,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.ULo
             get { return DeviceInfoULogger == null ? "" : TimeSpan.FromSeconds(DeviceInfoULogger.RecordInterval).ToString(); }
         }
 
-        /// <summary>The ULogger is no licensed module (TurtleSubjectEnum has none for it).</summary>
-        public override bool IsFullLicence { get { return true; } }
+        /// <summary>Activated data logger module (TurtleSubjectEnum has no module of the ULogger's own).</summary>
+        public override bool IsFullLicence { get { return TurtleCwl.Instance.IsActivated(TurtleSubjectEnum.VisionSwRSLogger); } }
 
         public override DeviceSerieEnum? SerieId { get { return null; } }
 
