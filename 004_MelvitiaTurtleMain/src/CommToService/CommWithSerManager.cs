@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Melvitia.ServiceUtils;
 using Melvitia.Turtle.Main.CommToService.Processes;
+using Melvitia.Turtle.Main.Models.Diagnostic;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels;
 
 namespace Melvitia.Turtle.Main.CommToService
@@ -38,6 +39,18 @@ namespace Melvitia.Turtle.Main.CommToService
 
         /// <summary>Start was called and Stop not yet.</summary>
         public bool IsStarted { get; private set; }
+
+        /// <summary>Failures of the communication with the service (the diagnostics show them).</summary>
+        public DevCommExceptionCounterModel DevCommExcCounter { get; } = new DevCommExceptionCounterModel();
+
+        /// <summary>Operations that the service ended with an error or cancelled unasked.</summary>
+        public OperationExceptionCounterModel OperationExcCounter { get; } = new OperationExceptionCounterModel();
+
+        /// <summary>How many processes run now, of every device.</summary>
+        public int ProcessCount
+        {
+            get { return GetProcesses(null, typeof(Process)).Count; }
+        }
         #endregion
 
         #region Constructors

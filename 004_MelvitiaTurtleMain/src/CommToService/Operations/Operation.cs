@@ -3,6 +3,8 @@ using System.ServiceModel;
 using System.Threading;
 using Melvitia.CommService.Common;
 using Melvitia.CommService.Common.OperationThreads;
+using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions.Operation;
 using Melvitia.ServiceUtils;
 using Melvitia.Turtle.Main.Resources;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels;
@@ -105,10 +107,13 @@ namespace Melvitia.Turtle.Main.CommToService.Operations
                     {
                         error = new InvalidOperationException(result.Error);
                         IsError = true;
+                        CommWithSerManager.Instance.OperationExcCounter.UpdateDetailExcCounter(OperationErrorEnum.Failed);
                         break;
                     }
                     if (result.State == OpStateEnum.Cancelled)
                     {
+                        if (!isCancel)
+                            CommWithSerManager.Instance.OperationExcCounter.UpdateDetailExcCounter(OperationErrorEnum.Canceled);
                         isCancel = true;
                         LoggingOperationState(StrLocal.FixMainLoggingOperationCancelled);
                         break;
@@ -118,6 +123,7 @@ namespace Melvitia.Turtle.Main.CommToService.Operations
                         CommSerClientSingleton.Client.CancelOp(ticket);
                         error = new TimeoutException(string.Format("The operation {0} timed out after {1} s.", opType, timeout));
                         IsError = true;
+                        CommWithSerManager.Instance.DevCommExcCounter.UpdateDetailExcCounter(DevCommErrorEnum.Timeout);
                         break;
                     }
                     Thread.Sleep(PollMilliseconds);
@@ -125,9 +131,15 @@ namespace Melvitia.Turtle.Main.CommToService.Operations
             }
             catch (Exception ex)
             {
-                // A fault leaves the channel usable; any other failure drops the client.
-                if (!(ex is FaultException))
+                // A fault (the service refused the request) leaves the channel usable; any other
+                // failure drops the client.
+                if (ex is FaultException)
+                    CommWithSerManager.Instance.DevCommExcCounter.UpdateDetailExcCounter(DevCommErrorEnum.BadResponse);
+                else
+                {
                     CommSerClientSingleton.Disconnect();
+                    CommWithSerManager.Instance.DevCommExcCounter.UpdateDetailExcCounter(ex is TimeoutException ? DevCommErrorEnum.Timeout : DevCommErrorEnum.ConnectionFailed);
+                }
                 error = ex;
                 IsError = true;
             }

@@ -47,6 +47,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         private bool isConnect;
         private bool isGettingDeviceState;
         private bool isForcedDisconnected;
+        private bool isOtherCustID;
         private bool writingConf;
         private DateTime connectedSince;
         private bool isAutodownload;
@@ -196,7 +197,11 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         public string OldCommApiCode { get; set; }
 
         /// <summary>The device belongs to another customer's ident.</summary>
-        public bool IsOtherCustID { get; set; }
+        public bool IsOtherCustID
+        {
+            get { return isOtherCustID; }
+            set { isOtherCustID = value; OnPropertyChanged("IsOtherCustID"); }
+        }
 
         /// <summary>The role of the user of the program.</summary>
         public UserRoleEnum UserRole { get; set; }
@@ -227,6 +232,9 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         public ICommand WriteConfigurationCommand { get; private set; }
         public ICommand SaveConfigurationCommand { get; private set; }
         public ICommand CloseConfigurationCommand { get; private set; }
+
+        /// <summary>Ends a forced disconnection (ForcedDisconnectionPnl): the device is pinged again.</summary>
+        public ICommand ConnectCommand { get; private set; }
 
         /// <summary>
         /// Add and edit of the device's autodownload: both open AutodownloaderForDeviceDialogVM,
@@ -279,6 +287,11 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
             WriteConfigurationCommand = new RelayCommand(o => WriteConfiguration(ConfigruationSourceTypeEnum.device));
             SaveConfigurationCommand = new RelayCommand(o => SaveConfigurationToFile(o as string));
             CloseConfigurationCommand = new RelayCommand(o => CloseConfiguration());
+            ConnectCommand = new RelayCommand(o =>
+            {
+                IsForcedDisconnected = false;
+                ManagerDevice.NewDevice();
+            });
             AddToAutodownloadCommand = EditAutodownloadCommand = new RelayCommand(o => AutodownloaderForDeviceDialogVM.Show(this));
         }
         #endregion

@@ -6,14 +6,15 @@ using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.LicenceViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.NotifyCentrumViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.ProgramSettingsViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
+using Melvitia.Turtle.Main.Views.DesktopViews.DiagnosticViews;
 using Melvitia.Turtle.Main.Views.DesktopViews.HomeViews;
 using Melvitia.Turtle.Main.Views.DesktopViews.HomeViews.ProgramSettingsViews;
 
 namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
 {
     /// <summary>
-    /// The home of the tree: the program's home, its licence, the notify centre, the program
-    /// settings and the autodownloader's configuration, each a tab.
+    /// The home of the tree: the program's home, its licence, the diagnostics, the notify centre,
+    /// the program settings and the autodownloader's configuration, each a tab.
     /// </summary>
     public class HomeRootViewModel : RootViewModel
     {
@@ -23,6 +24,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
         {
             AddTabItem(new SimpleTabItemViewModel(DesktopItemTypeEnum.Home, new ProgramHomePnl(), true) { HeaderTitle = StrLocal.FixMainTabHeaderProgramHome, IsSelected = true });
             AddTabItem(new SimpleTabItemViewModel(DesktopItemTypeEnum.Licence, new LicenceView() { DataContext = new LicenceViewModel() }, true) { HeaderTitle = StrLocal.FixMainTabHeaderLicence });
+            AddTabItem(new SimpleTabItemViewModel(DesktopItemTypeEnum.Diagnostic, new DiagnosticView(), true) { HeaderTitle = StrLocal.FixMainTabHeaderDiagnosticPage });
             // Hidden until ShowProgramSettings.
             AddTabItem(new SimpleTabItemViewModel(DesktopItemTypeEnum.ProgramSettings, new MainView() { DataContext = ProgramSettingsContainer.ProgramSettingsVM }, true)
             {

@@ -36,9 +36,9 @@ namespace Melvitia.Turtle.Main.Views.DesktopViews.DeviceViews.SharedPnls
         }
 
         public static readonly DependencyProperty HasAutodownloadProperty =
-            DependencyProperty.Register("HasAutodownload", typeof(bool), typeof(GeneralInfoPnl), new UIPropertyMetadata(null));
+            DependencyProperty.Register("HasAutodownload", typeof(bool), typeof(GeneralInfoPnl), new UIPropertyMetadata(true));
 
         public static readonly DependencyProperty HasDeviceNameProperty =
-            DependencyProperty.Register("HasDeviceName", typeof(bool), typeof(GeneralInfoPnl), new UIPropertyMetadata(null));
+            DependencyProperty.Register("HasDeviceName", typeof(bool), typeof(GeneralInfoPnl), new UIPropertyMetadata(true));
     }
 }
