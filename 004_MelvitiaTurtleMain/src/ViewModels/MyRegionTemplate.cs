@@ -1,5 +1,4 @@
 using Melvitia.Turtle.Main.ViewModels.DialogViewModels;
-using Melvitia.Turtle.Main.ViewModels.PanelViewModels;
 using Melvitia.Turtle.Main.Models;
 using Melvitia.Turtle.Main.Views.DialogViews;
 using Melvitia.Turtle.Main.Containers;

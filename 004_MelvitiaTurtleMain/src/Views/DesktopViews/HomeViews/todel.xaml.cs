@@ -1,5 +1,3 @@
-using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.HomeViewModels;
-
 namespace Melvitia.Turtle.Main.Views.DesktopViews.HomeViews
 {
     /// <summary>
