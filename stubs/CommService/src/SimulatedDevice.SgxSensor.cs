@@ -5,7 +5,7 @@
 // its first four; a raw data read (ReadRaw) gives each channel's raw value as a Single
 // (little-endian) at (channel number - 1) * 4, changing with time, NaN for a channel the kind
 // lacks. The sensor keeps no records. Its service memory holds the probe's EEPROM at 0x8C000000
-// (erased until written). Its ping gives its serial number and whether it is in its service mode;
+// (at the start a new probe's calibration at 0x50). Its ping gives its serial number and whether it is in its service mode;
 // EnterService enters that mode, switches the sensor off or restarts it (the request's Mode).
 using System;
 using System.Linq;

@@ -39,11 +39,11 @@
 //   (EraseDataMemory, or a write that asks for it or changes the channels' kinds or the interval)
 //   empties them. The response carries the configuration with the device information; a write
 //   that asks for the records (ReadMeasuredDataRequested) answers them as they were before it.
-// Service memory (256-byte pages, erased bytes read 0xFF): the probe's EEPROM (0x8C000000, its data
-//   from 0x50), the service log (0x8E3C0000, 6144 pages; 0x8E460000, 512 pages before firmware 1.14),
+// Service memory (256-byte pages, erased bytes read 0xFF): the probe's EEPROM (0x8C000000, at the
+//   start a new probe's calibration at 0x50), the service log (0x8E3C0000, 6144 pages; 0x8E460000, 512 pages before firmware 1.14),
 //   the operating log (0x8E440000, 256 pages), the JSON buffer (0x8E480000, 256 pages). The logs hold
 //   lines "yyyy-MM-dd HH:mm:ss event\n" one after another (the service log: power, configurations,
-//   service mode, resets; the operating log: alarms, clearing, muting, erasing); the JSON buffer holds
+//   service mode, resets, firmware upgrades; the operating log: alarms, clearing, muting, erasing); the JSON buffer holds
 //   the device's last message ended by a zero byte, renewed when service memory is read.
 using System;
 using System.Globalization;

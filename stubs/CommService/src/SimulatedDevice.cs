@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Melvitia.CommService.Common;
+using Melvitia.CommService.Common.OperationThreads.FlashMonitor;
 using Melvitia.CommService.Common.OperationThreads.LoraSensor;
 using Melvitia.CommService.Common.OperationThreads.Multilogger;
 using Melvitia.CommService.Common.OperationThreads.SgxSensor;
@@ -15,6 +16,8 @@ using Melvitia.CommunicationLibrary.DeviceIdentification;
 using Melvitia.CommunicationLibraryCommon.Protocols.XPortFlashProtocol;
 using Melvitia.Configuration.Builder;
 using Melvitia.Configuration.Types;
+using Melvitia.Configuration.Types.Sonds;
+using Melvitia.ConfigurationBuilder.Sonds;
 using Melvitia.Types;
 
 namespace Melvitia.CommService.Stub
@@ -81,9 +84,11 @@ namespace Melvitia.CommService.Stub
             {
                 case DevType.ULogger:
                     InitULogger();
+                    InitProbeEeprom();
                     break;
                 case DevType.Sigfox:
                     InitSgxSensor();
+                    InitProbeEeprom();
                     break;
                 case DevType.LoraSensor:
                     InitLoraSensor();
@@ -179,6 +184,19 @@ namespace Melvitia.CommService.Stub
                         return null;
                     case OpType.LoraSensor_HardwareReset:
                         isServiceMode = false;
+                        return null;
+                    case OpType.FlashMonitor_UpgradeFirmware:
+                        // The device takes a firmware image and restarts out of its service mode.
+                        byte[] firmware = ((FlashMonitorUpgradeFWRequestData)requestData).Data;
+                        if (firmware == null || firmware.Length == 0)
+                        {
+                            throw new InvalidOperationException("The firmware image is empty.");
+                        }
+                        isServiceMode = false;
+                        if (DevType == DevType.ULogger)
+                        {
+                            AppendULoggerLog(true, "Firmware upgraded");
+                        }
                         return null;
                     case OpType.ClearCounterAndMinMaxValues:
                     case OpType.ClearCounterMinMaxAndAlarmIndications:
@@ -335,6 +353,16 @@ namespace Melvitia.CommService.Stub
             {
                 isServiceMode = true;
             }
+        }
+
+        /// <summary>
+        /// The digital probe's EEPROM in the service memory with the calibration of a new probe.
+        /// </summary>
+        private void InitProbeEeprom()
+        {
+            byte[] block = null;
+            new DigiSondConfigurationBuilder().EncodeCalib(new DigiSondConfiguration(), ref block, 0);
+            WriteService(0x8C000000 + DigiSondConfigurationBuilder.CalibOffset, block);
         }
 
         private void EnterSgxSensorMode(SgxSensorEnterServiceModeRequestData request)

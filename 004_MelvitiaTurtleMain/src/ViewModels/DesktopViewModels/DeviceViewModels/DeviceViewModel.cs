@@ -235,6 +235,9 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         public ICommand AddToAutodownloadCommand { get; private set; }
         public ICommand EditAutodownloadCommand { get; private set; }
 
+        /// <summary>GoToServiceMode, where the program was started with the service switch.</summary>
+        public ICommand ServiceModeCommand { get; private set; }
+
         public abstract DevType Type { get; }
         public abstract string Model { get; }
         public abstract string PicturePath { get; }
@@ -280,6 +283,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
             SaveConfigurationCommand = new RelayCommand(o => SaveConfigurationToFile(o as string));
             CloseConfigurationCommand = new RelayCommand(o => CloseConfiguration());
             AddToAutodownloadCommand = EditAutodownloadCommand = new RelayCommand(o => AutodownloaderForDeviceDialogVM.Show(this));
+            ServiceModeCommand = new RelayCommand(o => GoToServiceMode(), o => App.VisionData.IsServiceMode);
         }
         #endregion
 

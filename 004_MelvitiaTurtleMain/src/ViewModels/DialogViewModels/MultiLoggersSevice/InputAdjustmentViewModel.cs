@@ -13,8 +13,9 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
     using Melvitia.Turtle.Main.Resources;
     using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.MultiLoggers;
     using Melvitia.Turtle.Main.ViewModels.DialogViewModels;
-    using Melvitia.Turtle.Main.Views.DialogViews.MultiLoggersSevice;
-    using Melvitia.Turtle.Main.Views.DialogViews.MultiLoggersSevice.InputAdjustmentPnls;
+    using Melvitia.Turtle.Main.Views.DialogViews.ServiceDialogViews;
+    using Melvitia.Turtle.Main.Views.DialogViews.ServiceDialogViews.InputAdjustmentPnls;
+    using Melvitia.Turtle.Main.Views.DialogViews.ServiceDialogViews.MultiLoggersSevice;
 
 
     /// <summary>
@@ -337,7 +338,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
 
             // The reference points are derived from the decoded line y = K*x + Q before CanWrite
             // is set, so the panel opens already filled.
-            Content = new CalibrationPnl();
+            Content = new MultiLoggerCalibrationView();
             ComputeCalibrationPoints();
             CanWrite = true;
         }
@@ -395,7 +396,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
             // After a write, SondData already holds the new K and Q, so another write without a
             // read works from the new line.
             CanWrite = true;
-            Content = new CalibrationPnl();
+            Content = new MultiLoggerCalibrationView();
             SetWriteSucces();
             NotifyCentrumContainer.NotifyCentrum.AddAction(new Models.NotifyCentrumItemModel(Models.ActionLevelEnum.information, StrLocal.FixMainNotifyWriteEEPROMDigiSondTitle)
             {

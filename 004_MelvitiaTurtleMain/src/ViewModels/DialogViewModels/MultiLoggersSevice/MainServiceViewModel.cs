@@ -7,7 +7,8 @@ using Melvitia.Turtle.Main.CommToService.Processes.MultiLoggers;
 using Melvitia.Turtle.Main.Containers;
 using Melvitia.Turtle.Main.Resources;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.MultiLoggers;
-using Melvitia.Turtle.Main.Views.DialogViews.MultiLoggersSevice;
+using Melvitia.Turtle.Main.Views.DialogViews.ServiceDialogViews;
+using Melvitia.Turtle.Main.Views.DialogViews.ServiceDialogViews.MultiLoggersSevice;
 
 namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
 {

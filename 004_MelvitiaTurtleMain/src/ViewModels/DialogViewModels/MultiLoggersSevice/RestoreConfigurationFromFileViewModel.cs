@@ -10,7 +10,9 @@ using Melvitia.Configuration.Types.Multilogger;
 using Melvitia.Configuration.Builder.Multilogger;
 using Melvitia.CommunicationLibraryCommon.Protocols.OndraProtocols.MultiloggerProtocol;
 using Melvitia.RecordCodecs;
-using Melvitia.Turtle.ControlLibrary.UserControls;
+using ErrorCodes = Melvitia.RecordCodecs.ErrorCodes;
+using Melvitia.Turtle.ControlLibrary.UserControls.ActionControl;
+using Melvitia.Turtle.Main.ViewModels.DialogViewModels.ServiceDialogViewModels;
 using Melvitia.Turtle.ControlLibrary.EventHandlers;
 
 namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
@@ -74,7 +76,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
             }
             catch (Exception ex)
             {
-                actualAction.State = ActionStateEnum.fail;
+                actualAction.State = ActionStateEnum.Failed;
                 // EndRestoreConfiguration runs before the error dialog, so the end event fires
                 // while the dialog is still open.
                 EndRestoreConfiguration(false);
@@ -92,7 +94,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
                 || ((codec.ErrorReports.Count == 1) && (codec.ErrorReports.First().ErrorCode == ErrorCodes.deviceIdNotMatch))
                 ))
             {
-                actualAction.State = ActionStateEnum.fail;
+                actualAction.State = ActionStateEnum.Failed;
                 EndRestoreConfiguration(false);
                 string errMessage = StrLocal.FixServiceDlgProcessFailedByError + " " + codec.ErrorReportsToString();
                 BlockingDialogViewModelContainer.Instance.Show(DialogModeEnum.Ok,
@@ -102,7 +104,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
             // The whole configuration block from the file is kept as the data to write, while only
             // pages 1 to 4 are decoded below to read the serial number.
             configurationData = msxEntries.DevConfBlock.Data;
-            actualAction.State = ActionStateEnum.ok;
+            actualAction.State = ActionStateEnum.Done;
             ConfigurationMultiLogger cm = new ConfigurationMultiLogger();
             ConfigurationBuilderMultilogger bm = new ConfigurationBuilderMultilogger();
             bm.LogMessageEvent += (sender, e) =>
@@ -118,26 +120,27 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
             bool b2 = bm.Decode(msxEntries.DevConfBlock.Data,0,cm,EepromSectionsEnum.page1_4,out er);
             if(b2 == false)
             {
-                actualAction.State = ActionStateEnum.fail;
+                actualAction.State = ActionStateEnum.Failed;
                 EndRestoreConfiguration(false);
                 string errMessage = StrLocal.FixServiceDlgProcessFailedByError + " " + er.ToString();
                 BlockingDialogViewModelContainer.Instance.Show(DialogModeEnum.Ok,
                     StrLocal.FixServiceDlgCannotDecode, errMessage);
                 return;
             }
+            nConf = cm.ConfNumber;
             if (MultiLoggerViewModel.SerialNumber != null)
             {
                 // The serial number in the configuration is compared as a BCD-decoded integer. The
                 // check runs only when the logger reports a serial number.
                 if (MultiLoggerViewModel.SerialNumber.Value != cm.SerialNumber.ToBCDInt())
                 {
-                    DialegResultEnum dr = BlockingDialogViewModelContainer.Instance.Show(DialogModeEnum.YesNo,
+                    DialogResultEnum dr = BlockingDialogViewModelContainer.Instance.Show(DialogModeEnum.YesNo,
                     StrLocal.FixServiceDlgDifferentSN, StrLocal.FixServiceDlgDifferentSNDesc);
-                    if (dr == DialegResultEnum.No)
+                    if (dr == DialogResultEnum.No)
                     {
                         // Declining is shown as a skip, not a fail, but the restore still ends as
                         // failed.
-                        actualAction.State = ActionStateEnum.skip;
+                        actualAction.State = ActionStateEnum.HasWarn;
                         EndRestoreConfiguration(false);
                         return;
                     }

@@ -2,7 +2,8 @@ using System;
 using System.Collections.ObjectModel;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.MultiLoggers;
 using Melvitia.Exceptions;
-using Melvitia.Turtle.ControlLibrary.UserControls;
+using Melvitia.Turtle.ControlLibrary.UserControls.ActionControl;
+using Melvitia.Turtle.Main.ViewModels.DialogViewModels.ServiceDialogViewModels;
 using Melvitia.CommunicationLibraryCommon.Protocols.OndraProtocols.MultiloggerProtocol;
 using Melvitia.Turtle.Main.CommToService.Processes.MultiLoggers;
 using Melvitia.Turtle.Main.CommToService.Processes;
@@ -13,7 +14,6 @@ using Melvitia.MSXUtils;
 using System.IO;
 using Microsoft.Win32;
 using Melvitia.RecordCodecs;
-using Melvitia.Turtle.ControlLibrary.UserControls.ConfigurationEditors;
 using Melvitia.Configuration.Types.Multilogger;
 using Melvitia.Configuration.Builder.Multilogger;
 using Melvitia.Turtle.ControlLibrary.EventHandlers;
@@ -40,11 +40,11 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
         /// <summary>
         /// Actions
         /// </summary>
-        private ObservableCollection<ActionStateViewModel> actions;
+        private ObservableCollection<ActionItemVM> actions;
         /// <summary>
         /// Actual action
         /// </summary>
-        protected ActionStateViewModel actualAction;
+        protected ActionItemVM actualAction;
         /// <summary>
         /// IsBeforeRun
         /// </summary>
@@ -60,7 +60,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
         /// <summary>
         /// Actions
         /// </summary>
-        public ObservableCollection<ActionStateViewModel> Actions 
+        public ObservableCollection<ActionItemVM> Actions 
         { get { return actions; } set { actions = value; OnPropertyChanged("Actions"); } }
         /// <summary>
         /// IsBeforeRun
@@ -83,7 +83,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
             // Each restore runs as a chain of steps, each started from the event handler of the
             // step before it, and each adds one entry to Actions.
             this.MultiLoggerViewModel = aMultiLoggerViewModel;
-            this.actions = new ObservableCollection<ActionStateViewModel>();
+            this.actions = new ObservableCollection<ActionItemVM>();
             this.isDone = false;
             this.isFail = false;
             // IsBeforeRun stays true until the user confirms the download question, so the start
@@ -119,7 +119,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
         /// <param name="desc">Desc of action</param>
         protected void NewAction(string desc)
         {
-            actualAction = new ActionStateViewModel(desc);
+            actualAction = new ActionItemVM(desc);
             Actions.Add(actualAction);
         }
         /// <summary>
@@ -136,10 +136,10 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
         {
             // Yes downloads the records before writing, No skips the download, and Cancel leaves
             // the dialog untouched.
-            DialegResultEnum dr = BlockingDialogViewModelContainer.Instance.Show(DialogModeEnum.YesNoCancel,
+            DialogResultEnum dr = BlockingDialogViewModelContainer.Instance.Show(DialogModeEnum.YesNoCancel,
                         StrLocal.FixServiceDlgDownload, StrLocal.FixServiceDlgDownloadDesc);
-            if (dr == DialegResultEnum.Cancel) { return; }
-            wantToDownloadData = dr == DialegResultEnum.Yes;
+            if (dr == DialogResultEnum.Cancel) { return; }
+            wantToDownloadData = dr == DialogResultEnum.Yes;
             IsBeforeRun = false;
             // The restore type must be set before FirstStepOfRestoring, because every later step
             // branches on it.
@@ -194,7 +194,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
             // When reading the factory configuration fails there is nothing to write, so the
             // eeprom type ends at once. With the file type the data to write is already loaded, so
             // the user may go on without a backup.
-            actualAction.State = ActionStateEnum.fail;
+            actualAction.State = ActionStateEnum.Failed;
             if (restoreType == RestoreConfigurationTypeEnum.eeprom)
             {
                 EndRestoreConfiguration(false);
@@ -208,9 +208,9 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
                     ExcExplorer exception = new ExcExplorer(e.Error);
                     errMessage = exception.UserMessage;
                 }
-                DialegResultEnum dr = BlockingDialogViewModelContainer.Instance.Show(DialogModeEnum.YesNo,
+                DialogResultEnum dr = BlockingDialogViewModelContainer.Instance.Show(DialogModeEnum.YesNo,
                     StrLocal.FixServiceDlgNotBackUp, StrLocal.FixServiceDlgProcessFailedByError + " " + errMessage);
-                if (dr == DialegResultEnum.No)
+                if (dr == DialogResultEnum.No)
                 {
                     EndRestoreConfiguration(false);
                     return;
@@ -223,7 +223,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
         /// </summary>
         void readConfProcess_CompletedEvent(object source, ProcessCompletedEventArgs e)
         {
-            actualAction.State = ActionStateEnum.ok;
+            actualAction.State = ActionStateEnum.Done;
             readData = e.ResponseData as MultiloggerReadConfResponseData;
             if (restoreType == RestoreConfigurationTypeEnum.eeprom)
             {
@@ -267,17 +267,17 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
 
                 MultiLoggerViewModel.SaveSpecifyConfToFile(readData.Data, fileName);
 
-                actualAction.State = ActionStateEnum.ok;
+                actualAction.State = ActionStateEnum.Done;
             }
             catch (Exception ex)
             {
                 // A failed backup does not stop the restore unless the user answers No. After Yes,
                 // control falls through to DownloadRecordData.
-                actualAction.State = ActionStateEnum.fail;
+                actualAction.State = ActionStateEnum.Failed;
                 ExcExplorer exception = new ExcExplorer(ex);
-                DialegResultEnum dr = BlockingDialogViewModelContainer.Instance.Show(DialogModeEnum.YesNo,
+                DialogResultEnum dr = BlockingDialogViewModelContainer.Instance.Show(DialogModeEnum.YesNo,
                     StrLocal.FixServiceDlgNotBackUp, StrLocal.FixServiceDlgProcessFailedByError + " " + exception.UserMessage);
-                if (dr == DialegResultEnum.No)
+                if (dr == DialogResultEnum.No)
                 {
                     EndRestoreConfiguration(false);
                     return;
@@ -302,7 +302,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
             }
             else
             {
-                actualAction.State = ActionStateEnum.skip;
+                actualAction.State = ActionStateEnum.HasWarn;
                 WriteConf();
             }
         }
@@ -313,7 +313,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
         {
             // Only a No answer ends the restore here. Yes goes on to write the configuration even
             // though the records were not downloaded.
-            actualAction.State = ActionStateEnum.fail;
+            actualAction.State = ActionStateEnum.Failed;
             ExcExplorer exception = null;
             string errMessage = StrLocal.FixServiceDlgProcessFailed;
             if (e.StoppedByError == true)
@@ -321,14 +321,14 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
                 exception = new ExcExplorer(e.Error);
                 errMessage = StrLocal.FixServiceDlgProcessFailedByError + " " + exception.UserMessage;
             }
-            DialegResultEnum dr = BlockingDialogViewModelContainer.Instance.Show(DialogModeEnum.YesNo,
+            DialogResultEnum dr = BlockingDialogViewModelContainer.Instance.Show(DialogModeEnum.YesNo,
                     StrLocal.FixServiceDlgNotDownload, errMessage);
-            if (dr == DialegResultEnum.No)
+            if (dr == DialogResultEnum.No)
             {
                 EndRestoreConfiguration(false);
                 return;
             }
-            if (dr == DialegResultEnum.Yes)
+            if (dr == DialogResultEnum.Yes)
             {
                 WriteConf();
             }
@@ -338,7 +338,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
         /// </summary>
         void downloadRecordsProcces_CompletedEvent(object source, ProcessCompletedEventArgs e)
         {
-            actualAction.State = ActionStateEnum.ok;
+            actualAction.State = ActionStateEnum.Done;
             // Downloaded records are handed to the logger view model before writing, because the
             // write requests that measured data be deleted.
             MultiLoggerViewModel.DownloadRecordsCompleted(e.ResponseData);
@@ -361,9 +361,11 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
                 mD.StartCommSNCheckSkipRequested = true;
                 mD.AncestorTicket = writeConfProcess.ActualOperation.Ticket;
                 mD.ConfData = configurationData;
-                // Only the pages of sections 1 to 6 are written, even though section 14 was read
-                // for the backup.
-                mD.PagesMask = EepromSectionPagesHelper.GetPageFlags(EepromSectionsEnum.section1_6);
+                // A file's image is written in sections 1 to 6; the factory configuration only into
+                // sections 1 and 2 (the configuration), its copy in sections 3 and 4 kept.
+                mD.PagesMask = restoreType == RestoreConfigurationTypeEnum.eeprom
+                    ? (1UL << 2 * EepromSectionPagesHelper.PagesPerSection) - 1
+                    : EepromSectionPagesHelper.GetPageFlags(EepromSectionsEnum.section1_6);
                 mD.ReadMeasuredDataRequested = false;
                 // Writing the configuration deletes the records stored in the logger. That is why
                 // the user is offered a download first.
@@ -378,7 +380,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
         /// </summary>
         void writeConfProcess_StoppedEvent(object source, ProcessStoppedEventArgs e)
         {
-            actualAction.State = ActionStateEnum.fail;
+            actualAction.State = ActionStateEnum.Failed;
             EndRestoreConfiguration(false);
         }
         /// <summary>
@@ -386,11 +388,11 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
         /// </summary>
         void writeConfProcess_CompletedEvent(object source, ProcessCompletedEventArgs e)
         {
-            actualAction.State = ActionStateEnum.ok;
+            actualAction.State = ActionStateEnum.Done;
             // The final action has no process of its own and is added already marked ok, only so
             // that the list ends with a completion entry.
             NewAction(StrLocal.FixServiceAction5);
-            actualAction.State = ActionStateEnum.ok;
+            actualAction.State = ActionStateEnum.Done;
             EndRestoreConfiguration(true);
         }
         /// <summary>

@@ -1,4 +1,5 @@
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.MultiLoggers;
+using Melvitia.Turtle.Main.ViewModels.DialogViewModels.ServiceDialogViewModels;
 
 namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
 {

@@ -1,9 +1,12 @@
 using System.ComponentModel;
 using System.Windows.Controls;
-using Melvitia.Turtle.Main.Views.DialogViews.MultiLoggersSevice;
+using Melvitia.Turtle.Main.Views.DialogViews.ServiceDialogViews;
 
-namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
+namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels
 {
+    /// <summary>
+    /// Base of the service dialogs' pages: the content they show, a waiting panel while work runs.
+    /// </summary>
     public abstract class WaintingViewModel : ViewModelBase
     {
         #region Constructors

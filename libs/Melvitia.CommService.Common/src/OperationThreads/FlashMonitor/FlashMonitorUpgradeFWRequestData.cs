@@ -8,5 +8,10 @@ namespace Melvitia.CommService.Common.OperationThreads.FlashMonitor
     [DataContract]
     public class FlashMonitorUpgradeFWRequestData : OpRequestData
     {
+        /// <summary>
+        /// The firmware image, as its file holds it.
+        /// </summary>
+        [DataMember]
+        public byte[] Data { get; set; }
     }
 }

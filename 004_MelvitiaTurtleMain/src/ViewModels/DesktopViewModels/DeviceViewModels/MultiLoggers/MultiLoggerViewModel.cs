@@ -38,10 +38,8 @@ using Melvitia.Types;
 using Melvitia.Utils;
 using UriahCommon.Enums;
 using FloatStateEnum = Melvitia.Utils.ConvertUtils.FloatStateEnum;
-#if MULTILOGGERSERVICE
 using Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice;
-using Melvitia.Turtle.Main.Views.DialogViews.MultiLoggersSevice;
-#endif
+using Melvitia.Turtle.Main.Views.DialogViews.ServiceDialogViews;
 
 namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.MultiLoggers
 {
@@ -131,17 +129,15 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 
         /// <summary>
         /// Holds the multilogger in its service mode while the service dialog is open (closing it
-        /// stops the process); the lines wait for the multilogger's service dialog (MULTILOGGERSERVICE).
+        /// stops the process).
         /// </summary>
         public override void GoToServiceMode()
         {
-#if MULTILOGGERSERVICE
             if (IsServiceMode)
                 return;
             EnterServiceModeProcess process = new EnterServiceModeProcess(this);
             process.Start();
             ServiceDialogViewModelContainer.Instance.Show(new MainServiceView { DataContext = new MainServiceViewModel(this, process) });
-#endif
         }
 
         internal override void WasRefreshedDeviceInfoData()

@@ -15,7 +15,9 @@ using Melvitia.Turtle.Main.Containers;
 using Melvitia.Turtle.Main.Models;
 using Melvitia.Turtle.Main.Resources;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
+using Melvitia.Turtle.Main.ViewModels.DialogViewModels.ServiceDialogViewModels.SgxSensorService;
 using Melvitia.Turtle.Main.Views.DesktopViews.DeviceViews.SgxSensor;
+using Melvitia.Turtle.Main.Views.DialogViews.ServiceDialogViews;
 using Melvitia.Types;
 using UriahCommon.Enums;
 
@@ -43,7 +45,6 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Sgx
                 IsSelected = true,
             });
             ResetCommand = new RelayCommand(o => ResetDevice());
-            ServiceModeCommand = new RelayCommand(o => GoToServiceMode());
         }
         #endregion
 
@@ -68,8 +69,6 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Sgx
         }
 
         public ICommand ResetCommand { get; private set; }
-
-        public ICommand ServiceModeCommand { get; private set; }
         #endregion
 
         #region Methods
@@ -133,11 +132,12 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Sgx
         }
 
         /// <summary>
-        /// Puts the device into its service mode (in the background); its next ping shows it. The
-        /// service dialog (SgxSensorMainServiceVM) opens here once the service dialogs are in.
+        /// Puts the device into its service mode (in the background; its next ping shows it) and
+        /// opens its service dialog (SgxSensorMainServiceVM).
         /// </summary>
         public override void GoToServiceMode()
         {
+            ServiceDialogViewModelContainer.Instance.Show(new MainServiceView { DataContext = new SgxSensorMainServiceVM(this) });
             var operation = new EnterToServiceOperation(this, new SgxSensorEnterServiceModeRequestData { Mode = SgxSensorEnterServiceModeEnum.Service });
             new Thread(() =>
             {

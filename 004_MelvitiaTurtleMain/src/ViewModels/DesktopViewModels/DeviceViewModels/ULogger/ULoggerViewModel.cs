@@ -26,7 +26,10 @@ using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DisplayViewModels.ULogge
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
+using Melvitia.Turtle.Main.ViewModels.DialogViewModels;
+using Melvitia.Turtle.Main.ViewModels.DialogViewModels.ServiceDialogViewModels.ULoggerService;
 using Melvitia.Turtle.Main.Views.DesktopViews.DeviceViews.ULogger;
+using Melvitia.Turtle.Main.Views.DialogViews.ServiceDialogViews;
 using Melvitia.Types;
 using Melvitia.VisionCommon;
 using UriahCommon.Enums;
@@ -153,6 +156,9 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.ULo
 
         /// <summary>Switches the device off (reset) or on through its special register.</summary>
         public ICommand SwitchOnOffCommand { get; private set; }
+
+        /// <summary>Makes the support file (GetSupportFileDialogVM) in a dialog over the home tab.</summary>
+        public ICommand GetSupportFileCommand { get; private set; }
         #endregion
 
         #region Constructors
@@ -167,6 +173,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.ULo
             AddTabItem(homeTab);
             LoadConfigurationCommand = new RelayCommand(o => LoadConfigurationFromFile(o as string));
             SwitchOnOffCommand = new RelayCommand(o => SwitchOnOff());
+            GetSupportFileCommand = new RelayCommand(o => homeTab.Dialog = new GetSupportFileDialogVM(StrLocal.GetDiagnosticFileTitle, this) { WantBattExchangeAction = WantBattExchangeAction });
             FactoryDefault = new ULoggerFactoryDefaultVM(this);
         }
         #endregion
@@ -240,6 +247,12 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.ULo
             };
             RunAndNotify(new SetSpecialRegistryProcess(this, request), off ? StrLocal.FixDevWasSwitchedOff : StrLocal.FixDevWasSwitchedOn,
                 off ? StrLocal.FixCannotSwitchOffDevice : StrLocal.FixCannotSwitchOnDevice);
+        }
+
+        /// <summary>Opens the ULogger's service dialog (ULoggerMainServiceVM).</summary>
+        public override void GoToServiceMode()
+        {
+            ServiceDialogViewModelContainer.Instance.Show(new MainServiceView { DataContext = new ULoggerMainServiceVM(this) });
         }
 
         /// <summary>Shows that the battery should be exchanged (the support file dialog's battery button).</summary>

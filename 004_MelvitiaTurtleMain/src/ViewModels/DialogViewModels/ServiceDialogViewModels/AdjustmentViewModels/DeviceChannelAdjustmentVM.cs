@@ -3,6 +3,7 @@ using Melvitia.Quantities;
 using Melvitia.Turtle.Main.Resources;
 using Melvitia.Types;
 using Melvitia.Utils;
+using ConvertUtils = Melvitia.Utils.ConvertUtils;
 using System;
 using System.Threading;
 using System.Windows;

@@ -1,6 +1,4 @@
-using Database;
 using Melvitia.Configuration.Types.Sonds;
-using Melvitia.Configuration.Tracking.TrackedObjects;
 using Melvitia.Configuration.Types;
 
 namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.ServiceDialogViewModels.AdjustmentViewModels

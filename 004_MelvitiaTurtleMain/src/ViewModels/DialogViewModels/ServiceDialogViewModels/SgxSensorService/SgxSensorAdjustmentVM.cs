@@ -35,7 +35,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.ServiceDialogViewMode
             this.sgxSensorViewModel = sgxSensorViewModel;
             configuration = sgxSensorViewModel.DeviceInfoSgxSensor;
             // Without a configuration the channel list cannot be built yet, so building waits for
-            // the reconnect event, which runs init on the UI thread because it creates WPF
+            // the next reconnect (once), which runs init on the UI thread because it creates WPF
             // content.
             if (configuration != null)
             {
@@ -43,14 +43,17 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.ServiceDialogViewMode
             }
             else
             {
-                this.sgxSensorViewModel.ReconnectEvent += (sender, e) =>
+                EventHandler onReconnect = null;
+                onReconnect = (sender, e) =>
                 {
+                    this.sgxSensorViewModel.ReconnectEvent -= onReconnect;
                     configuration = this.sgxSensorViewModel.DeviceInfoSgxSensor;
                     Application.Current.Dispatcher.Invoke(new Action(()=>
                     {
                         init();
                     }));                    
                 };
+                this.sgxSensorViewModel.ReconnectEvent += onReconnect;
             }
         }
 

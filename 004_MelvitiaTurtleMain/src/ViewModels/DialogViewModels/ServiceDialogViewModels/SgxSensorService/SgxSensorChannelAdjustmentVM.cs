@@ -15,6 +15,7 @@ using Melvitia.Turtle.Main.Views.DialogViews.ServiceDialogViews;
 using Melvitia.Turtle.Main.Views.DialogViews.ServiceDialogViews.InputAdjustmentPnls;
 using Melvitia.Types;
 using Melvitia.Utils;
+using ConvertUtils = Melvitia.Utils.ConvertUtils;
 using System;
 using System.Windows;
 using System.Windows.Controls;

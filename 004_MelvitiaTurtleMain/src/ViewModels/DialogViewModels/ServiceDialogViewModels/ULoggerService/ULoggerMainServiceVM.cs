@@ -1,6 +1,5 @@
 using System.Windows;
 using Melvitia.Turtle.ControlLibrary.EventHandlers;
-using Melvitia.Turtle.Main.Model.Helper;
 using Melvitia.Turtle.Main.Resources;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.ULogger;
 using Melvitia.Turtle.Main.Views.DialogViews.ServiceDialogViews;

@@ -103,8 +103,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.ServiceDialogViewMode
         /// Процесс записи конфигурации.
         /// </returns>
         protected override Process GetWriteConfigurationProcess() {
-            // The configuration date is left unchanged and the data is written to the end.
-            return new WriteConfigurationProcess(ULoggerViewModel, ULoggerProtocol.CfgDateChanged.None, writeToEnd: true);
+            // The service's write: the device's serial number is not checked.
+            return new WriteConfigurationProcess(ULoggerViewModel, ULoggerViewModel.DeviceInfoULogger.ConfNumber, true);
         }
 
         /// <summary>
