@@ -9,8 +9,9 @@
 //   ConfigurationBackup  the factory backup, at the start the same; read in the device's 256-byte
 //                        sections: the e-mail area at 0, the configuration from 0x200 on at 4608
 //                        (7680 bytes)
-//   Sect256              the configuration's sections: the configuration from 0x200 on at 4608, the
-//                        e-mail area at 8192 (8704 bytes)
+//   Sect256              all the 256-byte sections: the configuration at 0 (as Cfg), the factory
+//                        backup's configuration from 0x200 on at 4608, its e-mail area at 8192
+//                        (8704 bytes)
 //   DEVINFO              the device information (512 bytes): firmware major [0] and minor [1],
 //                        SW API [9], HW id [237], the rest 0
 //   A read returns as ConfData the factory backup with ConfigurationBackup, else the sections with
@@ -236,7 +237,8 @@ namespace Melvitia.CommService.Stub
             }
             else if ((mask & MemSectionsEnum.Sect256) != 0)
             {
-                confData = ULoggerSections(confMemory, ULoggerSectionsEmail, ULoggerSectionsEmail + ULoggerEmailLength);
+                confData = ULoggerSections(uLoggerBackup, ULoggerSectionsEmail, ULoggerSectionsEmail + ULoggerEmailLength);
+                Array.Copy(confMemory, confData, Math.Min(confMemory.Length, ULoggerSectionsConf));
             }
             else
             {
