@@ -9,8 +9,9 @@
 //   ConfigurationBackup  the factory backup, at the start the same; read in the device's 256-byte
 //                        sections: the e-mail area at 0, the configuration from 0x200 on at 4608
 //                        (7680 bytes)
-//   Sect256              the configuration's sections: the configuration from 0x200 on at 4608, the
-//                        e-mail area at 8192 (8704 bytes)
+//   Sect256              all the 256-byte sections: the configuration at 0 (as Cfg), the factory
+//                        backup's configuration from 0x200 on at 4608, its e-mail area at 8192
+//                        (8704 bytes)
 //   DEVINFO              the device information (512 bytes): firmware major [0] and minor [1],
 //                        SW API [9], HW id [237], the rest 0
 //   A read returns as ConfData the factory backup with ConfigurationBackup, else the sections with
@@ -39,11 +40,11 @@
 //   (EraseDataMemory, or a write that asks for it or changes the channels' kinds or the interval)
 //   empties them. The response carries the configuration with the device information; a write
 //   that asks for the records (ReadMeasuredDataRequested) answers them as they were before it.
-// Service memory (256-byte pages, erased bytes read 0xFF): the probe's EEPROM (0x8C000000, its data
-//   from 0x50), the service log (0x8E3C0000, 6144 pages; 0x8E460000, 512 pages before firmware 1.14),
+// Service memory (256-byte pages, erased bytes read 0xFF): the probe's EEPROM (0x8C000000, at the
+//   start a new probe's calibration at 0x50), the service log (0x8E3C0000, 6144 pages; 0x8E460000, 512 pages before firmware 1.14),
 //   the operating log (0x8E440000, 256 pages), the JSON buffer (0x8E480000, 256 pages). The logs hold
 //   lines "yyyy-MM-dd HH:mm:ss event\n" one after another (the service log: power, configurations,
-//   service mode, resets; the operating log: alarms, clearing, muting, erasing); the JSON buffer holds
+//   service mode, resets, firmware upgrades; the operating log: alarms, clearing, muting, erasing); the JSON buffer holds
 //   the device's last message ended by a zero byte, renewed when service memory is read.
 using System;
 using System.Globalization;
@@ -236,7 +237,8 @@ namespace Melvitia.CommService.Stub
             }
             else if ((mask & MemSectionsEnum.Sect256) != 0)
             {
-                confData = ULoggerSections(confMemory, ULoggerSectionsEmail, ULoggerSectionsEmail + ULoggerEmailLength);
+                confData = ULoggerSections(uLoggerBackup, ULoggerSectionsEmail, ULoggerSectionsEmail + ULoggerEmailLength);
+                Array.Copy(confMemory, confData, Math.Min(confMemory.Length, ULoggerSectionsConf));
             }
             else
             {

@@ -243,6 +243,9 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         public ICommand AddToAutodownloadCommand { get; private set; }
         public ICommand EditAutodownloadCommand { get; private set; }
 
+        /// <summary>GoToServiceMode, where the program was started with the service switch.</summary>
+        public ICommand ServiceModeCommand { get; private set; }
+
         public abstract DevType Type { get; }
         public abstract string Model { get; }
         public abstract string PicturePath { get; }
@@ -293,6 +296,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
                 ManagerDevice.NewDevice();
             });
             AddToAutodownloadCommand = EditAutodownloadCommand = new RelayCommand(o => AutodownloaderForDeviceDialogVM.Show(this));
+            ServiceModeCommand = new RelayCommand(o => GoToServiceMode(), o => App.VisionData.IsServiceMode);
         }
         #endregion
 
