@@ -7,7 +7,7 @@ namespace Melvitia.Turtle.Main
     /// A simple generic implementation of ICommand for basic commanding
     ///  (see http://stackoverflow.com/questions/1468791/icommand-sample)
     /// </summary>
-    public class RelayCommand : Melvitia.GUICompoment.MVVMCommon.RelayCommand
+    public class RelayCommand : Melvitia.GUICompoment.MVVMCommon.RelayCommand, ICommand
     {  
         #region Constructors
         /// <summary>
@@ -16,6 +16,18 @@ namespace Melvitia.Turtle.Main
         public RelayCommand(Action<object> execute) : this(execute, null) { }
         public RelayCommand(Action<object> execute, Predicate<object> canExecute) : 
             base(execute, canExecute) { }
+        #endregion
+
+        #region Events
+        /// <summary>
+        /// Raised when WPF's CommandManager suggests that commands check CanExecute again (the
+        /// library's base, which holds no WPF types, never raises it).
+        /// </summary>
+        public new event EventHandler CanExecuteChanged
+        {
+            add { CommandManager.RequerySuggested += value; }
+            remove { CommandManager.RequerySuggested -= value; }
+        }
         #endregion
     }
 }
