@@ -759,7 +759,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
             AddTabItem(configurationTab);
         }
 
-        private void Notify(ActionLevelEnum level, string title, string description)
+        /// <summary>Adds a notice of the device to the notify centre.</summary>
+        protected internal void Notify(ActionLevelEnum level, string title, string description)
         {
             NotifyCentrumContainer.NotifyCentrum.AddAction(new NotifyCentrumItemModel(level, title, description) { DeviceDesc = Desc });
         }

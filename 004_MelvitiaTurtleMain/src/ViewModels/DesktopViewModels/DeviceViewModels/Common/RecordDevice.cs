@@ -115,7 +115,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Com
             IRecordsResponseData recordsData = responseData as IRecordsResponseData;
             if (recordsData == null)
             {
-                Notify(ActionLevelEnum.warning, StrLocal.FixMainNotifyDownloadUnsuccessful, StrLocal.FixMainNotifyDownloadUnsuccessfulDescription);
+                deviceVM.Notify(ActionLevelEnum.warning, StrLocal.FixMainNotifyDownloadUnsuccessful, StrLocal.FixMainNotifyDownloadUnsuccessfulDescription);
                 return;
             }
 
@@ -126,10 +126,10 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Com
             }
             catch (Exception ex)
             {
-                Notify(ActionLevelEnum.warning, StrLocal.FixMainNotifyDownloadUnsuccessful, new ExcExplorer(ex).UserMessage);
+                deviceVM.Notify(ActionLevelEnum.warning, StrLocal.FixMainNotifyDownloadUnsuccessful, new ExcExplorer(ex).UserMessage);
                 return;
             }
-            Notify(ActionLevelEnum.information, StrLocal.FixMainNotifyDownloadCompleted, StrLocal.FixMainNotifyDownloadCompletedDescription);
+            deviceVM.Notify(ActionLevelEnum.information, StrLocal.FixMainNotifyDownloadCompleted, StrLocal.FixMainNotifyDownloadCompletedDescription);
 
             if (records.EraseDataAfterDownLoad && (CanErasaRecordAfterDownloadFunc == null || CanErasaRecordAfterDownloadFunc()))
             {
@@ -183,7 +183,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Com
         {
             if (HasRightToEraseRecord != null && !HasRightToEraseRecord())
             {
-                Notify(ActionLevelEnum.warning, StrLocal.FixMainNotifyCannotEraseData, StrLocal.InsufficientRights);
+                deviceVM.Notify(ActionLevelEnum.warning, StrLocal.FixMainNotifyCannotEraseData, StrLocal.InsufficientRights);
                 return;
             }
             if (records.ErasingMemory)
@@ -194,7 +194,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Com
                 return;
 
             Run(eraseProcess, busy => records.ErasingMemory = busy, progress => records.ErasingRecordsProgress = progress,
-                e => Notify(ActionLevelEnum.information, StrLocal.FixMainNotifyEraseDataCompleted, null),
+                e => deviceVM.Notify(ActionLevelEnum.information, StrLocal.FixMainNotifyEraseDataCompleted, null),
                 (s, e) =>
                 {
                     OnEraseDataMemoryError?.Invoke(s, e);
@@ -213,7 +213,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Com
                 return;
 
             Run(clearCounterProcess, busy => records.ClearingCounter = busy, progress => records.ClearingCounterProgress = progress,
-                e => Notify(ActionLevelEnum.information, StrLocal.FixMainNotifyClearCounterCompleted, null),
+                e => deviceVM.Notify(ActionLevelEnum.information, StrLocal.FixMainNotifyClearCounterCompleted, null),
                 (s, e) => NotifyStopped(e, StrLocal.FixMainNotifyCannotClearCounter, null));
         }
 
@@ -245,12 +245,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Com
         private void NotifyStopped(ProcessStoppedEventArgs e, string title, string description)
         {
             if (e.StoppedByError)
-                Notify(ActionLevelEnum.warning, title, e.Error == null ? description : new ExcExplorer(e.Error).UserMessage);
-        }
-
-        private void Notify(ActionLevelEnum level, string title, string description)
-        {
-            NotifyCentrumContainer.NotifyCentrum.AddAction(new NotifyCentrumItemModel(level, title, description) { DeviceDesc = deviceVM.Desc });
+                deviceVM.Notify(ActionLevelEnum.warning, title, e.Error == null ? description : new ExcExplorer(e.Error).UserMessage);
         }
 
         public void Dispose()

@@ -382,10 +382,6 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
             process.Start();
         }
 
-        private void Notify(ActionLevelEnum level, string title, string description)
-        {
-            NotifyCentrumContainer.NotifyCentrum.AddAction(new NotifyCentrumItemModel(level, title, description) { DeviceDesc = Desc });
-        }
         #endregion
 
         #region Records

@@ -421,10 +421,6 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.ULo
             process.Start();
         }
 
-        private void Notify(ActionLevelEnum level, string title, string description)
-        {
-            NotifyCentrumContainer.NotifyCentrum.AddAction(new NotifyCentrumItemModel(level, title, description) { DeviceDesc = Desc });
-        }
         #endregion
 
         #region Records
