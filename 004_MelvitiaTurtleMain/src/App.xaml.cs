@@ -54,8 +54,9 @@ namespace Melvitia.Turtle.Main
         public static Melvitia.VisionDataModel.VisionDataModel VisionData = new Melvitia.VisionDataModel.VisionDataModel();
 
         /// <summary>
-        /// Set to null when this copy hands its file to the running copy and shuts down. OnExit
-        /// then skips releasing the mutex and stopping the pipe server.
+        /// Set to null when this copy doesn't own the mutex (it hands its file to the running copy
+        /// and shuts down, or runs beside it with "moreclients"). OnExit then skips releasing the
+        /// mutex and stopping the pipe server.
         /// </summary>
         public static Mutex mutex = null;
 
@@ -255,6 +256,12 @@ namespace Melvitia.Turtle.Main
                 // still run in this copy.
                 System.Windows.Application.Current.Shutdown();
                 return;
+            }
+            else
+            {
+                // A copy started with "moreclients" runs beside the owner and owns no mutex that
+                // OnExit could release.
+                mutex = null;
             }
 
             #endregion                 

@@ -91,14 +91,15 @@ namespace Melvitia.Turtle.Main.ViewModels
         #region Methods
 
         /// <summary>
-        /// Loads the devices, displays and files of the settings into the tree and selects the home.
+        /// Selects the home, then loads the devices, displays and files of the settings into the
+        /// tree, so a file opened from the start arguments stays selected.
         /// </summary>
         internal void LoadOptions()
         {
+            Home.IsSelected = true;
             Devices.LoadOptions();
             Displays.LoadOptions();
             LoadFiles();
-            Home.IsSelected = true;
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
 using CloudServer;
 using JwtTokenDecode;
 using MelvitiaCloudCommLibrary.API.Common;
@@ -67,6 +68,19 @@ namespace MelvitiaTurtle.Tests.Cloud
             ApiItem refused = api.Login(EMAIL, "wrong", client.ClientId, client.ClientName);
             Assert.Equal(HttpStatusCode.Unauthorized, refused.Response.Status);
             Assert.False(Decode.ParseLoginResponse(refused.Response.Data, out _, out _, out _));
+        }
+
+        [Fact]
+        public void ACloudThatCantBeReachedAnswersNull()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            MelvitiaCloudApi unreachable = new MelvitiaCloudApi("http://localhost:" + port, "en");
+
+            Assert.Null(unreachable.Logout(client, "token"));
+            Assert.Null(unreachable.CheckDeviceRights("token", 1, "0011223344"));
         }
 
         [Fact]

@@ -30,7 +30,6 @@ namespace MelvitiaTurtle.Tests.Licence
             cwlKept = File.Exists(cwlFile) ? File.ReadAllBytes(cwlFile) : null;
             patternKept = File.Exists(patternFile) ? File.ReadAllBytes(patternFile) : null;
             File.Delete(cwlFile);
-            Directory.CreateDirectory(TurtleConsts.Instance.AppDataFolder);
             AppCwlHelper.LicServer = server.Url;
         }
 

@@ -27,7 +27,6 @@ namespace MelvitiaTurtle.Tests.Vision
             AutodownloaderConfigurator configurator = AutodownloaderConfigurator.Instance;
             string file = Path.Combine(TurtleConsts.Instance.AppDataFolder, "AutodownloaderConfiguration.xml");
             byte[] kept = File.Exists(file) ? File.ReadAllBytes(file) : null;
-            Directory.CreateDirectory(TurtleConsts.Instance.AppDataFolder);
             try
             {
                 File.Delete(file);

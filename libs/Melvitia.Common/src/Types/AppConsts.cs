@@ -56,11 +56,16 @@ namespace Melvitia.Types
         }
 
         /// <summary>
-        /// The program's machine-wide data (licence and service files).
+        /// The program's machine-wide data (licence and service files); created when missing.
         /// </summary>
         public string AppDataFolder
         {
-            get { return GetFolder(Environment.SpecialFolder.CommonApplicationData); }
+            get
+            {
+                string path = GetFolder(Environment.SpecialFolder.CommonApplicationData);
+                Directory.CreateDirectory(path);
+                return path;
+            }
         }
 
         /// <summary>

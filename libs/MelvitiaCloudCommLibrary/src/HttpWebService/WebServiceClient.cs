@@ -43,7 +43,7 @@ namespace MelvitiaCloudCommLibrary.HttpWebService
 
         /// <summary>
         /// Sends the request (data, when not null, as its JSON body) and returns the server's
-        /// answer, an error status included. A server that can't be reached throws WebException.
+        /// answer, an error status included; null when no answer came (the server can't be reached).
         /// </summary>
         public ApiItem Send(string method, string query, object data, string bearer)
         {
@@ -55,19 +55,19 @@ namespace MelvitiaCloudCommLibrary.HttpWebService
             if (!string.IsNullOrEmpty(twoLetterLang))
                 request.Headers[HttpRequestHeader.AcceptLanguage] = twoLetterLang;
 
-            if (method != "GET")
-            {
-                byte[] body = Encoding.UTF8.GetBytes(data == null ? string.Empty : JsonConvert.SerializeObject(data));
-                request.ContentType = JSON + "; charset=utf-8";
-                request.ContentLength = body.Length;
-                using (Stream stream = request.GetRequestStream())
-                {
-                    stream.Write(body, 0, body.Length);
-                }
-            }
-
             try
             {
+                if (method != "GET")
+                {
+                    byte[] body = Encoding.UTF8.GetBytes(data == null ? string.Empty : JsonConvert.SerializeObject(data));
+                    request.ContentType = JSON + "; charset=utf-8";
+                    request.ContentLength = body.Length;
+                    using (Stream stream = request.GetRequestStream())
+                    {
+                        stream.Write(body, 0, body.Length);
+                    }
+                }
+
                 using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
                 {
                     return Read(response);
@@ -79,6 +79,10 @@ namespace MelvitiaCloudCommLibrary.HttpWebService
                 {
                     return Read(response);
                 }
+            }
+            catch (WebException)
+            {
+                return null;
             }
         }
 

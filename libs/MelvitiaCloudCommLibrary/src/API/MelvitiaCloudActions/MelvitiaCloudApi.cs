@@ -6,8 +6,8 @@ using MelvitiaCloudCommLibrary.HttpWebService;
 namespace MelvitiaCloudCommLibrary.API.MelvitiaCloudActions
 {
     /// <summary>
-    /// The calls of the cloud API. Each returns the server's answer (status and body); a server
-    /// that can't be reached throws.
+    /// The calls of the cloud API. Each returns the server's answer (status and body); null when
+    /// the server can't be reached.
     /// </summary>
     public class MelvitiaCloudApi
     {
