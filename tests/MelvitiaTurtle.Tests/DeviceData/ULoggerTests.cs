@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using Melvitia.Configuration.Builder;
 using Melvitia.Configuration.Builder.ULogger;
 using Melvitia.Configuration.Types.ULogger;
@@ -92,6 +93,40 @@ namespace MelvitiaTurtle.Tests.DeviceData
             Assert.False(builder.Decode(memory, 0, conf, Fw113, out ConfigurationBuilderError batteryError));
             Assert.Equal("UnknowBatteryType", batteryError.ToString());
             Assert.Equal("Cold room 2", conf.DeviceDescription);
+        }
+
+        /// <summary>
+        /// A configuration saved to a file, encoded as ULoggerViewModel encodes it (into a copy of
+        /// the memory read from the device), keeps the device's e-mail area (0x000-0x1FF).
+        /// </summary>
+        [Fact]
+        public void ConfigurationSavedToAFileKeepsTheDevicesEmailArea()
+        {
+            var builder = new ConfigurationBuilderULogger(null, ConfId_WhoEncodedEnum.Device);
+            byte[] read = null;
+            Assert.True(builder.Encode(NewConfiguration(17960011), ref read, 0, out _));
+            Encoding.ASCII.GetBytes("smtp.example.com").CopyTo(read, 0x40);
+            ConfigurationULogger edited = NewConfiguration(17960011);
+            edited.DeviceDescription = "Cold room 3";
+            string file = Path.GetTempFileName();
+            try
+            {
+                byte[] data = (byte[])read.Clone();
+                Assert.True(new ConfigurationBuilderULogger(null, ConfId_WhoEncodedEnum.Configurator).Encode(edited, ref data, 0, out _));
+                MSXStorage.SaveToFile(new MSXEntriesULogger(file, "PC") { DevConfBlock = new MSXBlock(1, data) });
+
+                MSXStorage.LoadFromFile(file, out MSXEntries loaded);
+
+                byte[] saved = loaded.DevConfBlock.Data;
+                Assert.Equal(read.Take(0x200), saved.Take(0x200));
+                var decoded = new ConfigurationULogger();
+                Assert.True(builder.Decode(saved, 0, decoded, Fw113, out _));
+                Assert.Equal("Cold room 3", decoded.DeviceDescription);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
 
         [Fact]

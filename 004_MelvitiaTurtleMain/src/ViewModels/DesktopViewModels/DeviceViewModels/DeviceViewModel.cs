@@ -57,7 +57,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         private Configuration deviceInfoData;
         private ConfigurationGUIController configurationGUIController;
         protected Process writeConfigurationProcess;
-        private byte[] originalConfData;
+        protected byte[] originalConfData;
         /// <summary>The configuration tab, while one is open.</summary>
         internal SimpleTabItemViewModel configurationTab;
         /// <summary>The device's firmware, from its ping or its device information (the service dialogs read it).</summary>

@@ -8,6 +8,7 @@ using Melvitia.Turtle.Main.CommToService.Processes;
 using Melvitia.Turtle.Main.Containers;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels;
+using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
 using Melvitia.Types;
 using UriahCommon.Enums;
 
@@ -82,6 +83,20 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Com
         #endregion
 
         #region Methods
+        /// <summary>
+        /// As DeviceWithDisplayAndRecordsViewModel: closing a downloaded file's tab releases the file
+        /// from this device, whose content the file keeps.
+        /// </summary>
+        internal override bool RemoveTabItem(TabItemViewModel tab)
+        {
+            if (tab is ForeignTabItemViewModel && ((ForeignTabItemViewModel)tab).BaseOnDeviceViewModel is FileViewModel)
+            {
+                ((FileViewModel)((ForeignTabItemViewModel)tab).BaseOnDeviceViewModel).OwnerDeviceViewModel = null;
+                return base.RemoveTabItem(tab, false);
+            }
+            return base.RemoveTabItem(tab);
+        }
+
         protected override bool Configuration_Download3_Decode(IReadConfResponseData confResponseData, out Melvitia.Configuration.Types.Configuration configuration, out ConfigurationBuilderError errorSummary)
         {
             var conf = new TConf();

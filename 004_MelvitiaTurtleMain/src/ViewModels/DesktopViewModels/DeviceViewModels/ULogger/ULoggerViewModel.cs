@@ -297,7 +297,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.ULo
 
         protected override bool Configuration_SaveToFile(Configuration configuration, string filePath)
         {
-            if (!Configurtaion_Encode(null, configuration, out byte[] data, out _))
+            // Into the memory read from the device, as a write does: its e-mail area is kept.
+            if (!Configurtaion_Encode(originalConfData, configuration, out byte[] data, out _))
                 return false;
             MSXStorage.SaveToFile(GetMSXEntries(filePath, new ULoggerReadConfResponseData { ConfData = data }));
             return true;
