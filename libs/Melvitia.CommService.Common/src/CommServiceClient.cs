@@ -47,6 +47,12 @@ namespace Melvitia.CommService.Common
         {
             return Channel.GetSerialPort();
         }
+
+        /// <inheritdoc/>
+        public DeviceIdent[] GetUSBDevices()
+        {
+            return Channel.GetUSBDevices();
+        }
         #endregion
     }
 }

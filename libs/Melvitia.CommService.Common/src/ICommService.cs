@@ -36,5 +36,12 @@ namespace Melvitia.CommService.Common
         /// </summary>
         [OperationContract]
         string[] GetSerialPort();
+
+        /// <summary>
+        /// The devices plugged into the service's machine by USB: each one's type, USB connection
+        /// and serial number.
+        /// </summary>
+        [OperationContract]
+        DeviceIdent[] GetUSBDevices();
     }
 }

@@ -2,7 +2,6 @@
 // USB, serial lines and Ethernet): it runs the operations of its contract on simulated devices.
 using System;
 using System.Collections.Generic;
-using System.IO.Ports;
 using System.Linq;
 using System.ServiceModel;
 using System.Threading;
@@ -79,10 +78,21 @@ namespace Melvitia.CommService.Stub
             op.Device?.EndEditing(ticket);
         }
 
-        /// <inheritdoc/>
+        /// <summary>
+        /// The ports of the devices on serial lines.
+        /// </summary>
         public string[] GetSerialPort()
         {
-            return SerialPort.GetPortNames();
+            return devices.Select(d => d.ConnIdent).OfType<ConnectionIdentSerial>().Select(c => c.ComPort).Distinct().OrderBy(p => p).ToArray();
+        }
+
+        /// <summary>
+        /// The devices on USB.
+        /// </summary>
+        public DeviceIdent[] GetUSBDevices()
+        {
+            return devices.Where(d => d.ConnIdent is ConnectionIdentUSB)
+                .Select(d => new DeviceIdent(d.DevType, d.ConnIdent, d.SerialNumber)).ToArray();
         }
 
         private RunningOp Find(Guid ticket)

@@ -99,8 +99,10 @@ namespace Melvitia.CommService.Stub
 
         #region Methods
         /// <summary>
-        /// Reads a devices file: one device a line, "type tcp:address:port[:MAC] serial
-        /// [offline]"; empty lines and lines starting with # are skipped.
+        /// Reads a devices file: one device a line, "type connection serial [offline]", the
+        /// connection "tcp:address:port[:MAC]", "serial:port:address" or
+        /// "usb:vendor id:product id:USB serial number"; empty lines and lines starting with # are
+        /// skipped.
         /// </summary>
         public static List<SimulatedDevice> LoadDevicesFile(string path)
         {
@@ -113,20 +115,36 @@ namespace Melvitia.CommService.Stub
                 }
                 string[] parts = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
                 string[] conn = parts.Length < 3 ? new string[0] : parts[1].Split(':');
-                if (conn.Length < 3 || conn[0] != "tcp")
+                ConnectionIdent connIdent = ReadConnection(conn);
+                if (connIdent == null)
                 {
                     throw new FormatException("Devices file " + path + ": cannot read the line \"" + line + "\".");
                 }
-                var connIdent = new ConnectionIdentTCPIP
-                {
-                    Address = conn[1],
-                    Port = int.Parse(conn[2]),
-                    MACAddress = conn.Length > 3 ? conn[3] : null
-                };
                 devices.Add(new SimulatedDevice((DevType)Enum.Parse(typeof(DevType), parts[0]), connIdent,
                     int.Parse(parts[2]), !(parts.Length > 3 && parts[3] == "offline")));
             }
             return devices;
+        }
+
+        /// <summary>
+        /// The connection of a devices file's line split at its colons; null for one it cannot
+        /// read.
+        /// </summary>
+        private static ConnectionIdent ReadConnection(string[] conn)
+        {
+            if (conn.Length >= 3 && conn[0] == "tcp")
+            {
+                return new ConnectionIdentTCPIP { Address = conn[1], Port = int.Parse(conn[2]), MACAddress = conn.Length > 3 ? conn[3] : null };
+            }
+            if (conn.Length == 3 && conn[0] == "serial")
+            {
+                return new ConnectionIdentSerial { ComPort = conn[1], Address = byte.Parse(conn[2]) };
+            }
+            if (conn.Length == 4 && conn[0] == "usb")
+            {
+                return new ConnectionIdentUSB { VendorID = conn[1], ProductID = conn[2], SerialNumber = conn[3] };
+            }
+            return null;
         }
 
         /// <summary>

@@ -1,5 +1,7 @@
 using System;
 using System.Diagnostics;
+using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
@@ -115,6 +117,41 @@ namespace MelvitiaTurtle.Tests.CommService
 
             Assert.Equal(OpStateEnum.Failed, result.State);
             Assert.Contains("No ULogger is known at TCP:other.test:10001", result.Error);
+        }
+
+        /// <summary>
+        /// Devices of a devices file on a serial line and on USB: the service lists the line's port
+        /// and the USB device, and each answers a ping at its connection (a line's device by its
+        /// address on the line).
+        /// </summary>
+        [Fact]
+        public void DevicesOnASerialLineAndOnUsbAreListedAndAnswerAPing()
+        {
+            string file = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllLines(file, new[]
+                {
+                    "ULogger serial:COM7:1 17960021", "ULogger serial:COM7:2 17960022", "ULogger usb:0403:6001:MV17960023 17960023"
+                });
+                using (var service = new StandInService(SimulatedDevice.LoadDevicesFile(file).ToArray()))
+                {
+                    Assert.Equal(new[] { "COM7" }, service.Client.GetSerialPort());
+                    DeviceIdent usb = Assert.Single(service.Client.GetUSBDevices());
+                    Assert.Equal("USB:0403:6001:MV17960023", usb.ConnectionInfo);
+                    var onLine = new DeviceIdent(DevType.ULogger, new ConnectionIdentSerial { ComPort = "COM7", Address = 2 }, null);
+
+                    var lineAnswer = (ULoggerPingResponseData)service.Run(onLine, OpType.Ping, null);
+                    var usbAnswer = (ULoggerPingResponseData)service.Run(usb, OpType.Ping, null);
+
+                    Assert.Equal(17960022, lineAnswer.SerialNumber);
+                    Assert.Equal(17960023, usbAnswer.SerialNumber);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
     }
 }

@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Ports;
 using System.Xml.Serialization;
+using Melvitia.CommunicationLibrary.DeviceIdentification;
 using Melvitia.Configuration.Types;
 using Melvitia.MelvitiaDatabase;
 using Melvitia.Turtle.Main.Containers;
 using Melvitia.Turtle.Main.Models.ProgramSettings;
 using Melvitia.Turtle.Main.Models.ProgramSettings.ProgramSettingsModels.PropertiesByDeviceModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.ProgramSettingsViewModels;
+using Melvitia.Types;
 using Xunit;
 using static Melvitia.Turtle.Main.Models.ProgramSettings.ListSettingsModel.DevicePointSettingsModel;
 
@@ -98,6 +100,37 @@ namespace MelvitiaTurtle.Tests.TurtleMain
             var ethernet = Assert.IsType<EthernetConnectionPoint>(Assert.Single(group.Connections));
             Assert.Equal(10002, ethernet.Port);
             Assert.Equal(17, ethernet.DeviceSerialNumber);
+        }
+
+        /// <summary>
+        /// The tree's devices on a serial line and on USB, saved as DevicesRootViewModel saves them
+        /// (a point of each one's connection), come back at their connections.
+        /// </summary>
+        [Fact]
+        public void TheSavedTreeKeepsASerialAndAUsbDevice()
+        {
+            var devices = new ConnectionIdent[]
+            {
+                new ConnectionIdentSerial { ComPort = "COM7", Address = 2 },
+                new ConnectionIdentUSB { VendorID = "0403", ProductID = "6001", SerialNumber = "MV17960023" }
+            };
+            ProgramSettingsToFile file = NewSettingsFile();
+            file.Connections.Clear();
+            foreach (ConnectionIdent connection in devices)
+            {
+                ConnectionPoint point = ConnectionPoint.FromConnIdent(connection);
+                point.DeviceType = DevType.RSLogger;
+                file.Connections.Add(point);
+            }
+
+            var read = Load(Save(file));
+
+            Assert.Equal(2, read.Connections.Count);
+            for (int i = 0; i < devices.Length; i++)
+            {
+                Assert.True(devices[i].EqualsConn(read.Connections[i].ToConnIdent()), devices[i].ToString());
+                Assert.Equal(DevType.RSLogger, read.Connections[i].DeviceType);
+            }
         }
 
         [Fact]

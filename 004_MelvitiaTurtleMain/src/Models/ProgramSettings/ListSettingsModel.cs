@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO.Ports;
 using System.Xml.Serialization;
+using Melvitia.CommunicationLibrary.DeviceIdentification;
 using Melvitia.Types;
 
 namespace Melvitia.Turtle.Main.Models.ProgramSettings
@@ -39,6 +40,33 @@ namespace Melvitia.Turtle.Main.Models.ProgramSettings
                 /// Type of the device, so that the tree makes its family's view model again.
                 /// </summary>
                 public DevType DeviceType { get; set; }
+
+                /// <summary>
+                /// The connection of the point's device; null for a group.
+                /// </summary>
+                public virtual ConnectionIdent ToConnIdent()
+                {
+                    return null;
+                }
+
+                /// <summary>
+                /// The point of a device's connection, its device still to fill in; null for a
+                /// connection that has no point.
+                /// </summary>
+                public static ConnectionPoint FromConnIdent(ConnectionIdent connIdent)
+                {
+                    switch (connIdent)
+                    {
+                        case ConnectionIdentTcpUdpBase tcp:
+                            return new EthernetConnectionPoint { Address = tcp.Address, Port = tcp.Port };
+                        case ConnectionIdentSerial serial:
+                            return new SerialConnectionPoint { ComPort = serial.ComPort, Address = serial.Address };
+                        case ConnectionIdentUSB usb:
+                            return new USBConnectionPoint { VendorID = usb.VendorID, ProductID = usb.ProductID, SerialNumber = usb.SerialNumber };
+                        default:
+                            return null;
+                    }
+                }
             }
 
             [Serializable]
@@ -54,6 +82,11 @@ namespace Melvitia.Turtle.Main.Models.ProgramSettings
                 public USBConnectionPoint()
                 {
                     PointType = ConnectionPointType.usbFTDI;
+                }
+
+                public override ConnectionIdent ToConnIdent()
+                {
+                    return new ConnectionIdentUSB { VendorID = VendorID, ProductID = ProductID, SerialNumber = SerialNumber };
                 }
             }
 
@@ -77,6 +110,11 @@ namespace Melvitia.Turtle.Main.Models.ProgramSettings
                 {
                     PointType = ConnectionPointType.serial;
                 }
+
+                public override ConnectionIdent ToConnIdent()
+                {
+                    return new ConnectionIdentSerial { ComPort = ComPort, Address = Address };
+                }
             }
 
             [Serializable]
@@ -90,6 +128,11 @@ namespace Melvitia.Turtle.Main.Models.ProgramSettings
                 public EthernetConnectionPoint()
                 {
                     PointType = ConnectionPointType.ethernet;
+                }
+
+                public override ConnectionIdent ToConnIdent()
+                {
+                    return new ConnectionIdentTCPIP { Address = Address, Port = Port };
                 }
             }
 

@@ -9,6 +9,8 @@ namespace Melvitia.CommunicationLibrary.DeviceIdentification
     /// </summary>
     [DataContract]
     [KnownType(typeof(ConnectionIdentTCPIP))]
+    [KnownType(typeof(ConnectionIdentSerial))]
+    [KnownType(typeof(ConnectionIdentUSB))]
     [KnownType(typeof(MyEndpoint))]
     public abstract class ConnectionIdent
     {

@@ -1,4 +1,6 @@
+using Melvitia.CommService.Common;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
+using Melvitia.Exceptions;
 using Melvitia.GUICompoment.GUICompomentBasic.Wizard;
 using Melvitia.Turtle.Main.Containers;
 using Melvitia.Turtle.Main.Models.DeviceDetailModels;
@@ -7,7 +9,10 @@ using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.GroupViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels;
 using Melvitia.Turtle.Main.Views.DesktopViews.DeviceViews.DeviceDetails;
 using Melvitia.Turtle.Main.Views.DesktopViews.DeviceViews.DeviceDetails.Connections;
+using Melvitia.ServiceUtils;
+using Melvitia.Turtle.Main.ViewModels.DialogViewModels;
 using Melvitia.Types;
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -18,7 +23,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
     /// <summary>
     /// The wizard that adds a device: its type (TypePnl), its connection (ConnectionPnl, then the
     /// USB, serial or TCP/IP panel) and, for a device added to the root, its group (GroupsPnl).
-    /// Finish puts the device into the tree and the settings.
+    /// Finish puts the device into the tree and the settings. In the state Edit it changes the
+    /// connection of a device in the tree.
     /// </summary>
     public class DeviceDetailViewModel : WizardViewModel
     {
@@ -32,6 +38,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         private readonly ContentControl serialPage;
         private readonly ContentControl tcpIpPage;
         private readonly ContentControl groupsPage;
+        private readonly DeviceViewModel editedDevice;
 
         private DevType? deviceType;
         private string description;
@@ -39,6 +46,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         private bool isSerialConnection;
         private bool isTcpIpConnection;
         private string comPort;
+        private byte serialAddress = 1;
+        private DeviceIdent selectedUsbDevice;
         private string address;
         private int port = 10001;
         private List<DeviceModel> connTcpIpSelectItemList = new List<DeviceModel>();
@@ -50,7 +59,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
 
         #region Properties
 
-        public override bool CanBack { get { return CurrentPage != typePage; } }
+        /// <summary>Editing keeps the device's type: it starts at the connection page.</summary>
+        public override bool CanBack { get { return CurrentPage != (state == DeviceDetailStateEnum.Edit ? connectionPage : typePage); } }
 
         public override bool CanNext
         {
@@ -115,6 +125,23 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         {
             get { return comPort; }
             set { comPort = value; OnPropertyChanged(nameof(ComPort)); RefreshButtons(); }
+        }
+
+        /// <summary>The device's address on the serial line (SerialPortPnl).</summary>
+        public byte SerialAddress
+        {
+            get { return serialAddress; }
+            set { serialAddress = value; OnPropertyChanged(nameof(SerialAddress)); }
+        }
+
+        /// <summary>The devices that the service finds on USB (USBPnl's list).</summary>
+        public ObservableCollection<DeviceIdent> UsbDevices { get; } = new ObservableCollection<DeviceIdent>();
+
+        /// <summary>The device picked in USBPnl's list.</summary>
+        public DeviceIdent SelectedUsbDevice
+        {
+            get { return selectedUsbDevice; }
+            set { selectedUsbDevice = value; OnPropertyChanged(nameof(SelectedUsbDevice)); RefreshButtons(); }
         }
 
         /// <summary>The device's IP address typed in TcpIpPnl.</summary>
@@ -201,7 +228,41 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         /// The wizard of root (the devices' root or a group); state New asks for a group at the end.
         /// </summary>
         public DeviceDetailViewModel(DevicesRootViewModel root, DeviceDetailStateEnum state)
-            : base(() => root.RemoveTabItem(DesktopItemTypeEnum.AddDevice))
+            : this(root, state, () => root.RemoveTabItem(DesktopItemTypeEnum.AddDevice))
+        {
+        }
+
+        /// <summary>
+        /// The wizard that edits a device's connection (state Edit, in the device's EditDevice tab),
+        /// with the device's type and connection filled in.
+        /// </summary>
+        public DeviceDetailViewModel(DeviceViewModel device)
+            : this(ManageDeviceViewModelContainer.Instance.Devices, DeviceDetailStateEnum.Edit, () => device.RemoveTabItem(DesktopItemTypeEnum.EditDevice))
+        {
+            editedDevice = device;
+            DeviceType = device.CommunicationIdent.DevType;
+            switch (device.CommunicationIdent.ConnIdent)
+            {
+                case ConnectionIdentTcpUdpBase tcp:
+                    IsTcpIpConnection = true;
+                    Address = tcp.Address;
+                    Port = tcp.Port;
+                    break;
+                case ConnectionIdentSerial serial:
+                    IsSerialConnection = true;
+                    ComPort = serial.ComPort;
+                    SerialAddress = serial.Address;
+                    break;
+                case ConnectionIdentUSB _:
+                    IsUsbConnection = true;
+                    SelectedUsbDevice = device.CommunicationIdent;
+                    break;
+            }
+            CurrentPage = connectionPage;
+        }
+
+        private DeviceDetailViewModel(DevicesRootViewModel root, DeviceDetailStateEnum state, Action cancel)
+            : base(cancel)
         {
             this.root = root;
             this.state = state;
@@ -226,7 +287,11 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
             if (CurrentPage == typePage)
                 CurrentPage = connectionPage;
             else if (CurrentPage == connectionPage)
+            {
+                if (isUsbConnection)
+                    RefreshUsbDevices();
                 CurrentPage = isUsbConnection ? usbPage : (isSerialConnection ? serialPage : tcpIpPage);
+            }
             else
                 CurrentPage = groupsPage;
         }
@@ -242,9 +307,32 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         }
 
         /// <summary>
+        /// Fills USBPnl's list with the devices that the service finds, the device picked staying
+        /// picked; where the service can't answer, the list stays empty and the user is told why.
+        /// </summary>
+        private void RefreshUsbDevices()
+        {
+            UsbDevices.Clear();
+            try
+            {
+                CommServiceClient client = new CommServiceClient();
+                client.Open();
+                foreach (DeviceIdent device in client.GetUSBDevices())
+                    UsbDevices.Add(device);
+                client.Close();
+            }
+            catch (Exception e)
+            {
+                ExcExplorer exception = new ExcExplorer(e);
+                FileLog.Instance.Append(LogTypeEnum.Error, StrLocal.FixMainLoggingGetDeviceErrorInRefreshUSBDevices + exception.FullDebug);
+                BlockingDialogViewModelContainer.Instance.Show(DialogModeEnum.Ok, StrLocal.FixMainTabHeaderAddDevice, StrLocal.ErrorGetUSBDevs + exception.UserMessage);
+            }
+            SelectedUsbDevice = UsbDevices.FirstOrDefault(d => selectedUsbDevice != null && d.ConnIdent.EqualsConn(selectedUsbDevice.ConnIdent));
+        }
+
+        /// <summary>
         /// The idents of the devices to add: the devices picked in the TCP/IP list, else the address
-        /// typed. USB and serial lines give none until libs/Melvitia.CommunicationLibrary identifies
-        /// their connections.
+        /// typed; the port and address of a serial line; the device picked in the USB list.
         /// </summary>
         private List<DeviceIdent> GetDeviceIdents()
         {
@@ -256,18 +344,31 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
                 else if (!string.IsNullOrWhiteSpace(address))
                     idents.Add(new DeviceIdent() { ConnIdent = new ConnectionIdentTCPIP() { Address = address.Trim(), Port = port } });
             }
+            else if (isSerialConnection && !string.IsNullOrEmpty(comPort))
+                idents.Add(new DeviceIdent() { ConnIdent = new ConnectionIdentSerial() { ComPort = comPort, Address = serialAddress } });
+            else if (isUsbConnection && selectedUsbDevice != null)
+                idents.Add(new DeviceIdent() { ConnIdent = selectedUsbDevice.ConnIdent, SerialNumber = selectedUsbDevice.SerialNumber });
             return idents;
         }
 
         /// <summary>
         /// Adds the devices to the root, the group picked or a new group, writes the tree's devices
-        /// to the settings, closes the wizard and selects the (last) device added.
+        /// to the settings, closes the wizard and selects the (last) device added. Editing moves the
+        /// device to the connection (it is pinged there), writes the tree and closes the wizard.
         /// </summary>
         public override void Finish()
         {
             List<DeviceIdent> idents = GetDeviceIdents();
             if (idents.Count == 0 || deviceType == null)
                 return;
+
+            if (state == DeviceDetailStateEnum.Edit)
+            {
+                editedDevice.ChangeConnection(idents[0].ConnIdent);
+                ManageDeviceViewModelContainer.Instance.Devices.SaveOptions();
+                editedDevice.RemoveTabItem(DesktopItemTypeEnum.EditDevice);
+                return;
+            }
 
             RootViewModel target = root;
             if (state == DeviceDetailStateEnum.New)

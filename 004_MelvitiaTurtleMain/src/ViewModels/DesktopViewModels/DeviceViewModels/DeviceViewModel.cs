@@ -9,6 +9,7 @@ using Melvitia.Configuration.Builder;
 using Melvitia.Configuration.ConfigurationGUI;
 using Melvitia.Configuration.ConfigurationGUI.ViewModels;
 using Melvitia.Exceptions;
+using Melvitia.GUICompoment.GUICompomentBasic.Wizard;
 using Melvitia.MSXUtils;
 using Melvitia.ServiceUtils;
 using Melvitia.ServiceUtils.EventHandlers;
@@ -246,6 +247,9 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         /// <summary>GoToServiceMode, where the program was started with the service switch.</summary>
         public ICommand ServiceModeCommand { get; private set; }
 
+        /// <summary>Opens the wizard that edits the device's connection (the EditDevice tab).</summary>
+        public ICommand EditDeviceCommand { get; private set; }
+
         public abstract DevType Type { get; }
         public abstract string Model { get; }
         public abstract string PicturePath { get; }
@@ -297,6 +301,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
             });
             AddToAutodownloadCommand = EditAutodownloadCommand = new RelayCommand(o => AutodownloaderForDeviceDialogVM.Show(this));
             ServiceModeCommand = new RelayCommand(o => GoToServiceMode(), o => App.VisionData.IsServiceMode);
+            EditDeviceCommand = new RelayCommand(o => EditDevice());
         }
         #endregion
 
@@ -418,6 +423,35 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         /// <summary>Switches the device to its service mode; a device without one does nothing.</summary>
         public virtual void GoToServiceMode()
         {
+        }
+
+        /// <summary>Opens the device's EditDevice tab (DeviceDetailViewModel in the state Edit), or selects it.</summary>
+        private void EditDevice()
+        {
+            IsSelected = true;
+            TabItemViewModel tab = GetDesktopByType(DesktopItemTypeEnum.EditDevice);
+            if (tab != null)
+            {
+                SelectedTab = tab;
+                return;
+            }
+            AddTabItem(new SimpleTabItemViewModel(DesktopItemTypeEnum.EditDevice, new WizardView { DataContext = new DeviceDetailViewModel(this) }, false)
+            {
+                HeaderTitle = StrLocal.FixMainCmdEditDevice,
+                IsSelected = true,
+                CanClose = true
+            });
+        }
+
+        /// <summary>
+        /// The device is reached at connIdent from now on: it counts as disconnected until it
+        /// answers the ping there.
+        /// </summary>
+        internal void ChangeConnection(ConnectionIdent connIdent)
+        {
+            CommunicationIdent.ConnIdent = connIdent;
+            IsConnect = false;
+            ManagerDevice.NewDevice();
         }
         #endregion
 

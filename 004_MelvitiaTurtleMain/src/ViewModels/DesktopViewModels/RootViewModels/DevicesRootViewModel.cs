@@ -25,16 +25,6 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
     /// </summary>
     public class DevicesRootViewModel : RootViewModel
     {
-        #region Variables
-
-        /// <summary>
-        /// The settings' points that no device is made of yet (USB, serial line); they are written
-        /// back as they were.
-        /// </summary>
-        private readonly List<ConnectionPoint> keptPoints = new List<ConnectionPoint>();
-
-        #endregion
-
         #region Properties
 
         /// <summary>
@@ -167,9 +157,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
         }
 
         /// <summary>
-        /// A group point becomes a group with its points inside; a point of a connection that the
-        /// communication library identifies (Ethernet) becomes a device; USB and serial points wait
-        /// for their connection idents in libs/Melvitia.CommunicationLibrary.
+        /// A group point becomes a group with its points inside; a device's point (Ethernet, serial
+        /// line, USB) becomes the device at its connection.
         /// </summary>
         protected void LoadOptions(List<ConnectionPoint> points)
         {
@@ -182,28 +171,25 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
                     AddItemVM(group);
                     group.LoadOptions(groupPoint.Connections);
                 }
-                else if (point is EthernetConnectionPoint)
+                else if (point.ToConnIdent() != null)
                 {
-                    EthernetConnectionPoint ethernetPoint = point as EthernetConnectionPoint;
                     DeviceIdent ident = new DeviceIdent()
                     {
-                        ConnIdent = new ConnectionIdentTCPIP() { Address = ethernetPoint.Address, Port = ethernetPoint.Port },
-                        SerialNumber = ethernetPoint.DeviceSerialNumber,
-                        DevType = ethernetPoint.DeviceType
+                        ConnIdent = point.ToConnIdent(),
+                        SerialNumber = point.DeviceSerialNumber,
+                        DevType = point.DeviceType
                     };
                     DeviceViewModel device = CreateDeviceViewModel(ident);
-                    device.Desc = ethernetPoint.DeviceDesc;
-                    device.SerialNumber = ethernetPoint.DeviceSerialNumber;
+                    device.Desc = point.DeviceDesc;
+                    device.SerialNumber = point.DeviceSerialNumber;
                     AddItemVM(device);
                 }
-                else
-                    keptPoints.Add(point);
             }
         }
 
         /// <summary>
         /// Writes one point for each device and group under this node, in tree order; a group's
-        /// devices go into its group point; the points kept from the settings follow.
+        /// devices go into its group point.
         /// </summary>
         protected void SaveOptions(List<ConnectionPoint> points)
         {
@@ -220,22 +206,17 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
                     else if (ivm is DeviceViewModel)
                     {
                         DeviceViewModel device = ivm as DeviceViewModel;
-                        if (device.CommunicationIdent.ConnIdent is ConnectionIdentTcpUdpBase)
+                        ConnectionPoint point = ConnectionPoint.FromConnIdent(device.CommunicationIdent.ConnIdent);
+                        if (point != null)
                         {
-                            ConnectionIdentTcpUdpBase conn = device.CommunicationIdent.ConnIdent as ConnectionIdentTcpUdpBase;
-                            points.Add(new EthernetConnectionPoint()
-                            {
-                                Address = conn.Address,
-                                Port = conn.Port,
-                                DeviceDesc = device.Desc,
-                                DeviceSerialNumber = device.SerialNumber,
-                                DeviceType = device.CommunicationIdent.DevType
-                            });
+                            point.DeviceDesc = device.Desc;
+                            point.DeviceSerialNumber = device.SerialNumber;
+                            point.DeviceType = device.CommunicationIdent.DevType;
+                            points.Add(point);
                         }
                     }
                 }
             }
-            points.AddRange(keptPoints);
         }
 
         /// <summary>

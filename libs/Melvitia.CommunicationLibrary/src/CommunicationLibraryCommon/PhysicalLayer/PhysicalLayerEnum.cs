@@ -5,6 +5,8 @@ namespace Melvitia.CommunicationLibraryCommon.PhysicalLayer
     /// </summary>
     public enum PhysicalLayerEnum
     {
-        TCP
+        TCP,
+        Serial,
+        USB
     }
 }
