@@ -153,5 +153,21 @@ namespace MelvitiaTurtle.Tests.CommService
                 File.Delete(file);
             }
         }
+
+        /// <summary>
+        /// The manager polls one group of devices a connection (GroupBy on the ident): devices at two
+        /// addresses of one serial line are two groups, one address is one.
+        /// </summary>
+        [Fact]
+        public void DevicesAtTwoAddressesOfOneLineAreTwoGroups()
+        {
+            var idents = new ConnectionIdent[]
+            {
+                new ConnectionIdentSerial { ComPort = "COM3", Address = 1 }, new ConnectionIdentSerial { ComPort = "COM3", Address = 2 },
+                new ConnectionIdentSerial { ComPort = "COM3", Address = 1 }
+            };
+
+            Assert.Equal(new[] { 2, 1 }, idents.GroupBy(c => c).Select(g => g.Count()));
+        }
     }
 }

@@ -5,7 +5,7 @@ namespace Melvitia.CommunicationLibrary.DeviceIdentification
 {
     /// <summary>
     /// Connection a device is reached through. Two idents are equal when they name the same
-    /// interface, so devices sharing one interface group together.
+    /// connection, so devices entered at one connection group together.
     /// </summary>
     [DataContract]
     [KnownType(typeof(ConnectionIdentTCPIP))]
@@ -49,19 +49,19 @@ namespace Melvitia.CommunicationLibrary.DeviceIdentification
         }
 
         /// <summary>
-        /// Equal when both name the same interface.
+        /// Equal when both name the same connection.
         /// </summary>
         public override bool Equals(object obj)
         {
-            return EqualsIntf(obj as ConnectionIdent);
+            return EqualsConn(obj as ConnectionIdent);
         }
 
         /// <summary>
-        /// Hash of the physical layer and the interface.
+        /// Hash of the physical layer and the connection.
         /// </summary>
         public override int GetHashCode()
         {
-            return PhysicalLayer.GetHashCode() ^ (InterfaceKey ?? string.Empty).GetHashCode();
+            return PhysicalLayer.GetHashCode() ^ (ConnectionKey ?? string.Empty).GetHashCode();
         }
 
         /// <summary>

@@ -154,6 +154,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.LicenceViewModels
             finally
             {
                 ActivateWizInProgress = false;
+                System.Windows.Input.CommandManager.InvalidateRequerySuggested();
             }
         }
         #endregion

@@ -269,13 +269,6 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
                 }
                 else if (settingsPoint.IsCustom)
                 {
-                    // A custom display needs an activated licence, as its wizard does: without
-                    // one its point is kept.
-                    if (!Containers.TurtleCwl.Instance.IsAnyActivated)
-                    {
-                        keptPoints.Add(point);
-                        continue;
-                    }
                     var settings = new Display.Models.CustomDisplaySettingsModel(settingsPoint.GraphRange) { Name = settingsPoint.Name, DisplayViewState = settingsPoint.DisplayViewState };
                     foreach (DeviceDisplayPoint devicePoint in settingsPoint.DeviceDisplayPoint)
                     {

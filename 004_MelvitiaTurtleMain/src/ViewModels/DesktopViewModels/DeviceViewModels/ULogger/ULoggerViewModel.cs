@@ -206,6 +206,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.ULo
             {
                 var response = (ULoggerReadConfResponseData)e1.ResponseData;
                 deviceInfoBytes = response.DeviceInfoData;
+                originalConfData = response.ConfData;
                 fw = new FirmwareMelvitiaType(deviceInfoBytes[0], deviceInfoBytes[1], deviceInfoBytes[237], deviceInfoBytes[9]);
                 IsOldCommApi = fw.SWApi > TurtleConsts.Instance.SWApiULogger;
                 if (IsOldCommApi)
