@@ -25,7 +25,7 @@ namespace Vision.Util
 		{
 			try
 			{
-				string sExtension = strFileName; 
+				string sExtension = "";
 
 				//1. Read extension
 				int iPos = CString.InStrRev(strFileName, ".");
@@ -36,7 +36,7 @@ namespace Vision.Util
 				}
 
 				//3. Read Path
-				string sName = strFileName.Substring(0, iPos - 1);
+				string sName = iPos > 0 ? strFileName.Substring(0, iPos - 1) : strFileName;
 
 				int iLastPath = CString.InStrRev(strFileName, @"\");
 				sName = CString.Mid(sName, 0, iLastPath + 8);
