@@ -113,7 +113,7 @@ namespace Vision.Util
 
             directoryInfo.AddAccessRule(
                 new FileSystemAccessRule(
-                    "Everyone",
+                    System.Security.Principal.WindowsIdentity.GetCurrent().User,
                     FileSystemRights.FullControl,
                     AccessControlType.Allow)
                 );

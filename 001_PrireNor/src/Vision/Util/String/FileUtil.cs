@@ -10,6 +10,7 @@ using FileSystemAccessRule = System.Security.AccessControl.FileSystemAccessRule;
 using FileSystemRights = System.Security.AccessControl.FileSystemRights;
 using AccessControlType = System.Security.AccessControl.AccessControlType;
 using Convert = System.Convert;
+using WindowsIdentity = System.Security.Principal.WindowsIdentity;
 
 namespace Vision.Util.String
 {
@@ -22,7 +23,7 @@ namespace Vision.Util.String
 
             directoryInfo.AddAccessRule(
                 new FileSystemAccessRule(
-                    "Everyone",
+                    WindowsIdentity.GetCurrent().User,
                     FileSystemRights.FullControl,
                     AccessControlType.Allow)
             );
