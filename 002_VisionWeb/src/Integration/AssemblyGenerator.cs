@@ -96,11 +96,21 @@ namespace Vision.Web.Integration
         string final = claseProxy.Substring(init);
 
         // 46 is the length of the attribute prefix, so the insert lands right after the opening
-        // parenthesis. This needs the property to already carry an XmlElementAttribute; otherwise
-        // LastIndexOf gives -1 and the offset points at an unrelated spot.
-        int finInc = parteInicial.LastIndexOf("[System.Xml.Serialization.XmlElementAttribute(") + 46;
+        // parenthesis. When the property carries no XmlElementAttribute of its own (none after the
+        // end of the previous member), a new attribute is written just before the property.
+        int finInc = parteInicial.LastIndexOf("[System.Xml.Serialization.XmlElementAttribute(");
+        int limite = parteInicial.LastIndexOfAny(new char[] { ';', '{', '}' });
 
-        string nuevoInicio = parteInicial.Insert(finInc, "ElementName=\"System\", ");
+        string nuevoInicio;
+        if (finInc >= 0 && finInc > limite)
+        {
+          nuevoInicio = parteInicial.Insert(finInc + 46, "ElementName=\"System\", ");
+        }
+        else
+        {
+          string sangria = parteInicial.Substring(parteInicial.LastIndexOf('\n') + 1);
+          nuevoInicio = parteInicial + "[System.Xml.Serialization.XmlElementAttribute(ElementName=\"System\")]\r\n" + sangria;
+        }
         // ElementName keeps the wire name "System" while the C# member becomes Sys_ba.
         final = final.Replace("public string System\r\n", "public string Sys_ba\r\n");
 
