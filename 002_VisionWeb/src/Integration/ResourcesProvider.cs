@@ -388,6 +388,7 @@ namespace Vision.Web.Integration
 						else
 						{
 							resourceName_ = _resourceFiles.First(r => r.Value == strXmlResource).Key;
+							_importedSchemas[schemaLocation] = resourceName_;
 							importNode.Attributes[attribName].Value = resourceName_;
 						}
 						// Only the first usable attribute of each node is processed.
