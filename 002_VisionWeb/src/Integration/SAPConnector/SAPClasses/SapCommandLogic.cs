@@ -297,7 +297,7 @@ namespace Vision.Web.Integration.SAPConnector.SAPClasses
                 {
                     // Names are matched exactly and case-sensitively against the metadata
                     // elements.
-                    var sapTypeOfParamOfFunction = functionMetadata.Elements.Find(f => f.Name.Equals(paramName)).SAPType;
+                    var sapTypeOfParamOfFunction = functionMetadata.Elements.Where(f => f.Name.Equals(paramName)).Select(f => f.SAPType).FirstOrDefault();
 
                     if (sapTypeOfParamOfFunction != null)
                     {
@@ -382,7 +382,7 @@ namespace Vision.Web.Integration.SAPConnector.SAPClasses
             Type type = this.GetCorrespondingDotNetType(sapField.DataType.ToString(), sapField.NucLength);
 
             // An empty string is returned as it is, without conversion.
-            if (!string.IsNullOrEmpty(sapValue.ToString()))
+            if (sapValue != null && !string.IsNullOrEmpty(sapValue.ToString()))
             {
                 if (type == typeof(byte[]))
                 {
