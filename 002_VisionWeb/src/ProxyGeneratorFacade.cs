@@ -91,10 +91,10 @@ namespace Vision.Web
             if (alwaysGenerateAssembly || !File.Exists(dllPath))
             {
                 string wsdlComplete = url;
-                // Generation and compilation use the folder name, not the GUID name, so the forced
-                // path is only reflected in dllPath and configPath.
-                _classGenerator.Generate(projectName, wsdlComplete, completePath, previousWsFolderName, destinationFiles, toolsPath);
-                result = _asmGenerator.Generate(completePath, previousWsFolderName);
+                // Generation and compilation use the GUID name when forced, matching dllPath and
+                // configPath.
+                _classGenerator.Generate(projectName, wsdlComplete, completePath, wsFolderInterfaceName, destinationFiles, toolsPath);
+                result = _asmGenerator.Generate(completePath, wsFolderInterfaceName);
             }
             //If it's not the first time and dlls exist, load compiled dll.
             else if (alwaysGenerateAssembly || File.Exists(dllPath) && !File.Exists(configPath))
@@ -189,7 +189,7 @@ namespace Vision.Web
                 //If waiting is false, this message has not be synchronized before and thus can be reprocessed, in other hand, it will not be processed.
                 //Same if it's a cloud environment.
                 if ((isRunninginCloud && (alwaysGenerateAssembly || !File.Exists(dllPath))) ||
-                    (!isRunninginCloud && !waiting && !File.Exists(dllPath) && !File.Exists(generatedPath)))
+                    (!isRunninginCloud && (alwaysGenerateAssembly || !waiting && !File.Exists(dllPath) && !File.Exists(generatedPath))))
                 {
                     if (!isRunninginCloud)
                     {
@@ -352,7 +352,7 @@ namespace Vision.Web
                 //If waiting is false, this message has not be synchronized before and thus can be reprocessed, in other hand, it will not be processed.
                 //Same if it's a cloud environment.
                 if ((isRunninginCloud && (alwaysGenerateAssembly || !File.Exists(dllPath))) ||
-                    (!isRunninginCloud && !waiting && !File.Exists(dllPath) && !File.Exists(generatedPath)))
+                    (!isRunninginCloud && (alwaysGenerateAssembly || !waiting && !File.Exists(dllPath) && !File.Exists(generatedPath))))
                 {
                     if (!isRunninginCloud)
                     {

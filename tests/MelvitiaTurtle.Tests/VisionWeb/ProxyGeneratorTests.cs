@@ -140,6 +140,11 @@ namespace MelvitiaTurtle.Tests.VisionWeb
             string again = null;
             Assert.Same(proxy, facade.GenerateDownloadingResources(serviceUrl, null, "server", PROJECT, ref again, output, out configPath));
             Assert.Equal(2, requests);
+
+            // Forced, it generates again under a new name, though it was generated before.
+            string forced = null;
+            Assert.NotNull(ProxyClient(facade.GenerateDownloadingResources(serviceUrl, null, "server", PROJECT, ref forced, output, out configPath, alwaysGenerateAssembly: true)));
+            Assert.True(File.Exists(configPath));
         }
 
         [Fact]
