@@ -30,7 +30,7 @@ namespace Vision.Web.UI
             {
                 // The decrypted password is appended directly, so the "dsn" setting must end with
                 // its own separator before "Pwd=".
-                m_sConnectionInfo = ConfigurationManager.AppSettings["dsn"];
+                string sConnectionInfo = ConfigurationManager.AppSettings["dsn"];
                 Cryptography crypto = new Cryptography();
 
 
@@ -43,12 +43,14 @@ namespace Vision.Web.UI
                 //Esc retorna la clave a encriptar entre comillas, solo se debe copiar
                 //esa cadena dentro y encerrada entre las comillas despues de Pwd del cfg
 
-                m_sConnectionInfo = m_sConnectionInfo + "Pwd=" + crypto.DecryptData(CryptKeyDef.CryptKey.ToString(), ConfigurationManager.AppSettings["EncrypthPwd"].ToString());
+                sConnectionInfo = sConnectionInfo + "Pwd=" + crypto.DecryptData(CryptKeyDef.CryptKey.ToString(), ConfigurationManager.AppSettings["EncrypthPwd"].ToString());
+                m_sConnectionInfo = sConnectionInfo;
 
                 // Always SQL Server, and the configuration is rebuilt and the password decrypted
                 // on every access.
-                m_oDatabaseConfiguration = new CConfiguration(EProviderType.SqlServer, m_sConnectionInfo);
-                return m_oDatabaseConfiguration;
+                CConfiguration oConfiguration = new CConfiguration(EProviderType.SqlServer, sConnectionInfo);
+                m_oDatabaseConfiguration = oConfiguration;
+                return oConfiguration;
             }
         }
 
@@ -97,12 +99,12 @@ namespace Vision.Web.UI
                         DropDownList d = (DropDownList)c;
                         if (bUpperLetter)
                         {
-                            // Throws if no item is selected, since SelectedItem is then null.
-                            h.Add(i, d.SelectedItem.Value.ToUpper());
+                            // An empty string is stored when no item is selected.
+                            h.Add(i, d.SelectedValue.ToUpper());
                         }
                         else
                         {
-                            h.Add(i, d.SelectedItem.Value.ToString());
+                            h.Add(i, d.SelectedValue);
                         }
                         i++;
                     }
