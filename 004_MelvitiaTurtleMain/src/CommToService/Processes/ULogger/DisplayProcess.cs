@@ -225,9 +225,9 @@ namespace Melvitia.Turtle.Main.CommToService.Processes.ULogger
                                 // Byte 5 of the measured data carries the device's configuration
                                 // number; if it differs from the stored one the readings cannot be
                                 // decoded with it, so configuration is reloaded first.
-                                // currentMeasuredData must be non-null here, which holds only
-                                // after a successful download.
-                                if (!IsStopping && Configuration.ConfNumber == currentMeasuredData.Data[5])
+                                // currentMeasuredData is non-null only after a successful
+                                // download; until then the download is simply retried.
+                                if (!IsStopping && currentMeasuredData != null && Configuration.ConfNumber == currentMeasuredData.Data[5])
                                 {
                                     if (!IsStopping)
                                     {
@@ -243,7 +243,7 @@ namespace Melvitia.Turtle.Main.CommToService.Processes.ULogger
                                         WaitToNextCycle();
                                     }
                                 }
-                                else if (!IsStopping)
+                                else if (!IsStopping && currentMeasuredData != null)
                                 {
                                     DownloadConfiguration();
                                 }
