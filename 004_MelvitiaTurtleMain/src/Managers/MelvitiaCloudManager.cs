@@ -203,8 +203,12 @@ namespace Melvitia.Turtle.Main.Managers
                 FileLog.Instance.Append(LogTypeEnum.ERROR, "Failed to calling Logout of MELVITIA Cloud");
             }
 
-            Email = "";
-            bearerToken = null;
+            lock (loginLocker)
+            {
+                IsLogin = false;
+                Email = "";
+                bearerToken = null;
+            }
             CheckingLoginSession();
             NotifyCentrumContainer.NotifyCentrum.AddAction(new NotifyCentrumItemModel(ActionLevelEnum.information, StrLocal.SignOutCC, null));
         }
