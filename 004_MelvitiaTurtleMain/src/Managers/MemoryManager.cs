@@ -29,10 +29,12 @@ namespace Melvitia.Turtle.Main.Managers
 		/// </summary>
 		public static void SetFileVMToRelease(FileViewModel fileViewModel)
 		{
+			lock (lockerFileVMs)
+			{
 			//Check if he is not already there.
 			if (!fileViewModels.ContainsKey(fileViewModel))
 			{
-				lock (lockerFileVMs) { fileViewModels.Add(fileViewModel, DateTime.Now); }
+				fileViewModels.Add(fileViewModel, DateTime.Now);
 
 				//Check if working.
 				if (!working)
@@ -45,6 +47,7 @@ namespace Melvitia.Turtle.Main.Managers
 				}
 			}
 			else { RefreshTimeFileVMInMemory(fileViewModel); }
+			}
 		}
 
 		public static void RefreshTimeFileVMInMemory(FileViewModel fileViewModel)
