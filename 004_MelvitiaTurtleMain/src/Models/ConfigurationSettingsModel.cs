@@ -24,9 +24,9 @@ namespace Melvitia.Turtle.Main.Models
         public byte EditModeTimeout
         {
             get { return editModeTimeout; }
-            // The notification uses the name "EditModeTimeoutValue", which is not the property
-            // name, so a binding to EditModeTimeout is not refreshed.
-            set { editModeTimeout = value; OnPropertyChanged("EditModeTimeoutValue"); }
+            // The notification uses the property name, so a binding to EditModeTimeout is
+            // refreshed.
+            set { editModeTimeout = value; OnPropertyChanged("EditModeTimeout"); }
         }
 
         private byte editModeExitDialogTimeout;
