@@ -64,30 +64,42 @@ namespace Melvitia.Turtle.Main.Models.Diagnostic
         }
 
         /// <summary>
-        /// Records one error of the given kind. The lookup and the add run under one lock, so each
-        /// kind gets at most one detail entry, even when several threads report at once.
+        /// Records one error of the given kind. The lock is not held while the user-interface
+        /// thread adds a new kind, as that thread takes it to read Count; the add looks again
+        /// under the lock, so each kind gets at most one detail entry, even when several threads
+        /// report at once.
         /// </summary>
         public void UpdateDetailExcCounter(DevCommErrorEnum aDetExcType)
         {
+            DetailCommServiceDevCommExcCounterModel detail = null;
             lock (lockerDetailsException)
             {
-                DetailCommServiceDevCommExcCounterModel detail = null;
                 detail = DetailsException.FirstOrDefault(i => i.ExcType == aDetExcType);
-                if (detail == null)
+            }
+            if (detail == null)
+            {
+                detail = new DetailCommServiceDevCommExcCounterModel(aDetExcType);
+                if (System.Windows.Application.Current != null)
                 {
-                    detail = new DetailCommServiceDevCommExcCounterModel(aDetExcType);
-                    if (System.Windows.Application.Current != null)
+                    // The collection is bound to the screen, so it is changed on the
+                    // user-interface thread. Invoke is synchronous, so the entry is already in
+                    // the list before its count is raised below.
+                    System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
                     {
-                        // The collection is bound to the screen, so it is changed on the
-                        // user-interface thread. Invoke is synchronous, so the entry is already in
-                        // the list before its count is raised below.
-                        System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
+                        lock (lockerDetailsException)
                         {
-                            DetailsException.Add(detail);
-                        }));
-                    }
+                            DetailCommServiceDevCommExcCounterModel existing = DetailsException.FirstOrDefault(i => i.ExcType == aDetExcType);
+                            if (existing == null)
+                                DetailsException.Add(detail);
+                            else
+                                detail = existing;
+                        }
+                    }));
                 }
+            }
 
+            lock (lockerDetailsException)
+            {
                 // The detail's own Count setter raises a change, so that kind's row updates by
                 // itself.
                 detail.Count++;
@@ -146,21 +158,31 @@ namespace Melvitia.Turtle.Main.Models.Diagnostic
         /// </summary>
         public void UpdateDetailExcCounter(OperationErrorEnum aDetExcType)
         {
+            DetailCommServiceOperationExcCounterModel detail = null;
             lock (lockerDetailsException)
             {
-                DetailCommServiceOperationExcCounterModel detail = null;
                 detail = DetailsException.FirstOrDefault(i => i.ExcType == aDetExcType);
-                if (detail == null)
+            }
+            if (detail == null)
+            {
+                detail = new DetailCommServiceOperationExcCounterModel(aDetExcType);
+                if (System.Windows.Application.Current != null)
                 {
-                    detail = new DetailCommServiceOperationExcCounterModel(aDetExcType);
-                    if (System.Windows.Application.Current != null)
-                    {
-                        System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => {
-                            DetailsException.Add(detail);
-                        }));
-                    }
+                    System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => {
+                        lock (lockerDetailsException)
+                        {
+                            DetailCommServiceOperationExcCounterModel existing = DetailsException.FirstOrDefault(i => i.ExcType == aDetExcType);
+                            if (existing == null)
+                                DetailsException.Add(detail);
+                            else
+                                detail = existing;
+                        }
+                    }));
                 }
+            }
 
+            lock (lockerDetailsException)
+            {
                 detail.Count++;
             }
             OnPropertyChanged("Count");
