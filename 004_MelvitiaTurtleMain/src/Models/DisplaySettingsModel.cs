@@ -79,11 +79,12 @@ namespace Melvitia.Turtle.Main.Models
         #region Methods
 
         /// <summary>
-        /// DefaultGraphRange is not copied, so the target keeps its own value.
+        /// Copies the display defaults and the alarm settings into this instance.
         /// </summary>
         public void CopyFrom(DisplaySettingsModel aFrom)
         {
             DefaultRefreshInterval = aFrom.DefaultRefreshInterval;
+            DefaultGraphRange = aFrom.DefaultGraphRange;
             Alarm.CopyFrom(aFrom.Alarm);
         }
 
