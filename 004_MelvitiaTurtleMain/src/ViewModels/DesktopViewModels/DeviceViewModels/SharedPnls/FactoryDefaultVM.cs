@@ -72,9 +72,12 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Sha
             {
                 TabItemViewModel fixFactoryDefaultConfigurationTab = deviceVM.GetDesktopByType(DesktopItemTypeEnum.Configuration);
                 // Without a configuration tab there is nowhere to show the question, so the run
-                // quietly stops here without calling SetResult.
+                // stops here.
                 if (fixFactoryDefaultConfigurationTab == null)
+                {
+                    SetResult(false);
                     return;
+                }
 
                 fixFactoryDefaultConfigurationTab.Dialog = new DesktopDialogViewModel(DialogModeEnum.YesNoCancel,
                                                                                         StrLocal.FixServiceDlgDownload, StrLocal.FixServiceDlgDownloadDesc,
@@ -195,9 +198,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Sha
                                                                                         StrLocal.FixServiceDlgProcessFailedByError + " " + eExp.UserMessage,
                                                                                         (o) => { DownloadRecordDataForFactDef(); },
                                                                                         (o) => { SetResult(false); });
-                // SetResult(false) is called before the user answers; choosing Yes still continues
-                // with the download after the result was reported.
-                SetResult(false);
+                // The result is reported by the user's answer; choosing Yes continues with the
+                // download.
                 return;
             }
 
