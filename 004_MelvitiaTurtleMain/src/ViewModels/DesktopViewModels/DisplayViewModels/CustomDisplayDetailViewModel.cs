@@ -268,7 +268,11 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DisplayViewModels
                 deviceDisplaySettings = displaySettings.GetDeviceDisplaySettingsModel(device.SerialNumber.GetValueOrDefault());
 
 
-                // Unlike the other loops, ChannelsSettings is not checked for null here.
+                // As in the other loops, a device with no channel settings is skipped here.
+                if (displayDevice.ChannelsSettings == null)
+                {
+                    continue;
+                }
                 if (displayDevice.ChannelsSettings.Where(w => w.IsCustomDisplay).Count() == 0)
                 {
 
