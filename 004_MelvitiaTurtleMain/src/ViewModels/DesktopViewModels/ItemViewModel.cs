@@ -169,16 +169,16 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels
                             lock (lockerTabs)
                             {
                                 // A selected tab hands selection to the previously selected tab if
-                                // it is still present, otherwise to the first tab. This runs
-                                // before removal, so the first tab can be the one being removed;
-                                // SelectedTab may then still point at a removed tab.
-                                if (tab.IsSelected && previousSelectedTab != null && tabs.Contains(previousSelectedTab))
+                                // it is still present, otherwise to the first other tab. This runs
+                                // before removal, so the tab being removed is skipped; with no
+                                // other tab, SelectedTab becomes null.
+                                if (tab.IsSelected && previousSelectedTab != null && previousSelectedTab != tab && tabs.Contains(previousSelectedTab))
                                 {
                                     SelectedTab = previousSelectedTab;
                                 }
-                                else if (tabs.Count > 0)
+                                else if (tab.IsSelected && tabs.Count > 0)
                                 {
-                                    SelectedTab = tabs.FirstOrDefault();
+                                    SelectedTab = tabs.FirstOrDefault(w => w != tab);
                                 }
 
                                 // The return value is captured inside the dispatcher call and only
