@@ -385,6 +385,11 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
                         // null and the loop throws.
                         foreach (var item in (cust.DisplayController.DisplaySettings as Display.Models.CustomDisplaySettingsModel).Devices)
                         {
+                            if (item.Configuration == null)
+                            {
+                                continue;
+                            }
+
                             var devicePoint = new Models.ProgramSettings.ListSettingsModel.DisplayPointModel.DeviceDisplayPoint();
                             devicePoint.RefreshInterval = item.SharedSettings.Refresh;
                             devicePoint.DeviceSerialNumber = item.Configuration.SerialNumber.ToBCDInt();
