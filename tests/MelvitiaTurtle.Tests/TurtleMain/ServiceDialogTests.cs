@@ -44,6 +44,12 @@ namespace MelvitiaTurtle.Tests.TurtleMain
                 var readBack = new DigiSondConfiguration();
                 Assert.True(builder.Decode(((ULoggerServiceReadResponseData)service.Run(device, OpType.ServiceRead, page)).Data, readBack));
                 Assert.Equal(new[] { 1f, 1f, 1f, 0f }, new[] { readBack.CalibTK, readBack.CalibTQ, readBack.CalibRHK, readBack.CalibRHQ });
+
+                // Set again with the points it shows, the calibrated probe keeps its line.
+                var again = new TRHAdjustmentVM(readBack) { IsAdvancedMode = true };
+                again.ComputeCalibrationPoints();
+                again.SetTempCalibrationPoints();
+                Assert.Equal(new[] { 1f, 1f }, new[] { readBack.CalibTK, readBack.CalibTQ });
             }
         }
     }

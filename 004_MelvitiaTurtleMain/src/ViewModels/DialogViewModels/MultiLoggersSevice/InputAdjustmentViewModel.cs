@@ -444,13 +444,12 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
             }
             else
             {
-                // Otherwise the reference inputs are mapped back through the stored line, x = (y -
-                // Q) / K, so the new K and Q apply to raw probe values and do not stack on the old
+                // Otherwise the reference inputs are still raw probe values, so the new K and Q
+                // are fitted through them directly and do not stack on the old
                 // calibration.
-                float iTA = (InputTA - SondData.CalibTQ) / SondData.CalibTK;
-                float iTB = (InputTB - SondData.CalibTQ) / SondData.CalibTK;
-                // A stored K of 0 makes the back-mapped inputs non-finite, and the resulting K and
-                // Q are written as they are.
+                float iTA = InputTA;
+                float iTB = InputTB;
+                // The resulting K and Q are written as they are.
                 tK = (OutputTB - OutputTA) / (iTB - iTA);
                 tQ = (OutputTB * iTA - OutputTA * iTB) / (iTA - iTB);
             }
@@ -464,8 +463,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
             }
             else
             {
-                float iRHA = (InputRHA - SondData.CalibRHQ) / SondData.CalibRHK;
-                float iRHB = (InputRHB - SondData.CalibRHQ) / SondData.CalibRHK;
+                float iRHA = InputRHA;
+                float iRHB = InputRHB;
                 rhK = (OutputRHB - OutputRHA) / (iRHB - iRHA);
                 rhQ = (OutputRHB * iRHA - OutputRHA * iRHB) / (iRHA - iRHB);
             }

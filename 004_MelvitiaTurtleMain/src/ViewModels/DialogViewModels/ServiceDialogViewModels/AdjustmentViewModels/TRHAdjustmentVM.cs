@@ -207,17 +207,17 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.ServiceDialogViewMode
 				}
 				else
 				{
-					// Undoes the current calibration so the new K and Q apply to raw readings
-					// rather than to already corrected ones.
-					float inputAWithoutOffset = (InputTA - SondData.CalibTQ) / SondData.CalibTK;
-					float inputBWithoutOffset = (InputTB - SondData.CalibTQ) / SondData.CalibTK;
+					// The inputs are raw readings (ComputeCalibrationPoints shows the current line
+					// at them), so the new K and Q are fitted through them directly and do not
+					// stack on the current calibration.
+					float inputAWithoutOffset = InputTA;
+					float inputBWithoutOffset = InputTB;
 
 					K = (OutputTB - OutputTA) / (inputBWithoutOffset - inputAWithoutOffset);
 					Q = (OutputTB * inputAWithoutOffset - OutputTA * inputBWithoutOffset) / (inputAWithoutOffset - inputBWithoutOffset);
 				}
 				
-				// Overwrites both coefficients, so running this twice on the same inputs applies
-				// the correction again.
+				// Overwrites both coefficients.
 				SondData.CalibTK = K;
 				SondData.CalibTQ = Q;
 			}
@@ -243,10 +243,9 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.ServiceDialogViewMode
 				}
 				else
 				{
-					// Maps the entered readings back through the current gain and offset before
-					// fitting.
-					float inputAWithoutOffset = (InputRHA - SondData.CalibRHQ) / SondData.CalibRHK;
-					float inputBWithoutOffset = (InputRHB - SondData.CalibRHQ) / SondData.CalibRHK;
+					// As for temperature, the inputs are raw readings and are fitted directly.
+					float inputAWithoutOffset = InputRHA;
+					float inputBWithoutOffset = InputRHB;
 
 					K = (OutputRHB - OutputRHA) / (inputBWithoutOffset - inputAWithoutOffset);
 					Q = (OutputRHB * inputAWithoutOffset - OutputRHA * inputBWithoutOffset) / (inputAWithoutOffset - inputBWithoutOffset);
