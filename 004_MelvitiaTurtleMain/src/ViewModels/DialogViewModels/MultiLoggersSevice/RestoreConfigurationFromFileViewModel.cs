@@ -56,6 +56,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.MultiLoggersSevice
         /// </summary>
         protected override void FirstStepOfRestoring()
         {
+            diffSN = false;
             OpenFileDialog dlgOpenUpDataFile = new OpenFileDialog();
             dlgOpenUpDataFile.InitialDirectory = TurtleConsts.Instance.DefaultDataFolder;
 

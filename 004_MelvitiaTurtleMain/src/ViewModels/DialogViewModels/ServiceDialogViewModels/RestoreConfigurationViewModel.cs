@@ -129,6 +129,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.ServiceDialogViewMode
         /// </summary>
         private bool LoadFromFile()
         {
+            diffSN = false;
             var dialog = new OpenFileDialog { InitialDirectory = TurtleConsts.Instance.DefaultDataFolder };
             if (dialog.ShowDialog() != true)
                 return false;
