@@ -48,6 +48,11 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels
             BackgroundWorker bw = new BackgroundWorker();
             bw.DoWork += bw_DoWork;
             bw.RunWorkerCompleted += bw_RunWorkerCompleted;
+            bw.RunWorkerCompleted += (s, args) =>
+            {
+                if (args.Error != null)
+                    completedAction();
+            };
             bw.RunWorkerAsync(new WaitingBWArgument(doWorkAction, completedAction));
         }
 
@@ -57,13 +62,16 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels
 
             // The argument is handed on as the result so the completed handler can reach
             // completedAction. If DoWorkAction throws, e.Result cannot be read, so the handler
-            // fails before completedAction runs.
+            // skips it and completedAction is run by the handler added in Waiting.
             e.Result = e.Argument;
         }
 
         private void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             Content = null;
+
+            if (e.Error != null)
+                return;
 
             (e.Result as WaitingBWArgument).CompletedAction();
         }
