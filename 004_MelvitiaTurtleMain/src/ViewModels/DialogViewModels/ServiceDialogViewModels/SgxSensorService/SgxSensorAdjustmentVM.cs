@@ -134,20 +134,21 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.ServiceDialogViewMode
         }
 
         /// <summary>
-        /// A new configuration object replaces the old one, and later writes encode this freshly
-        /// decoded copy.
+        /// When decoding succeeds, a new configuration object replaces the old one, and later writes
+        /// encode this freshly decoded copy.
         /// </summary>
         private void ReadConf_CompletedEvent(object source, ProcessCompletedEventArgs e)
         {
-            configuration = new ConfigurationSgxSensor();
+            ConfigurationSgxSensor newConfiguration = new ConfigurationSgxSensor();
             // The raw bytes are kept in confDataTemp so that a later write encodes into a buffer
             // of the same layout.
             confDataTemp = (e.ResponseData as CommService.Common.IReadConfResponseData).ConfData;
             Configuration.Builder.ConfigurationBuilderError error;
             Configuration.Builder.SgxSensor.ConfigurationBuilderSgxSensor configurationBuilderSgxSensor = new Configuration.Builder.SgxSensor.ConfigurationBuilderSgxSensor(sgxSensorViewModel.LogErrorEventHandler);
-            bool isDecodeSuccess = configurationBuilderSgxSensor.Decode(confDataTemp, 0, configuration, sgxSensorViewModel.DeviceInfoData.Firmware, out error);
+            bool isDecodeSuccess = configurationBuilderSgxSensor.Decode(confDataTemp, 0, newConfiguration, sgxSensorViewModel.DeviceInfoData.Firmware, out error);
             if (isDecodeSuccess)
             {
+                configuration = newConfiguration;
                 // Only device-adjustable channels are refreshed; a channel whose number is missing
                 // from the new data keeps its old data.
                 foreach (SgxSensorChannelAdjustmentVM channel in channels)
