@@ -31,6 +31,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.ServiceDialogViewMode
         public Action ReadAdjustmentDataAction;
         public Action WriteAdjustmentDataAction;
         private bool firstRead;
+        private bool calibrationLineValid;
 
         private SgxSensorViewModel SgxSensorVM { get { return DeviceVM as SgxSensorViewModel; } }
 
@@ -62,7 +63,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.ServiceDialogViewMode
             // Only probe channels share data; any other channel ignores the shared channel it is
             // given.
             SychnChannel = null;
-            if (IsTRHSondToAdjustment)
+            if (ChannelData != null && IsTRHSondToAdjustment)
             {
                 SychnChannel = aSychnChannel;
                 if (SychnChannel != null)
@@ -257,6 +258,11 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.ServiceDialogViewMode
                 {
                     SetButton(false);
                     SetCalibrationPoints();
+                    if (!calibrationLineValid)
+                    {
+                        SetButton(true);
+                        return;
+                    }
                     DeviceChannelAdjustmentVM.SetWaiting(StrLocal.FixMainConfigWritingData);
                     // The calibration is sent as part of the whole device configuration, not per
                     // channel.
@@ -304,6 +310,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels.ServiceDialogViewMode
                 out q, out k);
             // Equal raw values give no line, so the constants are left as they were; the points
             // above are already stored in the channel data.
+            calibrationLineValid = result;
             if (!result)
             {
                 BlockingDialogViewModelContainer.Instance.Show(DialogModeEnum.Ok, StrLocal.FixServiceDlgProcessFailed, StrLocal.RawValuesCannotBeSame);
