@@ -20,6 +20,10 @@ namespace Melvitia.Turtle.Main.Views.DesktopViews.DisplayViews.DisplayDetails
         private void CntPres_MouseLeftButtonDown(object sender, MouseButtonEventArgs e) {
             if(e.ClickCount > 1) {
                 try {
+                    // The first click of a double click already flipped NewDisplay; restore it.
+                    if(e.ClickCount == 2 && (sender as ContentPresenter).DataContext is IDisplayDevice) {
+                        ((sender as ContentPresenter).DataContext as IDisplayDevice).NewDisplay = !((sender as ContentPresenter).DataContext as IDisplayDevice).NewDisplay;
+                    }
                     (((((sender as ContentPresenter).Parent as Border).Parent as Grid).Children[0] as ToggleButton).IsChecked) = !((((sender as ContentPresenter).Parent as Border).Parent as Grid).Children[0] as ToggleButton).IsChecked;
                 }
                 catch {
