@@ -18,7 +18,8 @@ namespace Melvitia.ServiceUtils
          }
 
          //Applies what types to append
-         log.WhatTypesToAppend = logCfg.WhatTypesToAppend;
+         if (logCfg.WhatTypesToAppend != null)
+            log.WhatTypesToAppend = logCfg.WhatTypesToAppend;
 
          //applies loggers
          log.ClearLoggers ();

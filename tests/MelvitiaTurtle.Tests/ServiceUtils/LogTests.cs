@@ -77,6 +77,12 @@ namespace MelvitiaTurtle.Tests.ServiceUtils
             Assert.Single(File.ReadAllLines(fileName));
             Assert.EndsWith("kept", File.ReadAllText(fileName).TrimEnd());
             Assert.Contains("cfg.log", log.ToDebugString());
+
+            // A configuration without a type filter keeps the log's own.
+            readBack.WhatTypesToAppend = null;
+            LogCfgHelper.ApplyConfToLog(readBack, log, "unused");
+            log.Append(LogTypeEnum.VERBOSE, "kept again");
+            Assert.EndsWith("kept again", File.ReadAllText(fileName).TrimEnd());
         }
 
         [Fact]
