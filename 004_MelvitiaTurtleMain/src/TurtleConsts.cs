@@ -1,104 +1,82 @@
-using Melvitia.Turtle.Main.Resources;
+using Melvitia.Types;
 
 namespace Melvitia.Turtle.Main
 {
-    public enum TurtleSubjectEnum
+    /// <summary>
+    /// Process-wide single instance of the application constants, set up for this application's
+    /// name and its supported device type.
+    /// </summary>
+    public class TurtleConsts : AppConsts
     {
+        #region Singleton
+
+        private static object oLock = new object();
+        private static volatile TurtleConsts instance;
+        public static TurtleConsts Instance
+        {
+            get
+            {
+                // Double-checked locking: the volatile field plus the second null check under the
+                // lock make sure only one instance is ever built, even when threads race on first
+                // access.
+                if (instance == null)
+                {
+                    lock (oLock)
+                    {
+                        if (instance == null)
+                            instance = new TurtleConsts();
+                    }
+                }
+
+                return instance;
+            }
+        }
+
         /// <summary>
-        /// Explicit values: the members are not sequential, so do not renumber them.
+        /// Protected so that only the singleton accessor or a subclass can construct it; startup
+        /// arguments are off until something sets them.
         /// </summary>
-        VisionSwMultilogger = 8,
-        VisionSwRSLogger = 2,
-    }
+        protected TurtleConsts()
+        {
+            StartWithParam = false;
+        }
 
-    /// <summary>
-    /// Order sets the numeric values shown in the trailing comments; inserting or reordering
-    /// members shifts every later value.
-    /// </summary>
-    public enum ActivateViaInternetResultEnum
-    {
-        ServerUnreachable,                          // 0
-        BadFormatOfLicKey,                          // 1
-        UnableToGenerateMachineHash,                // 2
-        ErrorWithCommToLicServer,                   // 3
-        UnableToParseResponse,                      // 4
-        OutOfService,                               // 5
-        BadRegCode_2,                              // 6
-        BadRegCode_3,                              // 7
-        BadRegCode_4,                              // 8
-        BadRegCode_5,                              // 9
-        BadRegCode_6,                              // 10
-        BadRegCode_7,                              // 11
-        LicKeyNotExists,                            // 12
-        DeniedNoLicenceSetForSubjectAndLicKey_8,   // 13
-        DeniedNoLicenceSetForSubjectAndLicKey_9,   // 14
-        DeniedNoLicenceSetForSubjectAndLicKey_11,  // 15
-        DeniedAllAvalLicsUsed,                      // 16
-        SuccActivated,                              // 17
-    }
+        #endregion Singleton
 
-    /// <summary>
-    /// Overall result of activating all modules; values are implicit, so order sets them.
-    /// </summary>
-    public enum ActivateAllViaInternetResultEnum
-    {
-        FailedLoadCurrActivation,
-        FailedSaveActivation,
-        OutOfService,
-        UnexpectedError,
-        BadLicKey,
-        Done,
-        AllAlreadyActivated
-    }
+        #region Properties
 
-    /// <summary>
-    /// Numbering differs from the activation enum: no machine hash member, so matching names have
-    /// lower values; keep order.
-    /// </summary>
-    public enum DeactivateViaInternetResultEnum
-    {
-        ServerUnreachable,                         // 0
-        BadActivationCode,                         // 1
-        UnableToParseResponse,                     // 2
-        ErrorWithCommToLicServer,                  // 3
-        OutOfService,                              // 4
-        BadRegCode_2,                              // 5
-        BadRegCode_3,                              // 6
-        BadRegCode_4,                              // 7
-        BadRegCode_5,                              // 8
-        BadRegCode_6,                              // 9
-        BadRegCode_7,                              // 10
-        LicKeyNotExists,                           // 11
-        DeniedNoLicenceSetForSubjectAndLicKey_8,   // 12
-        DeniedNoLicenceSetForSubjectAndLicKey_9,   // 13
-        DeniedNoLicenceSetForSubjectAndLicKey_11,  // 14
-        DeniedNoSubjectMachineFound,               // 15  
+        public string FilePathStartupEventArgs { get; set; }
 
-        SuccDeactivated                              // 16
-    }
+        public bool StartWithParam { get; set; }
 
-    /// <summary>
-    /// Result of deactivating one module; values follow declaration order.
-    /// </summary>
-    public enum DeactivateModuleViaInternetResultEnum
-    {
-        FailedLoadCurrActivation,
-        FailedToInitLicFileBeforeDeactivation,
-        OutOfService,
-        UnexpectedError,
-        AlreadyDeactivated,
-        Done
-    }
+        #endregion //Properties
 
-    /// <summary>
-    /// Result of deactivating all modules; values follow declaration order.
-    /// </summary>
-    public enum DeactivateAllViaInternetResultEnum
-    {
-        FailedLoadCurrActivation,
-        FailedToInitLicFileBeforeDeactivation,
-        OutOfService,
-        NothingWasActivated,
-        Done
+        #region Override
+
+        /// <summary>
+        /// The base values are applied first, and then the application names are overwritten.
+        /// </summary>
+        protected override void InitToMelvitia()
+        {
+            base.InitToMelvitia();
+            AppName = "MELVITIA Vision";
+            AppNameLong = "MELVITIA Vision - software for measuring devices and dataloggers";
+        }
+
+        #region Melvitia Devices
+
+        public DevType SupportedDevices { get { return DevType.Turtle; } }
+
+        /// <summary>The newest software API of the ULogger's firmware that the program knows.</summary>
+        public byte SWApiULogger { get { return 1; } }
+
+        /// <summary>The newest software API of the SGX and LoRa sensors' firmware that the program knows.</summary>
+        public byte SWApiSigfox { get { return 1; } }
+
+        /// <summary>The customer ident of this build's SGX and LoRa sensors (0, the company's own); 0xFF is none.</summary>
+        public byte CustId { get { return 0; } }
+        #endregion // Melvitia Devices
+
+        #endregion Override
     }
 }
