@@ -136,6 +136,8 @@ namespace CloudServer
                         answer = exc.Message;
                     }
                     response.StatusCode = (int)status;
+                    // Mono's listener may shut a kept-alive connection that the client is about to reuse.
+                    response.KeepAlive = false;
                     byte[] bytes = Encoding.UTF8.GetBytes(answer is string text ? text : JsonConvert.SerializeObject(answer));
                     response.ContentType = answer is string ? "text/plain; charset=utf-8" : "application/json; charset=utf-8";
                     response.ContentLength64 = bytes.Length;
