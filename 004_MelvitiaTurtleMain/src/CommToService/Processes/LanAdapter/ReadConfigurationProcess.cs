@@ -54,6 +54,9 @@ namespace Melvitia.Turtle.Main.CommToService.Processes.LanAdapter
         {
             while (!IsStopping)
             {
+                // The flag is cleared before the read, so a NextRead made inside the handler of
+                // DataReadEvent is kept and the loop reads the next area at once.
+                wantToRead = false;
                 ActualOperation = new Melvitia.Turtle.Main.CommToService.Operations.LanAdapter.ReadConfigurationOperation(deviceVM, data);
                 ActualOperation.Start();
 
@@ -69,9 +72,6 @@ namespace Melvitia.Turtle.Main.CommToService.Processes.LanAdapter
                     this.DataReadEvent.Invoke(this, new DataReadEventArgs((ActualOperation.ResultData as XPortReadConfResponseData).Data));
                 }
 
-                // This clears the flag after the event, so a NextRead made inside the handler is
-                // lost and the loop waits for another call.
-                wantToRead = false;
                 while (!IsStopping && !wantToRead)
                 {
                     System.Threading.Thread.Sleep(10);

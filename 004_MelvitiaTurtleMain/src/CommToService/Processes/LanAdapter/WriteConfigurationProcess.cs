@@ -28,12 +28,15 @@ namespace Melvitia.Turtle.Main.CommToService.Processes.LanAdapter
         {
             while (!IsStopping)
             {
+                // As with reads, the flag is cleared before the write, so a NextWrite made inside
+                // the completion handler is kept and runs next.
+                wantToWrite = false;
                 ActualOperation = new WriteConfigurationOperation(deviceVM, data);
                 ActualOperation.Start();
 
                 if (ActualOperation.IsError)
                 {
-                    // The loop keeps running after an error and waits for the next request.
+                    // An error ends the loop: IsStopping is true once StopByError is set.
                     StopByError = true;
                 }
                 else if (this.WriteCompletedEvent != null)
@@ -41,9 +44,6 @@ namespace Melvitia.Turtle.Main.CommToService.Processes.LanAdapter
                     this.WriteCompletedEvent.Invoke(this, new EventArgs());
                 }
 
-                // As with reads, a NextWrite made inside the completion handler is overwritten
-                // here and never runs.
-                wantToWrite = false;
                 while (!IsStopping && !wantToWrite)
                 {
                     System.Threading.Thread.Sleep(10);
