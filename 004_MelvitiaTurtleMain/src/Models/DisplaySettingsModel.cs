@@ -118,6 +118,8 @@ namespace Melvitia.Turtle.Main.Models
 
         public override bool Validate()
         {
+            ValidationError.ErrorList.Clear();
+
             return ConfigurationValidation.IsValid(validatedProperties, GetValidationError, ValidationError);
         }
 
