@@ -476,11 +476,12 @@ namespace Vision.Web
                 destinationFolder.Replace("https://", "");
             }
 
-            // Keeps host and port, e.g. "host:8080/svc/a.asmx?wsdl" yields "host:8080" and
-            // "/a.asmx?wsdl", then "host8080_asmxwsdl" after stripping. A URL with no "/" makes
+            // Keeps host, port and the whole path, e.g. "host:8080/svc/a.asmx?wsdl" yields
+            // "host:8080" and "/svc/a.asmx?wsdl", then "host8080_svc_aasmxwsdl" after stripping,
+            // so services whose paths end alike get folders of their own. A URL with no "/" makes
             // IndexOf return -1 and Substring throw.
             string portion = destinationFolder.ToString().Substring(0, destinationFolder.ToString().IndexOf("/"));
-            string wsdlName = destinationFolder.ToString().Substring(destinationFolder.ToString().LastIndexOf("/"), destinationFolder.Length - destinationFolder.ToString().LastIndexOf("/"));
+            string wsdlName = destinationFolder.ToString().Substring(destinationFolder.ToString().IndexOf("/"), destinationFolder.Length - destinationFolder.ToString().IndexOf("/"));
             destinationFolder = new StringBuilder(portion + wsdlName);
             // Removes characters that are not valid in Windows folder names, plus ".", "-" and
             // "=".

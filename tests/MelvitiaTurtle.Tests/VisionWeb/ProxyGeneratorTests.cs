@@ -141,6 +141,13 @@ namespace MelvitiaTurtle.Tests.VisionWeb
             Assert.Same(proxy, facade.GenerateDownloadingResources(serviceUrl, null, "server", PROJECT, ref again, output, out configPath));
             Assert.Equal(2, requests);
 
+            // A service at another path of the same host, whose URL ends alike, gets a proxy of its own.
+            string other = null;
+            string otherConfigPath;
+            Assert.NotNull(ProxyClient(facade.GenerateDownloadingResources(serviceUrl.Replace("/calc/", "/calc/v2/"), null, "server", PROJECT, ref other, output, out otherConfigPath)));
+            Assert.NotEqual(Path.GetDirectoryName(configPath), Path.GetDirectoryName(otherConfigPath));
+            Assert.Equal(4, requests);
+
             // Forced, it generates again under a new name, though it was generated before.
             string forced = null;
             Assert.NotNull(ProxyClient(facade.GenerateDownloadingResources(serviceUrl, null, "server", PROJECT, ref forced, output, out configPath, alwaysGenerateAssembly: true)));
